@@ -1,0 +1,50 @@
+using JalnoTro;
+using Dravira.SpecificControls;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Windows;
+
+namespace Dravira.Dialogs
+{
+    /// <summary>
+    /// Interaction logic for SelectPersons.xaml
+    /// </summary>
+    public partial class SelectPersons : Window
+    {
+        public SelectPersons()
+        {
+            InitializeComponent();
+        }
+
+        public bool Execute(Expression<Func<person, bool>> personfilter,
+            bool acheckwithdutyonly, bool acheckpresentonly, bool acheckallitems,
+            IEnumerable<GroupingDef> additionalgroupings, out int[] persons)
+        {
+            PersonGroupByTreeVM pvm = new PersonGroupByTreeVM(personfilter: personfilter,
+                checkwithdutyonly: acheckwithdutyonly, checkpresentonly: acheckpresentonly,
+                acheckallitems: acheckallitems, additionalgroupings: additionalgroupings);
+
+            // Set before ShowDialog, which blocks until the window closes, so bindings see the
+            // view model.
+            DataContext = pvm;
+
+            if (ShowDialog() == true)
+            {
+                // A null entry fails with a clear message instead of a NullReferenceException.
+                persons = pvm.CheckedPeople.Select(
+                    p => (p ?? throw new InvalidOperationException("returned null person?!")).personid)
+                    .ToArray();
+                return true;
+            }
+            else
+            {
+                // Cancel yields null, not an empty array, so callers must check the return value
+                // first.
+                persons = null;
+                return false;
+            }
+        }
+    }
+}

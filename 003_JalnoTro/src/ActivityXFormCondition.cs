@@ -1,0 +1,10 @@
+namespace JalnoTro {
+    /// <summary>
+    /// Stored as int, not short like most enums here.
+    /// </summary>
+    public enum ActivityXFormCondition : int {
+        OverMidnightNoLeave = 1,
+        WeekSchedule = 2,
+        Holiday = 3,
+    }
+}

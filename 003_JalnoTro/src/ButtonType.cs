@@ -1,0 +1,9 @@
+namespace JalnoTro {
+    /// <summary>
+    /// Values start at 1.
+    /// </summary>
+    public enum ButtonType : short {
+        Access = 1,
+        UrlForPerson = 2
+    }
+}

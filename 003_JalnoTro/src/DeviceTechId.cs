@@ -1,0 +1,11 @@
+namespace JalnoTro {
+    /// <summary>
+    /// Stored as short; numbers must stay stable.
+    /// </summary>
+    public enum DeviceTechId : short {
+        Cutter125kHz = 1,
+        SW = 2,
+        ELVIs = 3,
+        Lantavex = 4
+    }
+}

@@ -1,0 +1,17 @@
+namespace JalnoTro {
+    /// <summary>
+    /// Value 2 is not defined; numbers must stay stable.
+    /// </summary>
+    public enum KeyTechId : short {
+
+        Wiegand26 = 1,
+
+        FullEM = 3,
+
+        Mifare = 4,
+
+        MIVEZO = 5,
+
+        VISEM = 6
+    }
+}

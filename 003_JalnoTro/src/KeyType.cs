@@ -1,0 +1,9 @@
+namespace JalnoTro {
+    /// <summary>
+    /// 0 is the default, so an unset key is Normal.
+    /// </summary>
+    public enum KeyType : short {
+        Normal = 0,
+        Signalling = 1,
+    }
+}

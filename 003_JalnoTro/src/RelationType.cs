@@ -1,0 +1,13 @@
+namespace JalnoTro
+{
+    /// <summary>
+    /// No member is zero, so default(RelationType) matches no named value.
+    /// </summary>
+    public enum RelationType
+    {
+        Visible            =1,
+        Editable           =2,
+        AuthenticationEditing =3,
+        VacationEditing =4,
+    }
+}

@@ -1,0 +1,12 @@
+namespace JalnoTro
+{
+    /// <summary>
+    /// Zero stays Reserved, so a default value means neither All nor OnlySelected.
+    /// </summary>
+    public enum SubItemAccessType : short
+    {
+        Reserved = 0,
+        All = 1,
+        OnlySelected =2,
+    }
+}

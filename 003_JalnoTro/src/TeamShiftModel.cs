@@ -1,0 +1,14 @@
+namespace JalnoTro
+{
+    /// <summary>
+    /// Zero is Reserved; None is an explicit choice stored as one.
+    /// </summary>
+    public enum TeamShiftModel: short
+    {
+        Reserved = 0,
+        None =1,
+        Simple=2,
+        Advanced=3
+    }
+
+}

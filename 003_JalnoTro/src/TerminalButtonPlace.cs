@@ -1,0 +1,13 @@
+namespace JalnoTro
+{
+    /// <summary>
+    /// Zero is Reserved, so an unset place matches no button position.
+    /// </summary>
+    public enum TerminalButtonPlace:short
+    {
+        Reserved=0,
+        Left=1,
+        Right=2,
+        Popup=3,
+    }
+}

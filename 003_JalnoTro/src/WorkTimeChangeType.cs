@@ -1,0 +1,14 @@
+namespace JalnoTro
+{
+    /// <summary>
+    /// Unknown is zero, the default for an unset change type.
+    /// </summary>
+    public enum WorkTimeChangeType : short
+    {
+        Unknown = 0,
+        CreatePresence = 1,
+        EditPresence = 2,
+        DeletePresence = 3,
+        DeleteAuthentication = 4,
+    }
+}

@@ -1,0 +1,11 @@
+using Quartz;
+
+namespace MilaLio.Scheduling.Jobs
+{
+    /// <summary>
+    /// Job without data map arguments.
+    /// </summary>
+    public abstract class UploadOfflineDataJob : ATypedBase
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using JalnoTro;
+using MilaLio.Basic;
+using MilaLio.Scheduling.Jobs;
+using ImportExportLib.Stravne;
+
+namespace CSBeHereStravne
+{
+	internal class Stravne5ImportPeopleJobImp : Stravne5ImportPeopleJob
+	{
+		public override (bool, string Description) DoJob ()
+		{
+			// Same pattern as the older import, using the Stravne5 settings context.
+			ImportExportLib.Import.ImportLog il = Stravne5Import.ImportPeople (new Stravne5Ctx (new CsbehereDbContext ()), false);
+			return (true, il.Summary);
+		}
+	}
+}

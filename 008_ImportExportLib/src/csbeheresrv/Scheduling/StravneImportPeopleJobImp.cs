@@ -1,0 +1,23 @@
+using JalnoTro;
+using MilaLio.Basic;
+using MilaLio.Scheduling.Jobs;
+using ImportExportLib.Import;
+using ImportExportLib.Stravne;
+
+namespace csbeheresrv.Scheduling
+{
+	internal class StravneImportPeopleJobImp : StravneImportPeopleJob
+	{
+		/// <summary>
+		/// Always reports success; the import log summary becomes the job description, and
+		/// exceptions from the import propagate.
+		/// </summary>
+		public override (bool, string Description) DoJob ()
+		{
+			// The false flag is passed straight to ImportPeople; each run builds its own database
+			// context.
+			ImportLog il = StravneImport.ImportPeople (new StravneCtx (new CsbehereDbContext ()), false);
+			return (true, il.Summary);
+		}
+	}
+}

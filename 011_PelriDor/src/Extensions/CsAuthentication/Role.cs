@@ -1,0 +1,7 @@
+namespace PelriDor.Extensions.CsAuthentication
+{
+    public enum Role
+    {
+        Everyone = 1
+    }
+}

@@ -1,0 +1,23 @@
+using MilaLio.Scheduling.Jobs;
+using MilaLio.Types;
+using ImportExportLib;
+using ImportExportLib.Sol;
+using System;
+
+namespace csbeheresrv.Scheduling
+{
+    class SolExportAuthenticationsJobImp : SolExportAuthenticationsJob
+    {
+        /// <summary>
+        /// Exports attendance from today's midnight minus DaysToExport days, so with the default of
+        /// 1 it covers yesterday and today so far.
+        /// </summary>
+        public override (bool Success, string Details) DoJob()
+        {
+            var solctx = new SolDBCtx(new JalnoTro.CsbehereDbContext());
+
+            // Export docházky
+            return SolFunctions.ExportAuthentications(solctx, DateTime.Today.AddDays(-solctx.DaysToExport), null, null);
+        }
+    }
+}

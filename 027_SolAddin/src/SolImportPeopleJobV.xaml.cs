@@ -1,0 +1,22 @@
+using Lantavex.Base;
+using MilaLio.Scheduling;
+using System.Windows.Controls;
+using Csbehere.Properties;
+using Lantavex.UI.Generic;
+using Lantavex.UI.Desktop;
+using JalnoTro;
+using CSBase.Db;
+using MilaLio.Scheduling.Jobs;
+using System.Windows;
+
+namespace SolAddin
+{
+    [JobMetadata(DisplayName = "Škola online - import osob", JobType = typeof(SolDownloadPeopleJob))]
+    public partial class SolImportPeopleJobV : UserControl
+    {
+        public SolImportPeopleJobV()
+        {
+            InitializeComponent();
+        }
+    }
+}
