@@ -8,6 +8,8 @@ namespace JalnoTro {
         ShiftOnly = 2,
         MasterOnly = 3,
         SpecificWeekSchedule = 4,
-        SpecificAdvancedSchedule = 5
+        SpecificAdvancedSchedule = 5,
+        Advanced = SpecificWeekSchedule,
+        AdvancedSchedule = SpecificAdvancedSchedule
     }
 }

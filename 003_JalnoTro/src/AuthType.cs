@@ -17,5 +17,9 @@ namespace JalnoTro {
         HWBySW = 10,
         HWPrevious = 11,
         RelocationRule = 12,
+        SW_a = SW_Unknown,
+        SW_b = SW_Desktop,
+        SW_c = SW_Mobile,
+        SW_d = SW_WWW,
     }
 }

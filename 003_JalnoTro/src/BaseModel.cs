@@ -1,6 +1,4 @@
 using Lantavex.Base;
-using Lantavex.Base.BusinessProcessManager;
-using Lantavex.Base.Obsolete;
 using Lantavex.Entity;
 using System;
 using System.ComponentModel;

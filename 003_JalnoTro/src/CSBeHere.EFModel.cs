@@ -6,11 +6,6 @@ namespace JalnoTro
     using Lantavex.Entity;
     using System.Collections.Generic;
     using Lantavex.Base;
-    using Lantavex.Base.PerfectChange;
-    using Lantavex.Base.PerfectChange.LanguageNeutral;
-    using Lantavex.BaseObject;
-    using CSBase.Entity;
-    using Lantavex.Utility;
 
     #region Classes
 

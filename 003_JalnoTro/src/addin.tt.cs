@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-using Lantavex.Checkin;
 using Lantavex.Entity;
 
 namespace JalnoTro

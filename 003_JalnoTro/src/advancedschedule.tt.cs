@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using Lantavex.Checkin;
 using Lantavex.Entity;
 using System.Collections.Generic;
 

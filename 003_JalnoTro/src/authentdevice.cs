@@ -222,7 +222,7 @@ namespace JalnoTro
         /// must still be open when it is enumerated. Duplicates are not removed, so a role can
         /// appear once from roledevices and once from the area.
         /// </summary>
-        public IEnumerable<roleandacint> rolesbydeviceandarea(DraviraDbContext ctx) {
+        public IEnumerable<roleandacint> rolesbydeviceandarea(CsbehereDbContext ctx) {
             // roledevices entries are taken whatever their access type, with no NoAccess filter
             // like the other two sources have. acint holds the raw number of the source's access
             // type.

@@ -27,7 +27,7 @@ namespace JalnoTro
     private byte _corruptedsignal;
     private byte _unknownsignal;
     private System.Nullable<int> _holidayimportactivityid;
-    private bool _allowwiegand26;
+    private bool? _allowwiegand26;
     private int _controllerofflinenotificationtimeout_secs;
     private JalnoTro.ActivityLengthMode _activitylengthmode;
     private JalnoTro.activity _activity;
@@ -161,12 +161,12 @@ namespace JalnoTro
       }
     }
 
-    public bool allowwiegand26 {
+    public bool? allowwiegand26 {
       get {
         return _allowwiegand26;
       }
       set {
-        SetProperty<bool>(ref _allowwiegand26, value, "allowwiegand26");
+        SetProperty<bool?>(ref _allowwiegand26, value, "allowwiegand26");
       }
     }
 

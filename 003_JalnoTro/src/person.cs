@@ -102,12 +102,12 @@ namespace JalnoTro
             var allareasOlder = allroles
                 .Where(r => r.accesscontroltype == AccessControlLevel.Area)
                 .SelectMany(r => r.roleareas)
-                .Where(ra => ra.accesstype != AccessType.NoAccess)
+                .Where(ra => ra.accesstype != AreaAccessType.NoAccess)
                 .Select(ra => ra.area);
             var allareasNew = allroles
                 .Where(r => r.accesscontroltype == AccessControlLevel.Device)
                 .SelectMany(r => r.roledevices)
-                .Where(rd => rd.accesstype != AccessType.NoAccess)
+                .Where(rd => rd.accesstype != DeviceAccessType.NoAccess)
                 .Select(rd => rd.authentdevice.toarea)
                 .Where(a => a != null)
                 .Cast<area>()

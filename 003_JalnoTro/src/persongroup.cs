@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using CSEntity;
 using Lantavex.Entity;
 
 namespace JalnoTro

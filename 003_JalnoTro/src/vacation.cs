@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Text;
 using Lantavex.Base;
-using Lantavex.Security;
 using Lantavex.Entity;
 using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
