@@ -153,7 +153,7 @@ namespace CalteTo {
                 __onDoorOpening?.Invoke(this, new DoorOpeningEventArgs(ServerId, inc.Dooropeningid));
               } else if (inc.TestOneofCase == ServerNotification.TestOneofOneofCase.Other) {
                 __onOther?.Invoke(this, new OtherEventArgs(ServerId, inc.Other));
-              } else if (inc.TestOneofCase == ServerNotification.TestOneofOneofCase.Shutdown) {
+              } else if (inc.TestOneofCase == ServerNotification.TestOneofOneofCase.Kill) {
                 // Server asked for shutdown: stop reconnecting, then close the WPF dispatcher;
                 // return so the loop does not resubscribe.
                 DisconnectAll();

@@ -66,14 +66,14 @@ namespace CalteTo
     public DateTime? GetLastOperation(out string area, out string activity, out string svgicon) => cbha.GetLastOperation(out area, out activity, out svgicon);
     public void KickAll() => sconns.KickAll();
     public void SetLicenceProperties(string ExternalID, string Note) => cbha.SetLicenceProperties(new MilaLio.LicenceClientProperties { ExternalID = ExternalID, Note = Note });
-    public (string externalid, string note) GetLicenceProperties()
+    public (string ExternalID, string Note) GetLicenceProperties()
     {
       var lcps = cbha.GetLicenceProperties();
       return (lcps.ExternalID, lcps.Note);
     }
     public void RestoreDB(string backupPath, int position) => cbha.RestoreDB(backupPath, position);
     public void RefreshLicence() => cbha.RefreshLicence();
-    public IEnumerable<(int authentdeviceid, string name)> GetPassableAuthDevices() => cbha.GetPassableAuthDevices().Select(pad => (pad.authentdeviceid, pad.name));
+    public IEnumerable<(int, string)> GetPassableAuthDevices() => cbha.GetPassableAuthDevices().Select(pad => (pad.authentdeviceid, pad.name));
     public bool TryPassAuthDevice(int authentdeviceid) => cbha.TryPassAuthDevice(authentdeviceid);
 
     /// <summary>

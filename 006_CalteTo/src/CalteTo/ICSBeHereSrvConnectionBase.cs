@@ -12,7 +12,9 @@ namespace CalteTo
     {
         None,
         SomeError,
-        AllOK
+        AllOK,
+        Ok = AllOK,
+        ServerNotWorking = SomeError
     }
     /// <summary>
     /// Local copy without explicit values; the service contract enum uses 0, 4, 8 and 12 instead.

@@ -114,6 +114,8 @@ namespace CalteTo.CSBeHereAccessReference {
 }
 
 namespace CalteTo.CSBeHereAccessReference {
+    // CalteTo.CalteTo is a class; the generated names below mean the namespace.
+    using CalteTo = global::CalteTo;
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.MessageContractAttribute(WrapperName="GetLastOperation", WrapperNamespace="http://tempuri.org/", IsWrapped=true)]
@@ -691,5 +693,185 @@ namespace CalteTo.CSBeHereAccessReference {
         public System.Threading.Tasks.Task<CalteTo.CSBeHereAccessReference.TryPassTerminalButtonResponse> TryPassTerminalButtonAsync(CalteTo.CSBeHereAccessReference.TryPassTerminalButtonRequest request) {
             return base.Channel.TryPassTerminalButtonAsync(request);
         }
+    }
+}
+
+namespace CalteTo.CSBeHereAccessReference {
+    using System.Runtime.Serialization;
+
+    // Data and fault contracts of csbeheresrv (csbeheresrvTypes.cs), as the service serializes them.
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class ControllerCommunicationFault {
+        [DataMember] public byte[] ControllerId { get; set; }
+        [DataMember] public string FunctionName { get; set; }
+        [DataMember] public System.ServiceModel.ExceptionDetail Exception { get; set; }
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class InvalidUserFault { }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class CsBeHereLicensingFault {
+        [DataMember] public string Message { get; set; }
+        [DataMember] public int? CustomerID { get; set; }
+        [DataMember] public int? LicenceID { get; set; }
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class ControllerOfflineAuthorizationFault {
+        [DataMember] public int ControllerID { get; set; }
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class SWDevice {
+        [DataMember] public string name;
+        [DataMember] public int authentdeviceid;
+        [DataMember] public int? areacolor;
+        [DataMember] public int? areaid;
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class DoorInfo {
+        [DataMember] public string name;
+        [DataMember] public int controllerid;
+        [DataMember] public int opentime;
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class AuthDeviceInfo {
+        [DataMember] public string name;
+        [DataMember] public int authentdeviceid;
+        [DataMember] public short mobileappdooropentime;
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class ActivityInfo {
+        [DataMember] public int activityid;
+        [DataMember] public string caption;
+        [DataMember] public string svgicon;
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class UsedActivity {
+        [DataMember] public int activityid;
+        [DataMember] public string caption;
+        [DataMember] public string svgicon;
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class PresenceItem {
+        [DataMember] public int activityid;
+        [DataMember] public System.DateTime? rawfrom;
+        [DataMember] public System.DateTime? rawto;
+        [DataMember] public System.DateTime? processedfrom;
+        [DataMember] public System.DateTime? processedto;
+        [DataMember] public int? vacationid;
+        [DataMember] public int? holidayid;
+        [DataMember] public string note;
+        [DataMember] public int? areaid;
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class ActivityList {
+        [DataMember] public UsedActivity[] UsedActivities;
+        [DataMember] public PresenceItem[] Presence;
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class ActivitySum {
+        [DataMember] public int activityid;
+        [DataMember] public string caption;
+        [DataMember] public string svgicon;
+        [DataMember] public System.TimeSpan sum;
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class ActivityIdAndCaption {
+        [DataMember] public int activityid;
+        [DataMember] public string caption;
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class VacationInfo {
+        [DataMember] public System.DateTime datefrom;
+        [DataMember] public System.DateTime dateto;
+        [DataMember] public decimal timefrom;
+        [DataMember] public decimal timeto;
+        [DataMember] public int activityid;
+        [DataMember] public string note;
+        [DataMember] public string daypart;
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class PersonState {
+        [DataMember] public string firstname;
+        [DataMember] public string lastname;
+        [DataMember] public int teamid;
+        [DataMember] public string teamname;
+        [DataMember] public string activitycaption;
+        [DataMember] public string activitysvgicon;
+        [DataMember] public System.DateTime? activitystart;
+        [DataMember] public string area;
+        [DataMember] public int? persongroupid;
+        [DataMember] public string persongroupname;
+    }
+
+    [DataContract(Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    public class ControllerInfo {
+        [DataMember] public byte[] ip;
+        [DataMember] public int port;
+        [DataMember] public uint lastmsg;
+        [DataMember] public System.DateTime? lastmsgtime;
+        [DataMember] public string name;
+        [DataMember] public byte[] serialnr;
+        [DataMember] public ArduinoSdState sdstate;
+        [DataMember] public bool hasdata;
+        [DataMember] public bool? isvis;
+    }
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="ArduinoSdState", Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv")]
+    
+    
+    public enum ArduinoSdState : byte {
+        
+        /// <remarks/>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Unknown = 0,
+
+        /// <remarks/>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Failed = 4,
+
+        /// <remarks/>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Initialized = 8,
+
+        /// <remarks/>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InvalidState = 12,
+        
+        /// <remarks/>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        AnyState = 12,
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="ArduinoUploadResult", Namespace="http://schemas.datacontract.org/2004/07/csbeheresrv.OfflineAuthorization")]
+    
+    
+    public enum ArduinoUploadResult : int {
+        
+        /// <remarks/>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Uptodate = 1,
+        
+        /// <remarks/>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Success = 2,
+
+        AlreadyUploaded = Uptodate,
     }
 }
