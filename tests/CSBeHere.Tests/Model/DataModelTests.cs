@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Entity;
+using System.Data.Entity.Core.EntityClient;
+using System.Data.Entity.Core.Mapping;
+using System.Data.Entity.Core.Metadata.Edm;
+using System.Data.Entity.Core.Objects;
+using System.Data.Entity.Infrastructure;
+using System.Linq;
+using JalnoTro;
+using Xunit;
+
+namespace CSBeHere.Tests.Model
+{
+    public class DataModelTests
+    {
+        static ObjectContext Objects(CsbehereDbContext ctx) => ((IObjectContextAdapter)ctx).ObjectContext;
+        static string Sql(IQueryable q) => ((ObjectQuery)q).ToTraceString();
+
+        [Fact]
+        public void EmbeddedModelLoadsAndItsViewsGenerate()
+        {
+            using (var ctx = new CsbehereDbContext())
+            {
+                // Every DbSet must map to an entity set of the model.
+                foreach (var set in typeof(CsbehereDbContext).GetProperties().Where(p => p.PropertyType.IsGenericType && p.PropertyType.GetGenericTypeDefinition() == typeof(DbSet<>)))
+                    Assert.Contains("FROM", ctx.Set(set.PropertyType.GetGenericArguments()[0]).ToString());
+                var mapping = (StorageMappingItemCollection)Objects(ctx).MetadataWorkspace.GetItemCollection(DataSpace.CSSpace);
+                var errors = new List<EdmSchemaError>();
+                mapping.GenerateViews(errors);
+                Assert.Empty(errors);
+            }
+        }
+
+        [Fact]
+        public void QueryOverNavigationsTranslatesToTheTables()
+        {
+            using (var ctx = new CsbehereDbContext())
+            {
+                var sql = ctx.authentications.Where(a => a.person.team.name == "A" && a.person.roles.Any(r => r.everybody))
+                    .Select(a => new { a.authenticationid, area = a.area.name }).ToString();
+                Assert.Contains("[dbo].[authentications]", sql);
+                Assert.Contains("[dbo].[persons]", sql);
+                Assert.Contains("[dbo].[personroles]", sql);
+                Assert.Contains("[toareaid]", sql);
+            }
+        }
+
+        [Fact]
+        public void ComposableFunctionsTranslate()
+        {
+            using (var ctx = new CsbehereDbContext())
+            {
+                var d = new DateTime(2024, 3, 1);
+                Assert.Contains("[dbo].[computepersonshifts]", Sql(ctx.computepersonshiftsreal(d, d.AddDays(1))));
+                Assert.Contains("[dbo].[totalpresence]", Sql(ctx.totalpresence(d, d).Where(t => t.personid == 1)));
+                Assert.Contains("[dbo].[computeauthentications]", Sql(ctx.computeauthentications(d, d).Select(a => a.person.nick)));
+                Assert.Contains("[dbo].[vacationlengthtab]", Sql(ctx.vacationlengthtab(1, d, d, 0, 8)));
+            }
+        }
+
+        [Fact]
+        public void ProcedureImportsMatchTheContextWrappers()
+        {
+            using (var ctx = new CsbehereDbContext())
+            {
+                var container = Objects(ctx).MetadataWorkspace.GetEntityContainer("CsbehereDbContext", DataSpace.CSpace);
+                var procs = container.FunctionImports.Where(f => !f.IsComposableAttribute).ToList();
+                Assert.Equal(33, procs.Count);
+                foreach (var f in procs)
+                {
+                    var wrapper = typeof(CsbehereDbContext).GetMethods().Single(m => m.Name == f.Name && m.IsVirtual && m.DeclaringType == typeof(CsbehereDbContext));
+                    Assert.Equal(wrapper.GetParameters().Select(p => p.Name + (p.ParameterType == typeof(ObjectParameter) ? ":InOut" : ":In")),
+                        f.Parameters.Select(p => p.Name + ":" + p.Mode));
+                }
+                var cmd = new EntityCommand("CsbehereDbContext.deletejobhistory", (EntityConnection)Objects(ctx).Connection) { CommandType = CommandType.StoredProcedure };
+                cmd.Parameters.AddWithValue("daycount", 30);
+                cmd.Parameters.Add(new EntityParameter("delcnt", DbType.Int32) { Direction = ParameterDirection.Output });
+                Assert.Contains("deletejobhistory", cmd.ToTraceString());
+            }
+        }
+    }
+}
