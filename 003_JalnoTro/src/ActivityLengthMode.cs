@@ -6,6 +6,9 @@ namespace JalnoTro {
     public enum ActivityLengthMode : short {
         Days = 1,
         Hours = 2,
-        DaysAndHours = 3
+        DaysAndHours = 3,
+        DAY = Days,
+        HOUR = Hours,
+        _BOTH = DaysAndHours,
     }
 }

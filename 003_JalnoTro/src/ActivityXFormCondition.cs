@@ -6,5 +6,8 @@ namespace JalnoTro {
         OverMidnightNoLeave = 1,
         WeekSchedule = 2,
         Holiday = 3,
+        PRESENCEINSHIFT = WeekSchedule,
+        PRESENCEINSERVICE = Holiday,
+        OUTSIDEPLACE = OverMidnightNoLeave,
     }
 }

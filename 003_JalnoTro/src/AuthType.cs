@@ -21,5 +21,6 @@ namespace JalnoTro {
         SW_b = SW_Desktop,
         SW_c = SW_Mobile,
         SW_d = SW_WWW,
+        CONFIG = 13,
     }
 }

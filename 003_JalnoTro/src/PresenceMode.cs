@@ -31,5 +31,10 @@ namespace JalnoTro
         NotWorkingRegisteredAlwaysReportingDaysNoRounding = 17,
         NotWorkingRegisteredAlwaysReportingNoDaysStdRounding = 18,
         NotWorkingRegisteredAlwaysReportingNoDaysNoRounding = 19,
+        Empty = NotDefined,
+        Work = Working,
+        AT_WORK = Working,
+        Full = Working,
+        Outside = 20,
     }
 }

@@ -9,5 +9,6 @@ namespace JalnoTro
         Editable           =2,
         AuthenticationEditing =3,
         VacationEditing =4,
+        CanCreateAbsenceRequestsForOthers = VacationEditing,
     }
 }

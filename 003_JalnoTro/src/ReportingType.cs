@@ -10,5 +10,10 @@ namespace JalnoTro
         Hours,
         WageByHours,
         FixedWage,
+        None = No,
+        HOURS = Hours,
+        FIXEDWAGE_DAILYHOURS_LUNCHTICKETS = Days,
+        HOURLYWAGE_HOURS_LUNCHTOKENS = WageByHours,
+        GUEST = FixedWage,
     }
 }

@@ -11,5 +11,11 @@ namespace JalnoTro
         m15,
         m30,
         m60,
+        NOROUNDING = noRounding,
+        MINUTES1 = m1,
+        MINUTES5 = m5,
+        MINUTES15 = m15,
+        MINUTES30 = m30,
+        MINUTES60 = m60,
     }
 }

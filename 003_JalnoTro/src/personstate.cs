@@ -17,7 +17,7 @@ namespace JalnoTro
             set { SetProperty(ref _personid, value, "personid"); }
         }
 
-        public Nullable<int> teamid
+        public int teamid
         {
             get { return _teamid; }
             set { SetProperty(ref _teamid, value, "teamid"); }
@@ -78,7 +78,7 @@ namespace JalnoTro
         }
 
         private int _personid;
-        private Nullable<int> _teamid;
+        private int _teamid;
         private Nullable<int> _toareaid;
         private Nullable<int> _activityid;
         private Nullable<int> _authentdeviceid;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using JalnoTro;
-using Dravira.Utils;
+using Csbehere.Utils;
 using MilaLio.Utils;
 using MilaLio.Data;
 using System.Data.Entity;
@@ -30,7 +30,7 @@ namespace MilaLio
         public readonly ILookup<int, computepersonshifts_Result> personshifts;
         public int daycount => (enddateplus1-startdate).Days;
 
-        public PresenceComputer(DraviraDbContext dbctx, DateTime startdate,
+        public PresenceComputer(CsbehereDbContext dbctx, DateTime startdate,
                                 DateTime enddateplus1, int[] personids)
         {
             this.startdate = startdate;

@@ -1,10 +1,8 @@
 using System;
 using System.Windows;
-using Lantavex.Globalization;
 using MilaLio.Modules;
 using JalnoTro;
 using System.Data.Entity;
-using Lantavex.Essentials;
 using MilaLio.Const;
 
 namespace MilaLio.Modules

@@ -6,13 +6,8 @@ using JalnoTro;
 using System.Windows;
 using MilaLio.Const;
 using MilaLio.Utils;
-using Lantavex.EF;
-using Lantavex.Essentials;
 using System.Data.Entity;
 using System.Data;
-using Lantavex.Globalization;
-using Lantavex.NotificationPattern;
-using Lantavex.WPF.Essentials;
 
 namespace MilaLio.Modules
 {

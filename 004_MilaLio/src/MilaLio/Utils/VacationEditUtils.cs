@@ -1,7 +1,5 @@
 using System.Windows.Controls;
-using Lantavex.EF;
 using JalnoTro;
-using Lantavex.Essentials;
 using System.Data.Entity;
 
 namespace MilaLio.Utils

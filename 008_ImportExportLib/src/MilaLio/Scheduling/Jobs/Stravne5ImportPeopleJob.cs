@@ -1,4 +1,3 @@
-using MilaLio.Basic;
 
 
 namespace MilaLio.Scheduling.Jobs

@@ -1,5 +1,3 @@
-using MilaLio.Basic;
-using MilaLio.Loadable;
 
 
 namespace MilaLio.Scheduling.Jobs

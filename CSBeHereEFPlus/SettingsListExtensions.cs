@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace CSBeHereEFPlus
+{
+    public static class SettingsListExtensions
+    {
+        /// <summary>
+        /// Runs a settings list query now; a list that was never saved gives an empty result.
+        /// </summary>
+        public static IEnumerable<T> Immediate_Empty<T>(this IQueryable<T> query)
+        {
+            return query.ToList();
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+
+namespace Lantavex.Base
+{
+    public static class EnumerableExtensions
+    {
+        /// <summary>
+        /// The sequence followed by one more item.
+        /// </summary>
+        public static IEnumerable<T> Concat<T>(this IEnumerable<T> source, T item)
+        {
+            foreach (var i in source)
+                yield return i;
+            yield return item;
+        }
+
+        public static TimeSpan Sum<T>(this IEnumerable<T> source, Func<T, TimeSpan> selector)
+        {
+            var sum = TimeSpan.Zero;
+            foreach (var i in source)
+                sum += selector(i);
+            return sum;
+        }
+
+        public static NullingDictionary<TKey, TValue> ToNullingDictionary<T, TKey, TValue>(this IEnumerable<T> source, Func<T, TKey> keySelector, Func<T, TValue> valueSelector) where TValue : struct
+        {
+            var dict = new NullingDictionary<TKey, TValue>();
+            foreach (var i in source)
+                dict.Add(keySelector(i), valueSelector(i));
+            return dict;
+        }
+
+        public static DefaultingDictionary<TKey, TValue> ToDefaultingDictionary<T, TKey, TValue>(this IEnumerable<T> source, Func<T, TKey> keySelector, Func<T, TValue> valueSelector, TValue defaultValue = default(TValue))
+        {
+            var dict = new DefaultingDictionary<TKey, TValue>(defaultValue);
+            foreach (var i in source)
+                dict.Add(keySelector(i), valueSelector(i));
+            return dict;
+        }
+    }
+}
