@@ -7,7 +7,7 @@ namespace MilaLio.Scheduling
 {
     public abstract class ATypedBase : AJobBase
     {
-        public abstract (Boolean, String) DoJob();
+        public abstract (Boolean success, String message) DoJob();
         /// <summary>
         /// Jobs without parameters ignore the data map.
         /// </summary>
@@ -15,7 +15,7 @@ namespace MilaLio.Scheduling
     }
     public abstract class ATypedBase<T> : AJobBase
     {
-        public abstract (Boolean, String) DoJob(T item1);
+        public abstract (Boolean success, String message) DoJob(T item1);
         
         /// <summary>
         /// The data map key is the parameter name declared on DoJob, so renaming an override's
@@ -32,7 +32,7 @@ namespace MilaLio.Scheduling
     }
     public abstract class ATypedBase<T1, T2> : AJobBase
     {
-        public abstract (Boolean, String) DoJob(T1 item1, T2 item2);
+        public abstract (Boolean success, String message) DoJob(T1 item1, T2 item2);
 
         protected override (Boolean, String) CallJob(IJobExecutionContext context)
         {
@@ -44,7 +44,7 @@ namespace MilaLio.Scheduling
     }
     public abstract class ATypedBase<T1, T2, T3> : AJobBase
     {
-        public abstract (Boolean, String) DoJob(T1 item1, T2 item2, T3 item3);
+        public abstract (Boolean success, String message) DoJob(T1 item1, T2 item2, T3 item3);
 
         protected override (Boolean, String) CallJob(IJobExecutionContext context)
         {
