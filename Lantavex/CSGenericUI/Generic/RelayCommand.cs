@@ -26,5 +26,5 @@ namespace Lantavex.UI.Generic
         public bool CanExecute(object parameter) => canExecute == null || canExecute();
 
         public void Execute(object parameter) => execute();
-
+    }
 }

@@ -28,5 +28,5 @@ namespace Lantavex.UI.Generic
         public bool CanExecute(object parameter) => canExecute == null || canExecute(Cast(parameter));
 
         public void Execute(object parameter) => execute(Cast(parameter));
-
+    }
 }
