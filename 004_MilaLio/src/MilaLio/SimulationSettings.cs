@@ -15,7 +15,10 @@ namespace MilaLio
         {
             NoRestrictions,
             Blackout,
-            InstableConnection
+            InstableConnection,
+            Off = NoRestrictions,
+            Ontime = InstableConnection,
+            Random
         }
 
         [DataMember]
