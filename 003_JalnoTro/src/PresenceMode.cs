@@ -34,7 +34,7 @@ namespace JalnoTro
         Empty = NotDefined,
         Work = Working,
         AT_WORK = Working,
-        Full = Working,
+        Full = NotWorkingExcludedNoReportingStdRounding,
         Outside = 20,
     }
 }
