@@ -4,9 +4,8 @@ using System.Reflection;
 namespace Lantavex.Base
 {
     /// <summary>
-    /// An action that holds its target weakly: once the target object is collected, Invoke does
-    /// nothing. Used for long-lived callbacks (database change notifications) that must not keep
-    /// a closed window or view model alive.
+    /// A callback that does not keep its target alive: once the target is collected, Invoke does
+    /// nothing. A callback without a target (static) is kept as it is.
     /// </summary>
     public class WeakAction
     {
