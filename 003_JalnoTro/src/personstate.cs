@@ -17,12 +17,40 @@ namespace JalnoTro
             set { SetProperty(ref _personid, value, "personid"); }
         }
 
-        public Nullable<int> teamid
+        public string firstname
+        {
+            get { return _firstname; }
+            set { SetProperty(ref _firstname, value, "firstname"); }
+        }
+        public string lastname
+        {
+            get { return _lastname; }
+            set { SetProperty(ref _lastname, value, "lastname"); }
+        }
+        public string nick
+        {
+            get { return _nick; }
+            set { SetProperty(ref _nick, value, "nick"); }
+        }
+        public int teamid
         {
             get { return _teamid; }
             set { SetProperty(ref _teamid, value, "teamid"); }
         }
 
+        public Nullable<int> persongroupid
+        {
+            get { return _persongroupid; }
+            set { SetProperty(ref _persongroupid, value, "persongroupid"); }
+        }
+        /// <summary>
+        /// Time of the passage that set the current state; null when the person has none.
+        /// </summary>
+        public Nullable<DateTime> fromtime
+        {
+            get { return _fromtime; }
+            set { SetProperty(ref _fromtime, value, "fromtime"); }
+        }
         public Nullable<int> toareaid
         {
             get { return _toareaid; }
@@ -78,7 +106,12 @@ namespace JalnoTro
         }
 
         private int _personid;
-        private Nullable<int> _teamid;
+        private string _firstname;
+        private string _lastname;
+        private string _nick;
+        private int _teamid;
+        private Nullable<int> _persongroupid;
+        private Nullable<DateTime> _fromtime;
         private Nullable<int> _toareaid;
         private Nullable<int> _activityid;
         private Nullable<int> _authentdeviceid;
