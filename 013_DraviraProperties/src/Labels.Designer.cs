@@ -1,4 +1,4 @@
-namespace Dravira.Properties {
+namespace Csbehere.Properties {
     /// <summary>
     ///  A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -21,7 +21,7 @@ namespace Dravira.Properties {
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("TelreRen.Labels", typeof(Labels).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Csbehere.Properties.Labels", typeof(Labels).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
