@@ -34,6 +34,21 @@ namespace CSBeHere.Tests.Model
         }
 
         [Fact]
+        public void SqlConnectionStringWrapsTheEmbeddedModel()
+        {
+            Assert.Contains("initial catalog=csbehere", CsbehereDbContext.SqlConnectionString);
+            var saved = CsbehereDbContext.GlobalConnectionString;
+            try
+            {
+                CsbehereDbContext.SqlConnectionString = "data source=127.0.0.1;initial catalog=other";
+                Assert.Equal("data source=127.0.0.1;initial catalog=other", CsbehereDbContext.SqlConnectionString);
+                using (var ctx = new CsbehereDbContext())
+                    Assert.Contains("[dbo].[csbehereglobals]", ctx.csbehereglobals.ToString());
+            }
+            finally { CsbehereDbContext.GlobalConnectionString = saved; }
+        }
+
+        [Fact]
         public void QueryOverNavigationsTranslatesToTheTables()
         {
             using (var ctx = new CsbehereDbContext())
