@@ -34,6 +34,21 @@ namespace CSBeHere.Tests.Model
         }
 
         [Fact]
+        public void MissingTeamFailsOnlyForAnAddedPerson()
+        {
+            using (var ctx = new CsbehereDbContext())
+            {
+                var added = ctx.persons.Add(new person { personid = 1, teamid = 1 });
+                var error = Assert.Single(ctx.Entry(added).GetValidationResult().ValidationErrors);
+                Assert.Equal("team", error.PropertyName);
+                Assert.Contains("Tým", error.ErrorMessage);
+                var modified = ctx.persons.Attach(new person { personid = 2, teamid = 1 });
+                ctx.Entry(modified).State = EntityState.Modified;
+                Assert.True(ctx.Entry(modified).GetValidationResult().IsValid);
+            }
+        }
+
+        [Fact]
         public void SqlConnectionStringWrapsTheEmbeddedModel()
         {
             Assert.Contains("initial catalog=csbehere", CsbehereDbContext.SqlConnectionString);
