@@ -14,6 +14,8 @@ namespace csbehereupd
     {
         private const int LastUpdate = 122;
 
+        public static int TargetDBVersion => LastUpdate;
+
         /// <summary>
         /// Returns null if no row comes back; otherwise true when the login is sysadmin or
         /// dbcreator, either of which permits a restore.
