@@ -2029,6 +2029,7 @@ CREATE PROCEDURE [dbo].[setpresence]
     @changetype smallint, @note nvarchar(max)
 AS
 BEGIN
+    SET XACT_ABORT ON;
     DECLARE @wtcid int, @authid int;
     IF @fromtime IS NULL OR (@totime IS NOT NULL AND @totime <= @fromtime)
     BEGIN
@@ -2059,6 +2060,7 @@ CREATE PROCEDURE [dbo].[editpresence]
     @changetype smallint, @prevauthid int, @innerauths nvarchar(max), @note nvarchar(max)
 AS
 BEGIN
+    SET XACT_ABORT ON;
     DECLARE @wtcid int, @authid int, @oldfrom datetime, @starttime datetime, @oldtoarea int, @oldto datetime;
     IF @prevauthid IS NOT NULL AND NOT EXISTS (SELECT 1 FROM [dbo].[effauthentications] WHERE [authenticationid] = @prevauthid)
     BEGIN
@@ -2097,6 +2099,7 @@ CREATE PROCEDURE [dbo].[deletepresence]
     @deletedbypersonid int, @authenticationid int, @changetype smallint, @wtcid int OUTPUT
 AS
 BEGIN
+    SET XACT_ABORT ON;
     DECLARE @personid int, @t datetime, @area int, @activity int, @nextid int, @nextarea int, @prevarea int;
     SELECT @personid = [personid], @t = [requesttime], @area = [toareaid], @activity = [activityid]
     FROM [dbo].[effauthentications] WHERE [authenticationid] = @authenticationid;
@@ -2127,6 +2130,7 @@ GO
 CREATE PROCEDURE [dbo].[deletelastworktimechange] @personid int, @worktimechangeid int OUTPUT
 AS
 BEGIN
+    SET XACT_ABORT ON;
     DECLARE @presauthid int, @subject int;
     SET @worktimechangeid = NULL;
     SELECT TOP 1 @worktimechangeid = [worktimechangeid], @presauthid = [presauthid], @subject = [personid]
@@ -2151,13 +2155,11 @@ CREATE PROCEDURE [dbo].[authorizepresence]
 AS
 BEGIN
     SET NOCOUNT ON;
-    BEGIN TRANSACTION;
+    SET XACT_ABORT ON;
     IF EXISTS (SELECT 1 FROM [dbo].[worktimechanges] w JOIN @wtcs l ON l.[worktimechangeid] = w.[worktimechangeid] WHERE w.[presauthid] IS NOT NULL)
        OR EXISTS (SELECT 1 FROM [dbo].[vacations] v JOIN @vacations l ON l.[vacationid] = v.[vacationid] WHERE v.[presauthid] IS NOT NULL)
-    BEGIN
-        ROLLBACK TRANSACTION;
         THROW 50004, N'already authorized', 1;
-    END
+    BEGIN TRANSACTION;
     INSERT INTO [dbo].[presenceauthorizations] ([authorizedat], [authorizedby]) VALUES (GETDATE(), @authorizedby);
     SET @presauthid = SCOPE_IDENTITY();
     UPDATE w SET [presauthid] = @presauthid FROM [dbo].[worktimechanges] w JOIN @wtcs l ON l.[worktimechangeid] = w.[worktimechangeid];
@@ -2274,6 +2276,7 @@ GO
 CREATE PROCEDURE [dbo].[mergepeople] @masterid int, @otherid int
 AS
 BEGIN
+    SET XACT_ABORT ON;
     SET NOCOUNT ON;
     IF @masterid IS NULL OR @otherid IS NULL OR @masterid = @otherid OR NOT EXISTS (SELECT 1 FROM [dbo].[persons] WHERE [personid] = @masterid)
     BEGIN
@@ -2346,6 +2349,7 @@ GO
 CREATE PROCEDURE [dbo].[transformclasses] @d [dbo].[t_classtransformdef] READONLY
 AS
 BEGIN
+    SET XACT_ABORT ON;
     SET NOCOUNT ON;
     BEGIN TRANSACTION;
     INSERT INTO [dbo].[persongroups] ([name])
@@ -2370,6 +2374,7 @@ GO
 CREATE PROCEDURE [dbo].[importexternalfreedayblocks]
 AS
 BEGIN
+    SET XACT_ABORT ON;
     SET NOCOUNT ON;
     BEGIN TRANSACTION;
     UPDATE f SET [fromdate] = e.[fromdate], [todate] = e.[todate], [name] = e.[name]
@@ -2389,6 +2394,7 @@ GO
 CREATE PROCEDURE [dbo].[importexternalholidays]
 AS
 BEGIN
+    SET XACT_ABORT ON;
     SET NOCOUNT ON;
     DECLARE @activityid int;
     SELECT TOP 1 @activityid = [holidayimportactivityid] FROM [dbo].[csbehereglobals];
