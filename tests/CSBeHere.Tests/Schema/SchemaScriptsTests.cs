@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Entity.Core.Objects;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Resources;
+using System.Xml.Linq;
 using csbehereupd;
 using JalnoTro;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
@@ -62,43 +61,86 @@ namespace CSBeHere.Tests.Schema
             Assert.False(HashCompare.CompareHashes(HashCompare.GetFileHash(bytes), sha));
         }
 
-        sealed class Routines : TSqlFragmentVisitor
+        // Tables, views and routines of the scripts: their columns (or parameters) and keys.
+        sealed class Objects : TSqlFragmentVisitor
         {
-            public readonly Dictionary<string, List<(string name, bool output)>> Found = new Dictionary<string, List<(string, bool)>>(StringComparer.OrdinalIgnoreCase);
+            public readonly Dictionary<string, string[]> Columns = new Dictionary<string, string[]>();
+            public readonly Dictionary<string, string[]> Keys = new Dictionary<string, string[]>();
+            public readonly Dictionary<string, string[]> Parameters = new Dictionary<string, string[]>();
+
+            static string Name(SelectElement e) => e is SelectScalarExpression s
+                ? s.ColumnName?.Value ?? ((ColumnReferenceExpression)s.Expression).MultiPartIdentifier.Identifiers.Last().Value : "*";
+            static string[] Names(QueryExpression q) => q is QuerySpecification s ? s.SelectElements.Select(Name).ToArray() : new string[0];
+
+            public override void Visit(CreateTableStatement node)
+            {
+                var name = node.SchemaObjectName.BaseIdentifier.Value;
+                Columns[name] = node.Definition.ColumnDefinitions.Select(c => c.ColumnIdentifier.Value).ToArray();
+                Keys[name] = node.Definition.TableConstraints.OfType<UniqueConstraintDefinition>().Where(u => u.IsPrimaryKey)
+                    .SelectMany(u => u.Columns.Select(c => c.Column.MultiPartIdentifier.Identifiers.Last().Value)).ToArray();
+            }
+            public override void Visit(CreateViewStatement node) =>
+                Columns[node.SchemaObjectName.BaseIdentifier.Value] = Names(node.SelectStatement.QueryExpression);
             public override void Visit(CreateProcedureStatement node) =>
-                Found[node.ProcedureReference.Name.BaseIdentifier.Value] = node.Parameters.Select(p => (p.VariableName.Value.TrimStart('@'), p.Modifier == Microsoft.SqlServer.TransactSql.ScriptDom.ParameterModifier.Output)).ToList();
-            public override void Visit(CreateFunctionStatement node) =>
-                Found[node.Name.BaseIdentifier.Value] = node.Parameters.Select(p => (p.VariableName.Value.TrimStart('@'), false)).ToList();
+                Parameters[node.ProcedureReference.Name.BaseIdentifier.Value] = node.Parameters
+                    .Select(p => p.VariableName.Value + (p.Modifier == Microsoft.SqlServer.TransactSql.ScriptDom.ParameterModifier.Output ? " out" : "")).ToArray();
+            public override void Visit(CreateFunctionStatement node)
+            {
+                Parameters[node.Name.BaseIdentifier.Value] = node.Parameters.Select(p => p.VariableName.Value).ToArray();
+                Columns[node.Name.BaseIdentifier.Value] = node.ReturnType is SelectFunctionReturnType s ? Names(s.SelectStatement.QueryExpression)
+                    : node.ReturnType is TableValuedFunctionReturnType t ? t.DeclareTableVariableBody.Definition.ColumnDefinitions.Select(c => c.ColumnIdentifier.Value).ToArray()
+                    : new string[0];
+            }
         }
 
-        static Routines ScriptRoutines()
+        static Objects ScriptObjects()
         {
-            var routines = new Routines();
+            var objects = new Objects();
             foreach (var (_, sql) in Scripts())
-                Parse(sql, out _).Accept(routines);
-            return routines;
+                Parse(sql, out _).Accept(objects);
+            return objects;
         }
 
-        static bool IsImportParameter(Type t) =>
-            t == typeof(ObjectParameter) || t == typeof(string) || t == typeof(byte[]) || Nullable.GetUnderlyingType(t) != null;
+        static XElement Ssdl()
+        {
+            using (var s = typeof(CsbehereDbContext).Assembly.GetManifestResourceStream("CsbehereDataModel.ssdl"))
+                return XElement.Load(s);
+        }
+
+        static string[] Attr(IEnumerable<XElement> elements, string attribute) => elements.Select(e => (string)e.Attribute(attribute)).ToArray();
 
         [Fact]
-        public void EveryFunctionImportExistsWithItsParameters()
+        public void EveryEntitySetOfTheSsdlIsATableOrViewWithItsColumnsAndKey()
         {
-            var found = ScriptRoutines().Found;
-            var imports = typeof(CsbehereDbContext).GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
-                .Where(m => m.IsVirtual && !m.IsFinal && m.GetBaseDefinition().DeclaringType == typeof(CsbehereDbContext)
-                            && (m.ReturnType == typeof(int) || m.ReturnType.IsGenericType && m.ReturnType.GetGenericTypeDefinition() == typeof(IQueryable<>))
-                            && m.GetParameters().All(p => IsImportParameter(p.ParameterType)))
-                .ToList();
-            Assert.True(imports.Count >= 44, "function imports found: " + imports.Count);
-            foreach (var m in imports)
+            var ssdl = Ssdl();
+            var ns = ssdl.Name.Namespace;
+            var objects = ScriptObjects();
+            foreach (var set in ssdl.Descendants(ns + "EntitySet"))
             {
-                Assert.True(found.ContainsKey(m.Name), "missing in the scripts: " + m.Name);
-                var expected = m.GetParameters().Select(p => (p.Name, p.ParameterType == typeof(ObjectParameter))).ToList();
+                var table = (string)set.Attribute("Table");
+                var type = ssdl.Elements(ns + "EntityType").Single(t => (string)t.Attribute("Name") == ((string)set.Attribute("EntityType")).Split('.').Last());
+                Assert.True(objects.Columns.ContainsKey(table), "missing table or view " + table);
+                Assert.Equal(Attr(type.Elements(ns + "Property"), "Name").OrderBy(n => n), objects.Columns[table].OrderBy(n => n));
+                if (objects.Keys.ContainsKey(table))
+                    Assert.Equal(Attr(type.Element(ns + "Key").Elements(ns + "PropertyRef"), "Name"), objects.Keys[table]);
+            }
+        }
+
+        [Fact]
+        public void EveryFunctionOfTheSsdlExistsWithItsParametersAndResultColumns()
+        {
+            var ssdl = Ssdl();
+            var ns = ssdl.Name.Namespace;
+            var objects = ScriptObjects();
+            foreach (var f in ssdl.Elements(ns + "Function"))
+            {
+                var name = (string)f.Attribute("Name");
+                Assert.True(objects.Parameters.ContainsKey(name), "missing routine " + name);
+                var expected = f.Elements(ns + "Parameter").Select(p => "@" + (string)p.Attribute("Name") + ((string)p.Attribute("Mode") == "In" ? "" : " out"));
                 // authorizepresence also takes the two table-valued lists its raw SQL caller passes.
-                var actual = found[m.Name].Where(p => p.name != "wtcs" && p.name != "vacations").ToList();
-                Assert.Equal(expected, actual);
+                Assert.Equal(expected, objects.Parameters[name].Where(p => p != "@wtcs" && p != "@vacations"));
+                var missing = Attr(f.Descendants(ns + "Property"), "Name").Except(objects.Columns.TryGetValue(name, out var c) ? c : new string[0]);
+                Assert.True(!missing.Any(), name + " lacks result columns " + string.Join(", ", missing));
             }
         }
 
@@ -112,9 +154,9 @@ namespace CSBeHere.Tests.Schema
         [InlineData("transformclasses", 1)]
         public void RoutinesCalledThroughRawSqlExist(string name, int parameterCount)
         {
-            var found = ScriptRoutines().Found;
-            Assert.True(found.ContainsKey(name), name);
-            Assert.Equal(parameterCount, found[name].Count);
+            var parameters = ScriptObjects().Parameters;
+            Assert.True(parameters.ContainsKey(name), name);
+            Assert.Equal(parameterCount, parameters[name].Length);
         }
     }
 }

@@ -10,22 +10,21 @@ GO
 CREATE TABLE [dbo].[authentdevices] (
     [authentdeviceid] int IDENTITY(1,1) NOT NULL,
     [devicegroupid] int NOT NULL,
-    [name] nvarchar(255) NULL,
-    [address] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
+    [address] nvarchar(max) NULL,
     [fromareaid] int NULL,
     [toareaid] int NULL,
     [terminalid] int NULL,
-    [keystringdata1] nvarchar(255) NULL,
-    [keystringdata2] nvarchar(255) NULL,
-    [keybinarydata1] varbinary(64) NULL,
-    [keybinarydata2] varbinary(64) NULL,
+    [keystringdata1] nvarchar(max) NULL,
+    [keystringdata2] nvarchar(max) NULL,
+    [keybinarydata1] varbinary(max) NULL,
+    [keybinarydata2] varbinary(max) NULL,
     [devicetechid] smallint NOT NULL,
     [activitymode] smallint NOT NULL,
     [controllerid] int NULL,
     CONSTRAINT [PK_authentdevices] PRIMARY KEY CLUSTERED ([authentdeviceid])
 );
 GO
-
 CREATE TABLE [dbo].[manualworktimes] (
     [manworktimeid] int IDENTITY(1,1) NOT NULL,
     [personid] int NOT NULL,
@@ -38,19 +37,17 @@ CREATE TABLE [dbo].[manualworktimes] (
     CONSTRAINT [PK_manualworktimes] PRIMARY KEY CLUSTERED ([manworktimeid])
 );
 GO
-
-CREATE TABLE [dbo].[rolemoduleaccesses] (
+CREATE TABLE [dbo].[rolemoduleaccess] (
     [roleid] int NOT NULL,
-    [modulename] nvarchar(100) NOT NULL,
+    [modulename] nvarchar(128) NOT NULL,
     [accesslevel] smallint NOT NULL,
     [subitemaccesstype] smallint NOT NULL,
-    CONSTRAINT [PK_rolemoduleaccesses] PRIMARY KEY CLUSTERED ([roleid], [modulename])
+    CONSTRAINT [PK_rolemoduleaccess] PRIMARY KEY CLUSTERED ([roleid], [modulename])
 );
 GO
-
 CREATE TABLE [dbo].[roles] (
     [roleid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [everybody] bit NOT NULL CONSTRAINT [DF_roles_everybody] DEFAULT (0),
     [accesscontroltype] smallint NOT NULL,
     [terminaladministration] bit NOT NULL CONSTRAINT [DF_roles_terminaladministration] DEFAULT (0),
@@ -65,44 +62,40 @@ CREATE TABLE [dbo].[roles] (
     CONSTRAINT [PK_roles] PRIMARY KEY CLUSTERED ([roleid])
 );
 GO
-
 CREATE TABLE [dbo].[terminals] (
     [terminalid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
-    [address] nvarchar(255) NULL,
-    [administrationpin] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
+    [address] nvarchar(max) NULL,
+    [administrationpin] nvarchar(max) NULL,
     [openpopupbackgroundcolor] int NOT NULL,
     [openpopupfontcolor] int NOT NULL,
-    [shortcut] nvarchar(255) NULL,
-    [fontfamily] nvarchar(255) NULL,
-    [externalid] nvarchar(255) NULL,
+    [shortcut] nvarchar(max) NULL,
+    [fontfamily] nvarchar(max) NULL,
+    [externalid] nvarchar(max) NULL,
     [backgroundcolor] int NOT NULL,
     CONSTRAINT [PK_terminals] PRIMARY KEY CLUSTERED ([terminalid])
 );
 GO
-
 CREATE TABLE [dbo].[zones] (
     [zoneid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     CONSTRAINT [PK_zones] PRIMARY KEY CLUSTERED ([zoneid])
 );
 GO
-
 CREATE TABLE [dbo].[personkeys] (
     [personkeyid] int IDENTITY(1,1) NOT NULL,
     [personid] int NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [keytechid] smallint NOT NULL,
     [persondutyid] int NULL,
-    [wiegand26code] varbinary(64) NULL,
-    [fullemcode] varbinary(64) NULL,
-    [fullmifarecode] varbinary(64) NULL,
-    [viscode] varbinary(64) NULL,
+    [wiegand26code] varbinary(max) NULL,
+    [fullemcode] varbinary(max) NULL,
+    [fullmifarecode] varbinary(max) NULL,
+    [viscode] varbinary(max) NULL,
     [keytype] smallint NOT NULL,
     CONSTRAINT [PK_personkeys] PRIMARY KEY CLUSTERED ([personkeyid])
 );
 GO
-
 CREATE TABLE [dbo].[serviceevents] (
     [serviceeventid] int IDENTITY(1,1) NOT NULL,
     [eventtype] smallint NOT NULL,
@@ -111,7 +104,6 @@ CREATE TABLE [dbo].[serviceevents] (
     CONSTRAINT [PK_serviceevents] PRIMARY KEY CLUSTERED ([serviceeventid])
 );
 GO
-
 CREATE TABLE [dbo].[roleroles] (
     [masterroleid] int NOT NULL,
     [relationtype] int NOT NULL,
@@ -119,7 +111,6 @@ CREATE TABLE [dbo].[roleroles] (
     CONSTRAINT [PK_roleroles] PRIMARY KEY CLUSTERED ([masterroleid], [relationtype], [relatedroleid])
 );
 GO
-
 CREATE TABLE [dbo].[relatedpersons] (
     [masterpersonid] int NOT NULL,
     [relationtype] int NOT NULL,
@@ -127,15 +118,13 @@ CREATE TABLE [dbo].[relatedpersons] (
     CONSTRAINT [PK_relatedpersons] PRIMARY KEY CLUSTERED ([masterpersonid], [relationtype], [relatedpersonid])
 );
 GO
-
 CREATE TABLE [dbo].[advancedschedules] (
     [advancedscheduleid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [startweekdate] datetime NOT NULL,
     CONSTRAINT [PK_advancedschedules] PRIMARY KEY CLUSTERED ([advancedscheduleid])
 );
 GO
-
 CREATE TABLE [dbo].[advancedscheduleweeks] (
     [advancedscheduleid] int NOT NULL,
     [weekorder] smallint NOT NULL,
@@ -143,10 +132,7 @@ CREATE TABLE [dbo].[advancedscheduleweeks] (
     CONSTRAINT [PK_advancedscheduleweeks] PRIMARY KEY CLUSTERED ([advancedscheduleid], [weekorder])
 );
 GO
-
 CREATE TABLE [dbo].[shifts] (
-    [fromtime] time NULL,
-    [totime] time NULL,
     [shiftid] int IDENTITY(1,1) NOT NULL,
     [weekday] smallint NOT NULL,
     [minfromtime] time NOT NULL,
@@ -159,28 +145,25 @@ CREATE TABLE [dbo].[shifts] (
     CONSTRAINT [PK_shifts] PRIMARY KEY CLUSTERED ([shiftid])
 );
 GO
-
 CREATE TABLE [dbo].[teams] (
     [teamid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [worktimeroundingid] int NOT NULL,
     [teamshiftmodelid] smallint NOT NULL,
     [weekscheduleid] int NULL,
     [advancedscheduleid] int NULL,
     [requiresgroup] bit NOT NULL CONSTRAINT [DF_teams_requiresgroup] DEFAULT (0),
-    [externalid] nvarchar(255) NULL,
+    [externalid] nvarchar(max) NULL,
     [showindashboard] bit NOT NULL CONSTRAINT [DF_teams_showindashboard] DEFAULT (0),
     CONSTRAINT [PK_teams] PRIMARY KEY CLUSTERED ([teamid])
 );
 GO
-
 CREATE TABLE [dbo].[personmodulefavourites] (
     [personid] int NOT NULL,
-    [modulename] nvarchar(100) NOT NULL,
+    [modulename] nvarchar(128) NOT NULL,
     CONSTRAINT [PK_personmodulefavourites] PRIMARY KEY CLUSTERED ([personid], [modulename])
 );
 GO
-
 CREATE TABLE [dbo].[roleareas] (
     [roleid] int NOT NULL,
     [areaid] int NOT NULL,
@@ -191,10 +174,9 @@ CREATE TABLE [dbo].[roleareas] (
     CONSTRAINT [PK_roleareas] PRIMARY KEY CLUSTERED ([roleid], [areaid])
 );
 GO
-
 CREATE TABLE [dbo].[activities] (
     [activityid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [inside] bit NOT NULL CONSTRAINT [DF_activities_inside] DEFAULT (0),
     [outside] bit NOT NULL CONSTRAINT [DF_activities_outside] DEFAULT (0),
     [presencemode] smallint NOT NULL,
@@ -213,19 +195,17 @@ CREATE TABLE [dbo].[activities] (
     CONSTRAINT [PK_activities] PRIMARY KEY CLUSTERED ([activityid])
 );
 GO
-
 CREATE TABLE [dbo].[areas] (
     [areaid] int IDENTITY(1,1) NOT NULL,
     [zoneid] int NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [color] int NOT NULL,
     CONSTRAINT [PK_areas] PRIMARY KEY CLUSTERED ([areaid])
 );
 GO
-
 CREATE TABLE [dbo].[worktimeroundings] (
     [worktimeroundingid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [extratime_enter] time NOT NULL,
     [extratime_leave] time NOT NULL,
     [roundingunit_enter] smallint NOT NULL,
@@ -238,7 +218,6 @@ CREATE TABLE [dbo].[worktimeroundings] (
     CONSTRAINT [PK_worktimeroundings] PRIMARY KEY CLUSTERED ([worktimeroundingid])
 );
 GO
-
 CREATE TABLE [dbo].[vacations] (
     [vacationid] int IDENTITY(1,1) NOT NULL,
     [datefrom] datetime NOT NULL,
@@ -253,57 +232,43 @@ CREATE TABLE [dbo].[vacations] (
     [lastchangedby] int NULL,
     [lastchangedatat] datetime NULL,
     [note] nvarchar(max) NULL,
-    [externalid] nvarchar(255) NULL,
+    [externalid] nvarchar(max) NULL,
     [presauthid] int NULL,
     CONSTRAINT [PK_vacations] PRIMARY KEY CLUSTERED ([vacationid])
 );
 GO
-
 CREATE TABLE [dbo].[weekschedules] (
     [weekscheduleid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [shiftscreatedfrom] datetime NULL,
     [shiftscreatedto] datetime NULL,
     CONSTRAINT [PK_weekschedules] PRIMARY KEY CLUSTERED ([weekscheduleid])
 );
 GO
-
 CREATE TABLE [dbo].[persons] (
     [personid] int IDENTITY(1,1) NOT NULL,
-    [nick] nvarchar(255) NULL,
-    [passwordsalt] nvarchar(255) NULL,
+    [nick] nvarchar(max) NULL,
+    [passwordsalt] nvarchar(max) NULL,
     [passwordhash] varbinary(max) NULL,
-    [firstname] nvarchar(255) NULL,
-    [lastname] nvarchar(255) NULL,
+    [firstname] nvarchar(max) NULL,
+    [lastname] nvarchar(max) NULL,
     [teamid] int NOT NULL,
     [worktimeroundingid] int NULL,
     [notifications_fromvisible] bit NOT NULL CONSTRAINT [DF_persons_notifications_fromvisible] DEFAULT (0),
     [notifications_fromunknown] bit NOT NULL CONSTRAINT [DF_persons_notifications_fromunknown] DEFAULT (0),
     [persongroupid] int NULL,
-    [personalnr] nvarchar(255) NULL,
+    [personalnr] nvarchar(max) NULL,
     [greeting] nvarchar(max) NULL,
-    [mainexternalnr] nvarchar(255) NULL,
+    [mainexternalnr] nvarchar(max) NULL,
     [deactivatedon] datetime NULL,
     [mobileappdooropentime] smallint NOT NULL,
     [notifications_fromselected] bit NOT NULL CONSTRAINT [DF_persons_notifications_fromselected] DEFAULT (0),
-    [logintoken] nvarchar(255) NULL,
+    [logintoken] nvarchar(max) NULL,
     [logintokenvalidto] datetime NULL,
     [appdooropenmode] smallint NOT NULL,
     CONSTRAINT [PK_persons] PRIMARY KEY CLUSTERED ([personid])
 );
 GO
-
-CREATE TABLE [dbo].[personstates] (
-    [personid] int NOT NULL,
-    [teamid] int NULL,
-    [toareaid] int NULL,
-    [activityid] int NULL,
-    [authentdeviceid] int NULL,
-    [terminalbuttonid] int NULL,
-    CONSTRAINT [PK_personstates] PRIMARY KEY CLUSTERED ([personid])
-);
-GO
-
 CREATE TABLE [dbo].[persondutyschedules] (
     [persondutyid] int NOT NULL,
     [fromdate] datetime NOT NULL,
@@ -312,23 +277,21 @@ CREATE TABLE [dbo].[persondutyschedules] (
     CONSTRAINT [PK_persondutyschedules] PRIMARY KEY CLUSTERED ([persondutyid], [fromdate])
 );
 GO
-
 CREATE TABLE [dbo].[holidays] (
     [holidayid] int IDENTITY(1,1) NOT NULL,
     [dt] datetime NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [timefrom] decimal(18,4) NOT NULL,
     [timeto] decimal(18,4) NOT NULL,
     [activityid] int NOT NULL,
-    [externalid] nvarchar(255) NULL,
+    [externalid] nvarchar(max) NULL,
     CONSTRAINT [PK_holidays] PRIMARY KEY CLUSTERED ([holidayid])
 );
 GO
-
 CREATE TABLE [dbo].[personduties] (
     [persondutyid] int IDENTITY(1,1) NOT NULL,
     [personid] int NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [weekhours] decimal(18,4) NOT NULL,
     [dayhours] decimal(18,4) NULL,
     [hourlywage] decimal(18,4) NULL,
@@ -341,7 +304,6 @@ CREATE TABLE [dbo].[personduties] (
     CONSTRAINT [PK_personduties] PRIMARY KEY CLUSTERED ([persondutyid])
 );
 GO
-
 CREATE TABLE [dbo].[authentications] (
     [authenticationid] int IDENTITY(1,1) NOT NULL,
     [personkeyid] int NULL,
@@ -366,7 +328,6 @@ CREATE TABLE [dbo].[authentications] (
     CONSTRAINT [PK_authentications] PRIMARY KEY CLUSTERED ([authenticationid])
 );
 GO
-
 CREATE TABLE [dbo].[worktimechanges] (
     [worktimechangeid] int IDENTITY(1,1) NOT NULL,
     [madeby] int NULL,
@@ -382,7 +343,6 @@ CREATE TABLE [dbo].[worktimechanges] (
     CONSTRAINT [PK_worktimechanges] PRIMARY KEY CLUSTERED ([worktimechangeid])
 );
 GO
-
 CREATE TABLE [dbo].[activityxforms] (
     [activityxformid] int IDENTITY(1,1) NOT NULL,
     [worktimeroundingid] int NOT NULL,
@@ -393,46 +353,42 @@ CREATE TABLE [dbo].[activityxforms] (
     CONSTRAINT [PK_activityxforms] PRIMARY KEY CLUSTERED ([activityxformid])
 );
 GO
-
 CREATE TABLE [dbo].[persongridsorts] (
     [personid] int NOT NULL,
-    [gridid] nvarchar(100) NOT NULL,
+    [gridid] nvarchar(128) NOT NULL,
     [sortorderdef] nvarchar(max) NULL,
     CONSTRAINT [PK_persongridsorts] PRIMARY KEY CLUSTERED ([personid], [gridid])
 );
 GO
-
 CREATE TABLE [dbo].[persongroups] (
     [persongroupid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     CONSTRAINT [PK_persongroups] PRIMARY KEY CLUSTERED ([persongroupid])
 );
 GO
-
 CREATE TABLE [dbo].[personmails] (
     [personmailid] int IDENTITY(1,1) NOT NULL,
     [personid] int NOT NULL,
-    [mail] nvarchar(255) NULL,
+    [mail] nvarchar(max) NULL,
     [rechargingtill] datetime NULL,
+    [RechargeTime] time NOT NULL,
     [notifyshiftbegin] bit NOT NULL CONSTRAINT [DF_personmails_notifyshiftbegin] DEFAULT (0),
     [notifyblockpresencetoauthorize] bit NOT NULL CONSTRAINT [DF_personmails_notifyblockpresencetoauthorize] DEFAULT (0),
     CONSTRAINT [PK_personmails] PRIMARY KEY CLUSTERED ([personmailid])
 );
 GO
-
 CREATE TABLE [dbo].[smtpsettings] (
-    [id] int IDENTITY(1,1) NOT NULL,
-    [host] nvarchar(255) NULL,
+    [id] int NOT NULL,
+    [host] nvarchar(max) NULL,
     [port] int NOT NULL,
-    [username] nvarchar(255) NULL,
+    [username] nvarchar(max) NULL,
     [password] varbinary(max) NULL,
     [usessl] bit NOT NULL CONSTRAINT [DF_smtpsettings_usessl] DEFAULT (0),
-    [senderemail] nvarchar(255) NULL,
-    [sendername] nvarchar(255) NULL,
+    [senderemail] nvarchar(max) NULL,
+    [sendername] nvarchar(max) NULL,
     CONSTRAINT [PK_smtpsettings] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[personmaillog_shiftbegin] (
     [logid] int IDENTITY(1,1) NOT NULL,
     [personmailid] int NOT NULL,
@@ -443,7 +399,6 @@ CREATE TABLE [dbo].[personmaillog_shiftbegin] (
     CONSTRAINT [PK_personmaillog_shiftbegin] PRIMARY KEY CLUSTERED ([logid])
 );
 GO
-
 CREATE TABLE [dbo].[personmaillogs] (
     [personmaillogid] int IDENTITY(1,1) NOT NULL,
     [personmailid] int NOT NULL,
@@ -453,43 +408,38 @@ CREATE TABLE [dbo].[personmaillogs] (
     CONSTRAINT [PK_personmaillogs] PRIMARY KEY CLUSTERED ([personmaillogid])
 );
 GO
-
 CREATE TABLE [dbo].[innerexceptionlogs] (
     [exceptionlogid] int NOT NULL,
-    [innerexceptionlogid] int NOT NULL,
+    [innerexceptionlogid] int IDENTITY(1,1) NOT NULL,
     [msg] nvarchar(max) NULL,
     [exceptionlog] nvarchar(max) NULL,
     CONSTRAINT [PK_innerexceptionlogs] PRIMARY KEY CLUSTERED ([exceptionlogid], [innerexceptionlogid])
 );
 GO
-
 CREATE TABLE [dbo].[rolecontrolaccesses] (
     [roleid] int NOT NULL,
-    [modulename] nvarchar(100) NOT NULL,
-    [controlname] nvarchar(100) NOT NULL,
+    [modulename] nvarchar(128) NOT NULL,
+    [controlname] nvarchar(128) NOT NULL,
     [accesstype] smallint NOT NULL,
     CONSTRAINT [PK_rolecontrolaccesses] PRIMARY KEY CLUSTERED ([roleid], [modulename], [controlname])
 );
 GO
-
 CREATE TABLE [dbo].[freeblockcats] (
     [freeblockcatid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     CONSTRAINT [PK_freeblockcats] PRIMARY KEY CLUSTERED ([freeblockcatid])
 );
 GO
-
 CREATE TABLE [dbo].[freedayblocks] (
     [freedayblockid] int IDENTITY(1,1) NOT NULL,
     [freeblockcatid] int NOT NULL,
     [fromdate] datetime NOT NULL,
     [todate] datetime NOT NULL,
-    [name] nvarchar(255) NULL,
-    [externalid] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
+    [externalid] nvarchar(max) NULL,
     CONSTRAINT [PK_freedayblocks] PRIMARY KEY CLUSTERED ([freedayblockid])
 );
 GO
-
 CREATE TABLE [dbo].[roledevices] (
     [roleid] int NOT NULL,
     [authentdeviceid] int NOT NULL,
@@ -500,9 +450,8 @@ CREATE TABLE [dbo].[roledevices] (
     CONSTRAINT [PK_roledevices] PRIMARY KEY CLUSTERED ([roleid], [authentdeviceid])
 );
 GO
-
 CREATE TABLE [dbo].[rolenoareas] (
-    [roleid] int IDENTITY(1,1) NOT NULL,
+    [roleid] int NOT NULL,
     [accesstype] smallint NOT NULL,
     [weekscheduleid] int NULL,
     [advancedscheduleid] int NULL,
@@ -510,7 +459,6 @@ CREATE TABLE [dbo].[rolenoareas] (
     CONSTRAINT [PK_rolenoareas] PRIMARY KEY CLUSTERED ([roleid])
 );
 GO
-
 CREATE TABLE [dbo].[authentdevactivities] (
     [authentdeviceid] int NOT NULL,
     [priority] smallint NOT NULL,
@@ -518,7 +466,6 @@ CREATE TABLE [dbo].[authentdevactivities] (
     CONSTRAINT [PK_authentdevactivities] PRIMARY KEY CLUSTERED ([authentdeviceid], [priority])
 );
 GO
-
 CREATE TABLE [dbo].[devgroupactivities] (
     [devicegroupid] int NOT NULL,
     [priority] smallint NOT NULL,
@@ -526,35 +473,32 @@ CREATE TABLE [dbo].[devgroupactivities] (
     CONSTRAINT [PK_devgroupactivities] PRIMARY KEY CLUSTERED ([devicegroupid], [priority])
 );
 GO
-
 CREATE TABLE [dbo].[exceptionlogs] (
     [id] int IDENTITY(1,1) NOT NULL,
     [exdatetime] datetime NOT NULL,
     [msg] nvarchar(max) NULL,
     [exceptionlog1] nvarchar(max) NULL,
-    [computername] nvarchar(255) NULL,
+    [computername] nvarchar(max) NULL,
     [networkdeployed] bit NULL,
-    [assemblyversion] nvarchar(255) NULL,
-    [fileversion] nvarchar(255) NULL,
-    [productversion] nvarchar(255) NULL,
+    [assemblyversion] nvarchar(max) NULL,
+    [fileversion] nvarchar(max) NULL,
+    [productversion] nvarchar(max) NULL,
     CONSTRAINT [PK_exceptionlogs] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[persongridoptions] (
     [personid] int NOT NULL,
-    [gridid] nvarchar(255) NULL,
+    [gridid] nvarchar(max) NULL,
     [persongridoptionid] int IDENTITY(1,1) NOT NULL,
     CONSTRAINT [PK_persongridoptions] PRIMARY KEY CLUSTERED ([persongridoptionid])
 );
 GO
-
 CREATE TABLE [dbo].[controllers] (
     [controllerid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
-    [serialnr] varbinary(64) NULL,
+    [name] nvarchar(max) NULL,
+    [serialnr] varbinary(max) NULL,
     [reportnotresponding] bit NOT NULL CONSTRAINT [DF_controllers_reportnotresponding] DEFAULT (0),
-    [externalid] nvarchar(255) NULL,
+    [externalid] nvarchar(max) NULL,
     [signalsdirty] bit NOT NULL CONSTRAINT [DF_controllers_signalsdirty] DEFAULT (0),
     [reportmissingsdemail] nvarchar(max) NULL,
     [notifyifoffline] bit NOT NULL CONSTRAINT [DF_controllers_notifyifoffline] DEFAULT (0),
@@ -562,7 +506,6 @@ CREATE TABLE [dbo].[controllers] (
     CONSTRAINT [PK_controllers] PRIMARY KEY CLUSTERED ([controllerid])
 );
 GO
-
 CREATE TABLE [dbo].[controllerwakeups] (
     [cwakeupid] int IDENTITY(1,1) NOT NULL,
     [controllerid] int NOT NULL,
@@ -570,13 +513,11 @@ CREATE TABLE [dbo].[controllerwakeups] (
     CONSTRAINT [PK_controllerwakeups] PRIMARY KEY CLUSTERED ([cwakeupid])
 );
 GO
-
 CREATE TABLE [dbo].[addins] (
-    [name] nvarchar(100) NOT NULL,
+    [name] nvarchar(128) NOT NULL,
     CONSTRAINT [PK_addins] PRIMARY KEY CLUSTERED ([name])
 );
 GO
-
 CREATE TABLE [dbo].[corruptedchipreadings] (
     [corruptedchipreadingid] int IDENTITY(1,1) NOT NULL,
     [writetime] datetime NOT NULL,
@@ -588,17 +529,15 @@ CREATE TABLE [dbo].[corruptedchipreadings] (
     CONSTRAINT [PK_corruptedchipreadings] PRIMARY KEY CLUSTERED ([corruptedchipreadingid])
 );
 GO
-
 CREATE TABLE [dbo].[discardedhwmessages] (
     [discardedhwmessageidint] int IDENTITY(1,1) NOT NULL,
-    [sourceip] varbinary(64) NULL,
+    [sourceip] varbinary(max) NULL,
     [receivetime] datetime NOT NULL,
     [data] varbinary(max) NULL,
     [reason] tinyint NOT NULL,
     CONSTRAINT [PK_discardedhwmessages] PRIMARY KEY CLUSTERED ([discardedhwmessageidint])
 );
 GO
-
 CREATE TABLE [dbo].[rolecontrollers] (
     [roleid] int NOT NULL,
     [controllerid] int NOT NULL,
@@ -606,7 +545,6 @@ CREATE TABLE [dbo].[rolecontrollers] (
     CONSTRAINT [PK_rolecontrollers] PRIMARY KEY CLUSTERED ([roleid], [controllerid])
 );
 GO
-
 CREATE TABLE [dbo].[personcontrollerfavourites] (
     [personid] int NOT NULL,
     [controllerid] int NOT NULL,
@@ -614,7 +552,6 @@ CREATE TABLE [dbo].[personcontrollerfavourites] (
     CONSTRAINT [PK_personcontrollerfavourites] PRIMARY KEY CLUSTERED ([personid], [controllerid])
 );
 GO
-
 CREATE TABLE [dbo].[authenticationexports] (
     [authenticationexportid] int IDENTITY(1,1) NOT NULL,
     [personid] int NULL,
@@ -622,14 +559,12 @@ CREATE TABLE [dbo].[authenticationexports] (
     CONSTRAINT [PK_authenticationexports] PRIMARY KEY CLUSTERED ([authenticationexportid])
 );
 GO
-
 CREATE TABLE [dbo].[persongroupaliases] (
-    [alias] nvarchar(100) NOT NULL,
+    [alias] nvarchar(128) NOT NULL,
     [persongroupid] int NOT NULL,
     CONSTRAINT [PK_persongroupaliases] PRIMARY KEY CLUSTERED ([alias])
 );
 GO
-
 CREATE TABLE [dbo].[controllerdoorstates] (
     [controllerdoorstateid] int IDENTITY(1,1) NOT NULL,
     [controllerid] int NOT NULL,
@@ -640,14 +575,12 @@ CREATE TABLE [dbo].[controllerdoorstates] (
     CONSTRAINT [PK_controllerdoorstates] PRIMARY KEY CLUSTERED ([controllerdoorstateid])
 );
 GO
-
 CREATE TABLE [dbo].[devicegroups] (
     [devicegroupid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     CONSTRAINT [PK_devicegroups] PRIMARY KEY CLUSTERED ([devicegroupid])
 );
 GO
-
 CREATE TABLE [dbo].[controllerlogs] (
     [controllerlogid] int IDENTITY(1,1) NOT NULL,
     [controllerid] int NOT NULL,
@@ -657,14 +590,12 @@ CREATE TABLE [dbo].[controllerlogs] (
     CONSTRAINT [PK_controllerlogs] PRIMARY KEY CLUSTERED ([controllerlogid])
 );
 GO
-
 CREATE TABLE [dbo].[personalternatenrs] (
-    [alternatenr] nvarchar(100) NOT NULL,
+    [alternatenr] nvarchar(128) NOT NULL,
     [personid] int NOT NULL,
     CONSTRAINT [PK_personalternatenrs] PRIMARY KEY CLUSTERED ([alternatenr])
 );
 GO
-
 CREATE TABLE [dbo].[executioninfoes] (
     [executioninfoid] int IDENTITY(1,1) NOT NULL,
     [scheduledjobid] int NOT NULL,
@@ -678,15 +609,13 @@ CREATE TABLE [dbo].[executioninfoes] (
     CONSTRAINT [PK_executioninfoes] PRIMARY KEY CLUSTERED ([executioninfoid])
 );
 GO
-
 CREATE TABLE [dbo].[scheduledjobs] (
     [scheduledjobid] int IDENTITY(1,1) NOT NULL,
-    [friendlyname] nvarchar(255) NULL,
+    [friendlyname] nvarchar(max) NULL,
     [notifyiffailed] bit NOT NULL CONSTRAINT [DF_scheduledjobs_notifyiffailed] DEFAULT (0),
     CONSTRAINT [PK_scheduledjobs] PRIMARY KEY CLUSTERED ([scheduledjobid])
 );
 GO
-
 CREATE TABLE [dbo].[discardedsdentries] (
     [discardedsdentryid] int IDENTITY(1,1) NOT NULL,
     [controllerid] int NOT NULL,
@@ -697,24 +626,21 @@ CREATE TABLE [dbo].[discardedsdentries] (
     CONSTRAINT [PK_discardedsdentries] PRIMARY KEY CLUSTERED ([discardedsdentryid])
 );
 GO
-
 CREATE TABLE [dbo].[persongridwidths] (
     [persongridoptionid] int NOT NULL,
-    [columnid] nvarchar(100) NOT NULL,
+    [columnid] nvarchar(128) NOT NULL,
     [displayindex] int NOT NULL,
     [width] int NOT NULL,
     CONSTRAINT [PK_persongridwidths] PRIMARY KEY CLUSTERED ([persongridoptionid], [columnid])
 );
 GO
-
 CREATE TABLE [dbo].[computersettings] (
-    [computername] nvarchar(100) NOT NULL,
+    [computername] nvarchar(128) NOT NULL,
     [chipreadermode] smallint NOT NULL,
-    [chipreaderport] nvarchar(255) NULL,
+    [chipreaderport] nvarchar(max) NULL,
     CONSTRAINT [PK_computersettings] PRIMARY KEY CLUSTERED ([computername])
 );
 GO
-
 CREATE TABLE [dbo].[personkeyassignmenthistories] (
     [pkahid] int IDENTITY(1,1) NOT NULL,
     [personkeyid] int NOT NULL,
@@ -723,80 +649,70 @@ CREATE TABLE [dbo].[personkeyassignmenthistories] (
     CONSTRAINT [PK_personkeyassignmenthistories] PRIMARY KEY CLUSTERED ([pkahid])
 );
 GO
-
 CREATE TABLE [dbo].[thirdpartyaccesses] (
-    [id] int IDENTITY(1,1) NOT NULL,
-    [username] nvarchar(255) NULL,
-    [passwordsalt] nvarchar(255) NULL,
+    [id] int NOT NULL,
+    [username] nvarchar(max) NULL,
+    [passwordsalt] nvarchar(max) NULL,
     [passwordhash] varbinary(max) NULL,
     CONSTRAINT [PK_thirdpartyaccesses] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[globalbits] (
-    [globalbitid] nvarchar(100) NOT NULL,
+    [globalbitid] nvarchar(128) NOT NULL,
     [bitvalue] bit NOT NULL CONSTRAINT [DF_globalbits_bitvalue] DEFAULT (0),
     CONSTRAINT [PK_globalbits] PRIMARY KEY CLUSTERED ([globalbitid])
 );
 GO
-
 CREATE TABLE [dbo].[globalteams] (
-    [globalteamid] nvarchar(100) NOT NULL,
+    [globalteamid] nvarchar(128) NOT NULL,
     [teamid] int NOT NULL,
     CONSTRAINT [PK_globalteams] PRIMARY KEY CLUSTERED ([globalteamid])
 );
 GO
-
 CREATE TABLE [dbo].[globalstrings] (
-    [globalstringid] nvarchar(100) NOT NULL,
-    [stringvalue] nvarchar(255) NULL,
+    [globalstringid] nvarchar(128) NOT NULL,
+    [stringvalue] nvarchar(max) NULL,
     CONSTRAINT [PK_globalstrings] PRIMARY KEY CLUSTERED ([globalstringid])
 );
 GO
-
 CREATE TABLE [dbo].[globalints] (
-    [globalintid] nvarchar(100) NOT NULL,
+    [globalintid] nvarchar(128) NOT NULL,
     [intvalue] int NOT NULL,
     CONSTRAINT [PK_globalints] PRIMARY KEY CLUSTERED ([globalintid])
 );
 GO
-
 CREATE TABLE [dbo].[globalpersongroups] (
-    [globalpersongroupid] nvarchar(100) NOT NULL,
+    [globalpersongroupid] nvarchar(128) NOT NULL,
     [persongroupid] int NOT NULL,
     CONSTRAINT [PK_globalpersongroups] PRIMARY KEY CLUSTERED ([globalpersongroupid])
 );
 GO
-
 CREATE TABLE [dbo].[teamaliases] (
-    [teamalias1] nvarchar(100) NOT NULL,
+    [teamalias1] nvarchar(128) NOT NULL,
     [teamid] int NOT NULL,
     CONSTRAINT [PK_teamaliases] PRIMARY KEY CLUSTERED ([teamalias1])
 );
 GO
-
 CREATE TABLE [dbo].[personcheckboxes] (
     [personid] int NOT NULL,
-    [checkboxname] nvarchar(100) NOT NULL,
+    [checkboxname] nvarchar(128) NOT NULL,
     [checked] bit NOT NULL CONSTRAINT [DF_personcheckboxes_checked] DEFAULT (0),
     CONSTRAINT [PK_personcheckboxes] PRIMARY KEY CLUSTERED ([personid], [checkboxname])
 );
 GO
-
 CREATE TABLE [dbo].[personints] (
     [personid] int NOT NULL,
-    [intname] nvarchar(100) NOT NULL,
+    [intname] nvarchar(128) NOT NULL,
     [intvalue] int NOT NULL,
     CONSTRAINT [PK_personints] PRIMARY KEY CLUSTERED ([personid], [intname])
 );
 GO
-
 CREATE TABLE [dbo].[terminal_buttons] (
     [terminalbuttonid] int IDENTITY(1,1) NOT NULL,
     [terminalid] int NOT NULL,
     [place] smallint NOT NULL,
     [ordernr] smallint NOT NULL,
-    [caption] nvarchar(255) NULL,
+    [caption] nvarchar(max) NULL,
     [highlightbegin] time NULL,
     [highlightend] time NULL,
     [areaid] int NULL,
@@ -808,7 +724,6 @@ CREATE TABLE [dbo].[terminal_buttons] (
     CONSTRAINT [PK_terminal_buttons] PRIMARY KEY CLUSTERED ([terminalbuttonid])
 );
 GO
-
 CREATE TABLE [dbo].[terminalbuttonactivities] (
     [terminalbuttonid] int NOT NULL,
     [ordernr] smallint NOT NULL,
@@ -816,15 +731,13 @@ CREATE TABLE [dbo].[terminalbuttonactivities] (
     CONSTRAINT [PK_terminalbuttonactivities] PRIMARY KEY CLUSTERED ([terminalbuttonid], [ordernr])
 );
 GO
-
 CREATE TABLE [dbo].[personsettingssets] (
     [pssetnr] int IDENTITY(1,1) NOT NULL,
     [personid] int NOT NULL,
-    [pssetname] nvarchar(255) NULL,
+    [pssetname] nvarchar(max) NULL,
     CONSTRAINT [PK_personsettingssets] PRIMARY KEY CLUSTERED ([pssetnr])
 );
 GO
-
 CREATE TABLE [dbo].[personsettingsareas] (
     [id] int IDENTITY(1,1) NOT NULL,
     [pssetnr] int NOT NULL,
@@ -832,7 +745,6 @@ CREATE TABLE [dbo].[personsettingsareas] (
     CONSTRAINT [PK_personsettingsareas] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[personsettingscontrollers] (
     [id] int IDENTITY(1,1) NOT NULL,
     [pssetnr] int NOT NULL,
@@ -840,7 +752,6 @@ CREATE TABLE [dbo].[personsettingscontrollers] (
     CONSTRAINT [PK_personsettingscontrollers] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[personsettingspersongroups] (
     [id] int IDENTITY(1,1) NOT NULL,
     [pssetnr] int NOT NULL,
@@ -848,7 +759,6 @@ CREATE TABLE [dbo].[personsettingspersongroups] (
     CONSTRAINT [PK_personsettingspersongroups] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[personsettingspersons] (
     [id] int IDENTITY(1,1) NOT NULL,
     [pssetnr] int NOT NULL,
@@ -856,7 +766,6 @@ CREATE TABLE [dbo].[personsettingspersons] (
     CONSTRAINT [PK_personsettingspersons] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[personsettingsteams] (
     [id] int IDENTITY(1,1) NOT NULL,
     [pssetnr] int NOT NULL,
@@ -864,7 +773,6 @@ CREATE TABLE [dbo].[personsettingsteams] (
     CONSTRAINT [PK_personsettingsteams] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[personsettingszones] (
     [id] int IDENTITY(1,1) NOT NULL,
     [pssetnr] int NOT NULL,
@@ -872,7 +780,6 @@ CREATE TABLE [dbo].[personsettingszones] (
     CONSTRAINT [PK_personsettingszones] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[personsettingsterminals] (
     [id] int IDENTITY(1,1) NOT NULL,
     [pssetnr] int NOT NULL,
@@ -880,7 +787,6 @@ CREATE TABLE [dbo].[personsettingsterminals] (
     CONSTRAINT [PK_personsettingsterminals] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[personsettingsauthentdevices] (
     [id] int IDENTITY(1,1) NOT NULL,
     [pssetnr] int NOT NULL,
@@ -888,53 +794,47 @@ CREATE TABLE [dbo].[personsettingsauthentdevices] (
     CONSTRAINT [PK_personsettingsauthentdevices] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[districts] (
     [districtid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
-    [externalid] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
+    [externalid] nvarchar(max) NULL,
     CONSTRAINT [PK_districts] PRIMARY KEY CLUSTERED ([districtid])
 );
 GO
-
 CREATE TABLE [dbo].[freedayimportmappings] (
     [freedayimportmappingid] int IDENTITY(1,1) NOT NULL,
-    [freedaytype] nvarchar(255) NULL,
+    [freedaytype] nvarchar(max) NULL,
     [freeblockcatid] int NOT NULL,
     CONSTRAINT [PK_freedayimportmappings] PRIMARY KEY CLUSTERED ([freedayimportmappingid])
 );
 GO
-
 CREATE TABLE [dbo].[freedayimportmappings_district] (
     [freedayimportmapping_districtid] int IDENTITY(1,1) NOT NULL,
-    [freedaytype] nvarchar(255) NULL,
+    [freedaytype] nvarchar(max) NULL,
     [districtid] int NOT NULL,
     [freeblockcatid] int NOT NULL,
     CONSTRAINT [PK_freedayimportmappings_district] PRIMARY KEY CLUSTERED ([freedayimportmapping_districtid])
 );
 GO
-
 CREATE TABLE [dbo].[externalfreedayblocks] (
-    [id] nvarchar(100) NOT NULL,
+    [id] nvarchar(128) NOT NULL,
     [freeblockcatid] int NOT NULL,
     [fromdate] datetime NOT NULL,
     [todate] datetime NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     CONSTRAINT [PK_externalfreedayblocks] PRIMARY KEY CLUSTERED ([id], [freeblockcatid])
 );
 GO
-
 CREATE TABLE [dbo].[externalholidays] (
-    [id] nvarchar(100) NOT NULL,
+    [id] nvarchar(128) NOT NULL,
     [dt] datetime NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     CONSTRAINT [PK_externalholidays] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[persondutytemplates] (
     [persondutytemplateid] int IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [weekhours] decimal(18,4) NOT NULL,
     [dayhours] decimal(18,4) NULL,
     [hourlywage] decimal(18,4) NULL,
@@ -948,17 +848,15 @@ CREATE TABLE [dbo].[persondutytemplates] (
     CONSTRAINT [PK_persondutytemplates] PRIMARY KEY CLUSTERED ([persondutytemplateid])
 );
 GO
-
 CREATE TABLE [dbo].[globalemails] (
     [globalemailid] int IDENTITY(1,1) NOT NULL,
-    [email] nvarchar(255) NULL,
+    [email] nvarchar(max) NULL,
     [notifyofflinecontrollers] bit NOT NULL CONSTRAINT [DF_globalemails_notifyofflinecontrollers] DEFAULT (0),
     [notifyservicenotrunning] bit NOT NULL CONSTRAINT [DF_globalemails_notifyservicenotrunning] DEFAULT (0),
     [notifyfailedjobs] bit NOT NULL CONSTRAINT [DF_globalemails_notifyfailedjobs] DEFAULT (0),
     CONSTRAINT [PK_globalemails] PRIMARY KEY CLUSTERED ([globalemailid])
 );
 GO
-
 CREATE TABLE [dbo].[persondutymonthworksums] (
     [persondutyid] int NOT NULL,
     [month] datetime NOT NULL,
@@ -968,9 +866,8 @@ CREATE TABLE [dbo].[persondutymonthworksums] (
     CONSTRAINT [PK_persondutymonthworksums] PRIMARY KEY CLUSTERED ([persondutyid], [month])
 );
 GO
-
 CREATE TABLE [dbo].[wiegandbuttons] (
-    [wiegandid] int IDENTITY(1,1) NOT NULL,
+    [wiegandid] int NOT NULL,
     [setactivity] bit NOT NULL CONSTRAINT [DF_wiegandbuttons_setactivity] DEFAULT (0),
     [activityid] int NULL,
     [setarea] bit NOT NULL CONSTRAINT [DF_wiegandbuttons_setarea] DEFAULT (0),
@@ -978,7 +875,6 @@ CREATE TABLE [dbo].[wiegandbuttons] (
     CONSTRAINT [PK_wiegandbuttons] PRIMARY KEY CLUSTERED ([wiegandid])
 );
 GO
-
 CREATE TABLE [dbo].[terminalbuttonprevactivities] (
     [terminalbuttonid] int NOT NULL,
     [ordernr] smallint NOT NULL,
@@ -986,10 +882,9 @@ CREATE TABLE [dbo].[terminalbuttonprevactivities] (
     CONSTRAINT [PK_terminalbuttonprevactivities] PRIMARY KEY CLUSTERED ([terminalbuttonid], [ordernr])
 );
 GO
-
 CREATE TABLE [dbo].[relocationrules] (
     [relocationruleid] smallint IDENTITY(1,1) NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     [priority] smallint NOT NULL,
     [sourceareamode] smallint NOT NULL,
     [sourceactivitymode] smallint NOT NULL,
@@ -1001,7 +896,6 @@ CREATE TABLE [dbo].[relocationrules] (
     CONSTRAINT [PK_relocationrules] PRIMARY KEY CLUSTERED ([relocationruleid])
 );
 GO
-
 CREATE TABLE [dbo].[roleterminalbuttons] (
     [roleid] int NOT NULL,
     [terminalbuttonid] int NOT NULL,
@@ -1012,14 +906,12 @@ CREATE TABLE [dbo].[roleterminalbuttons] (
     CONSTRAINT [PK_roleterminalbuttons] PRIMARY KEY CLUSTERED ([roleid], [terminalbuttonid])
 );
 GO
-
 CREATE TABLE [dbo].[activitycategories] (
     [actcatid] smallint NOT NULL,
-    [name] nvarchar(255) NULL,
+    [name] nvarchar(max) NULL,
     CONSTRAINT [PK_activitycategories] PRIMARY KEY CLUSTERED ([actcatid])
 );
 GO
-
 CREATE TABLE [dbo].[personstdactivities] (
     [personid] int NOT NULL,
     [actcatid] smallint NOT NULL,
@@ -1027,7 +919,6 @@ CREATE TABLE [dbo].[personstdactivities] (
     CONSTRAINT [PK_personstdactivities] PRIMARY KEY CLUSTERED ([personid], [actcatid])
 );
 GO
-
 CREATE TABLE [dbo].[dooropenings] (
     [dooropeningid] int IDENTITY(1,1) NOT NULL,
     [personkeyid] int NULL,
@@ -1043,7 +934,6 @@ CREATE TABLE [dbo].[dooropenings] (
     CONSTRAINT [PK_dooropenings] PRIMARY KEY CLUSTERED ([dooropeningid])
 );
 GO
-
 CREATE TABLE [dbo].[presenceauthorizations] (
     [presauthid] int IDENTITY(1,1) NOT NULL,
     [authorizedat] datetime NOT NULL,
@@ -1051,7 +941,6 @@ CREATE TABLE [dbo].[presenceauthorizations] (
     CONSTRAINT [PK_presenceauthorizations] PRIMARY KEY CLUSTERED ([presauthid])
 );
 GO
-
 CREATE TABLE [dbo].[personswdevices] (
     [personid] int NOT NULL,
     [authentdeviceid] int NOT NULL,
@@ -1059,7 +948,6 @@ CREATE TABLE [dbo].[personswdevices] (
     CONSTRAINT [PK_personswdevices] PRIMARY KEY CLUSTERED ([personid], [authentdeviceid])
 );
 GO
-
 CREATE TABLE [dbo].[signals] (
     [signalid] int IDENTITY(1,1) NOT NULL,
     [personkeyid] int NULL,
@@ -1073,7 +961,6 @@ CREATE TABLE [dbo].[signals] (
     CONSTRAINT [PK_signals] PRIMARY KEY CLUSTERED ([signalid])
 );
 GO
-
 CREATE TABLE [dbo].[personmaillog_blockpresence] (
     [logid] int IDENTITY(1,1) NOT NULL,
     [personmailid] int NOT NULL,
@@ -1083,53 +970,290 @@ CREATE TABLE [dbo].[personmaillog_blockpresence] (
     CONSTRAINT [PK_personmaillog_blockpresence] PRIMARY KEY CLUSTERED ([logid])
 );
 GO
-
-CREATE TABLE [dbo].[vacationnotifications] (
+CREATE TABLE [dbo].[vacationnotification] (
     [vacationid] int NOT NULL,
     [notificationstate] smallint NOT NULL,
     [mailstart] datetime NULL,
     [mailend] datetime NULL,
     [applicationnotification] datetime NULL,
-    CONSTRAINT [PK_vacationnotifications] PRIMARY KEY CLUSTERED ([vacationid])
+    CONSTRAINT [PK_vacationnotification] PRIMARY KEY CLUSTERED ([vacationid])
 );
 GO
-
 CREATE TABLE [dbo].[udpdata_received] (
     [id] bigint IDENTITY(1,1) NOT NULL,
     [dt] datetime NOT NULL,
-    [ip] varbinary(64) NULL,
+    [ip] varbinary(max) NULL,
     [port] int NOT NULL,
     [data] varbinary(max) NULL,
     CONSTRAINT [PK_udpdata_received] PRIMARY KEY CLUSTERED ([id])
 );
 GO
-
 CREATE TABLE [dbo].[udpdata_sent] (
     [id] bigint IDENTITY(1,1) NOT NULL,
     [dt] datetime NOT NULL,
-    [ip] varbinary(64) NULL,
+    [ip] varbinary(max) NULL,
     [port] int NOT NULL,
     [data] varbinary(max) NULL,
     CONSTRAINT [PK_udpdata_sent] PRIMARY KEY CLUSTERED ([id])
 );
 GO
--- </generated tables>
-------------------------------------------------------------------------------------------
--- Join tables of the many-to-many associations
-------------------------------------------------------------------------------------------
-CREATE TABLE [dbo].[personroles] ([personid] int NOT NULL, [roleid] int NOT NULL, CONSTRAINT [PK_personroles] PRIMARY KEY ([personid], [roleid]));
-CREATE TABLE [dbo].[teamroles] ([teamid] int NOT NULL, [roleid] int NOT NULL, CONSTRAINT [PK_teamroles] PRIMARY KEY ([teamid], [roleid]));
-CREATE TABLE [dbo].[persongrouproles] ([persongroupid] int NOT NULL, [roleid] int NOT NULL, CONSTRAINT [PK_persongrouproles] PRIMARY KEY ([persongroupid], [roleid]));
-CREATE TABLE [dbo].[roleactivities] ([roleid] int NOT NULL, [activityid] int NOT NULL, CONSTRAINT [PK_roleactivities] PRIMARY KEY ([roleid], [activityid]));
-CREATE TABLE [dbo].[personactivities] ([personid] int NOT NULL, [activityid] int NOT NULL, CONSTRAINT [PK_personactivities] PRIMARY KEY ([personid], [activityid]));
-CREATE TABLE [dbo].[teamactivities] ([teamid] int NOT NULL, [activityid] int NOT NULL, CONSTRAINT [PK_teamactivities] PRIMARY KEY ([teamid], [activityid]));
-CREATE TABLE [dbo].[rolearearoles] ([roleid] int NOT NULL, [areaid] int NOT NULL, [masterroleid] int NOT NULL, CONSTRAINT [PK_rolearearoles] PRIMARY KEY ([roleid], [areaid], [masterroleid]));
-CREATE TABLE [dbo].[relocationruleactivities] ([relocationruleid] smallint NOT NULL, [activityid] int NOT NULL, CONSTRAINT [PK_relocationruleactivities] PRIMARY KEY ([relocationruleid], [activityid]));
-CREATE TABLE [dbo].[relocationruleareas] ([relocationruleid] smallint NOT NULL, [areaid] int NOT NULL, CONSTRAINT [PK_relocationruleareas] PRIMARY KEY ([relocationruleid], [areaid]));
-CREATE TABLE [dbo].[relocationruleteams] ([relocationruleid] smallint NOT NULL, [teamid] int NOT NULL, CONSTRAINT [PK_relocationruleteams] PRIMARY KEY ([relocationruleid], [teamid]));
-CREATE TABLE [dbo].[weekschedulefreeblockcats] ([weekscheduleid] int NOT NULL, [freeblockcatid] int NOT NULL, CONSTRAINT [PK_weekschedulefreeblockcats] PRIMARY KEY ([weekscheduleid], [freeblockcatid]));
-CREATE TABLE [dbo].[personmailauthentdevices] ([personmailid] int NOT NULL, [authentdeviceid] int NOT NULL, CONSTRAINT [PK_personmailauthentdevices] PRIMARY KEY ([personmailid], [authentdeviceid]));
+CREATE TABLE [dbo].[personactivities] (
+    [personid] int NOT NULL,
+    [activityid] int NOT NULL,
+    CONSTRAINT [PK_personactivities] PRIMARY KEY CLUSTERED ([personid], [activityid])
+);
 GO
+CREATE TABLE [dbo].[relocationruleactivities] (
+    [relocationruleid] smallint NOT NULL,
+    [activityid] int NOT NULL,
+    CONSTRAINT [PK_relocationruleactivities] PRIMARY KEY CLUSTERED ([relocationruleid], [activityid])
+);
+GO
+CREATE TABLE [dbo].[roleactivities] (
+    [roleid] int NOT NULL,
+    [activityid] int NOT NULL,
+    CONSTRAINT [PK_roleactivities] PRIMARY KEY CLUSTERED ([roleid], [activityid])
+);
+GO
+CREATE TABLE [dbo].[teamactivities] (
+    [teamid] int NOT NULL,
+    [activityid] int NOT NULL,
+    CONSTRAINT [PK_teamactivities] PRIMARY KEY CLUSTERED ([teamid], [activityid])
+);
+GO
+CREATE TABLE [dbo].[relocationruleareas] (
+    [relocationruleid] smallint NOT NULL,
+    [areaid] int NOT NULL,
+    CONSTRAINT [PK_relocationruleareas] PRIMARY KEY CLUSTERED ([relocationruleid], [areaid])
+);
+GO
+CREATE TABLE [dbo].[personmailauthentdevices] (
+    [personmailid] int NOT NULL,
+    [authentdeviceid] int NOT NULL,
+    CONSTRAINT [PK_personmailauthentdevices] PRIMARY KEY CLUSTERED ([personmailid], [authentdeviceid])
+);
+GO
+CREATE TABLE [dbo].[weekschedulefreeblockcats] (
+    [weekscheduleid] int NOT NULL,
+    [freeblockcatid] int NOT NULL,
+    CONSTRAINT [PK_weekschedulefreeblockcats] PRIMARY KEY CLUSTERED ([weekscheduleid], [freeblockcatid])
+);
+GO
+CREATE TABLE [dbo].[personroles] (
+    [personid] int NOT NULL,
+    [roleid] int NOT NULL,
+    CONSTRAINT [PK_personroles] PRIMARY KEY CLUSTERED ([personid], [roleid])
+);
+GO
+CREATE TABLE [dbo].[persongrouproles] (
+    [persongroupid] int NOT NULL,
+    [roleid] int NOT NULL,
+    CONSTRAINT [PK_persongrouproles] PRIMARY KEY CLUSTERED ([persongroupid], [roleid])
+);
+GO
+CREATE TABLE [dbo].[relocationruleteams] (
+    [relocationruleid] smallint NOT NULL,
+    [teamid] int NOT NULL,
+    CONSTRAINT [PK_relocationruleteams] PRIMARY KEY CLUSTERED ([relocationruleid], [teamid])
+);
+GO
+CREATE TABLE [dbo].[rolearearoles] (
+    [roleid] int NOT NULL,
+    [areaid] int NOT NULL,
+    [masterroleid] int NOT NULL,
+    CONSTRAINT [PK_rolearearoles] PRIMARY KEY CLUSTERED ([roleid], [areaid], [masterroleid])
+);
+GO
+CREATE TABLE [dbo].[teamroles] (
+    [teamid] int NOT NULL,
+    [roleid] int NOT NULL,
+    CONSTRAINT [PK_teamroles] PRIMARY KEY CLUSTERED ([teamid], [roleid])
+);
+GO
+ALTER TABLE [dbo].[activities] ADD CONSTRAINT [FK_activity_activitycategory] FOREIGN KEY ([actcatid]) REFERENCES [dbo].[activitycategories] ([actcatid]);
+ALTER TABLE [dbo].[activityxforms] ADD CONSTRAINT [FK_activityxform_fromactivity] FOREIGN KEY ([fromactivityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[activityxforms] ADD CONSTRAINT [FK_activityxform_toactivity] FOREIGN KEY ([toactivityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[authentdevactivities] ADD CONSTRAINT [FK_authentdevactivity_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[authentications] ADD CONSTRAINT [FK_authentication_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[csbehereglobals] ADD CONSTRAINT [FK_csbehereglobal_activity] FOREIGN KEY ([holidayimportactivityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[devgroupactivities] ADD CONSTRAINT [FK_devgroupactivity_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[holidays] ADD CONSTRAINT [FK_holiday_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[manualworktimes] ADD CONSTRAINT [FK_manualworktime_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[personactivities] ADD CONSTRAINT [FK_personactivities_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personactivities] ADD CONSTRAINT [FK_personactivities_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[personstdactivities] ADD CONSTRAINT [FK_personstdactivity_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[relocationrules] ADD CONSTRAINT [FK_relocationrule_activity] FOREIGN KEY ([targetactivityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[relocationruleactivities] ADD CONSTRAINT [FK_relocationruleactivities_relocationrule] FOREIGN KEY ([relocationruleid]) REFERENCES [dbo].[relocationrules] ([relocationruleid]);
+ALTER TABLE [dbo].[relocationruleactivities] ADD CONSTRAINT [FK_relocationruleactivities_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[roleactivities] ADD CONSTRAINT [FK_roleactivities_role] FOREIGN KEY ([roleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[roleactivities] ADD CONSTRAINT [FK_roleactivities_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[teamactivities] ADD CONSTRAINT [FK_teamactivities_team] FOREIGN KEY ([teamid]) REFERENCES [dbo].[teams] ([teamid]);
+ALTER TABLE [dbo].[teamactivities] ADD CONSTRAINT [FK_teamactivities_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[terminalbuttonactivities] ADD CONSTRAINT [FK_terminalbuttonactivity_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[terminalbuttonprevactivities] ADD CONSTRAINT [FK_terminalbuttonprevactivity_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[vacations] ADD CONSTRAINT [FK_vacation_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[wiegandbuttons] ADD CONSTRAINT [FK_wiegandbutton_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[worktimechanges] ADD CONSTRAINT [FK_worktimechange_activity] FOREIGN KEY ([activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[worktimeroundings] ADD CONSTRAINT [FK_worktimerounding_activity] FOREIGN KEY ([createpause_activityid]) REFERENCES [dbo].[activities] ([activityid]);
+ALTER TABLE [dbo].[personstdactivities] ADD CONSTRAINT [FK_personstdactivity_activitycategory] FOREIGN KEY ([actcatid]) REFERENCES [dbo].[activitycategories] ([actcatid]);
+ALTER TABLE [dbo].[activityxforms] ADD CONSTRAINT [FK_activityxform_weekschedule] FOREIGN KEY ([weekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[activityxforms] ADD CONSTRAINT [FK_activityxform_worktimerounding] FOREIGN KEY ([worktimeroundingid]) REFERENCES [dbo].[worktimeroundings] ([worktimeroundingid]);
+ALTER TABLE [dbo].[advancedscheduleweeks] ADD CONSTRAINT [FK_advancedscheduleweek_advancedschedule] FOREIGN KEY ([advancedscheduleid]) REFERENCES [dbo].[advancedschedules] ([advancedscheduleid]);
+ALTER TABLE [dbo].[persondutyschedules] ADD CONSTRAINT [FK_persondutyschedule_advancedschedule] FOREIGN KEY ([advancedscheduleid]) REFERENCES [dbo].[advancedschedules] ([advancedscheduleid]);
+ALTER TABLE [dbo].[persondutytemplates] ADD CONSTRAINT [FK_persondutytemplate_advancedschedule] FOREIGN KEY ([advancedscheduleid]) REFERENCES [dbo].[advancedschedules] ([advancedscheduleid]);
+ALTER TABLE [dbo].[roleareas] ADD CONSTRAINT [FK_rolearea_advancedschedule] FOREIGN KEY ([advancedscheduleid]) REFERENCES [dbo].[advancedschedules] ([advancedscheduleid]);
+ALTER TABLE [dbo].[roledevices] ADD CONSTRAINT [FK_roledevice_advancedschedule] FOREIGN KEY ([advancedscheduleid]) REFERENCES [dbo].[advancedschedules] ([advancedscheduleid]);
+ALTER TABLE [dbo].[rolenoareas] ADD CONSTRAINT [FK_rolenoarea_advancedschedule] FOREIGN KEY ([advancedscheduleid]) REFERENCES [dbo].[advancedschedules] ([advancedscheduleid]);
+ALTER TABLE [dbo].[roleterminalbuttons] ADD CONSTRAINT [FK_roleterminalbutton_advancedschedule] FOREIGN KEY ([advancedscheduleid]) REFERENCES [dbo].[advancedschedules] ([advancedscheduleid]);
+ALTER TABLE [dbo].[teams] ADD CONSTRAINT [FK_team_advancedschedule] FOREIGN KEY ([advancedscheduleid]) REFERENCES [dbo].[advancedschedules] ([advancedscheduleid]);
+ALTER TABLE [dbo].[advancedscheduleweeks] ADD CONSTRAINT [FK_advancedscheduleweek_weekschedule] FOREIGN KEY ([weekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[authentdevices] ADD CONSTRAINT [FK_authentdevice_fromarea] FOREIGN KEY ([fromareaid]) REFERENCES [dbo].[areas] ([areaid]);
+ALTER TABLE [dbo].[authentdevices] ADD CONSTRAINT [FK_authentdevice_toarea] FOREIGN KEY ([toareaid]) REFERENCES [dbo].[areas] ([areaid]);
+ALTER TABLE [dbo].[authentications] ADD CONSTRAINT [FK_authentication_area] FOREIGN KEY ([toareaid]) REFERENCES [dbo].[areas] ([areaid]);
+ALTER TABLE [dbo].[personsettingsareas] ADD CONSTRAINT [FK_personsettingsarea_area] FOREIGN KEY ([areaid]) REFERENCES [dbo].[areas] ([areaid]);
+ALTER TABLE [dbo].[relocationrules] ADD CONSTRAINT [FK_relocationrule_area] FOREIGN KEY ([targetareaid]) REFERENCES [dbo].[areas] ([areaid]);
+ALTER TABLE [dbo].[relocationruleareas] ADD CONSTRAINT [FK_relocationruleareas_relocationrule] FOREIGN KEY ([relocationruleid]) REFERENCES [dbo].[relocationrules] ([relocationruleid]);
+ALTER TABLE [dbo].[relocationruleareas] ADD CONSTRAINT [FK_relocationruleareas_area] FOREIGN KEY ([areaid]) REFERENCES [dbo].[areas] ([areaid]);
+ALTER TABLE [dbo].[roleareas] ADD CONSTRAINT [FK_rolearea_area] FOREIGN KEY ([areaid]) REFERENCES [dbo].[areas] ([areaid]);
+ALTER TABLE [dbo].[terminal_buttons] ADD CONSTRAINT [FK_terminal_buttons_area] FOREIGN KEY ([areaid]) REFERENCES [dbo].[areas] ([areaid]);
+ALTER TABLE [dbo].[wiegandbuttons] ADD CONSTRAINT [FK_wiegandbutton_area] FOREIGN KEY ([areaid]) REFERENCES [dbo].[areas] ([areaid]);
+ALTER TABLE [dbo].[worktimechanges] ADD CONSTRAINT [FK_worktimechange_area] FOREIGN KEY ([areaid]) REFERENCES [dbo].[areas] ([areaid]);
+ALTER TABLE [dbo].[areas] ADD CONSTRAINT [FK_area_zone] FOREIGN KEY ([zoneid]) REFERENCES [dbo].[zones] ([zoneid]);
+ALTER TABLE [dbo].[authentdevactivities] ADD CONSTRAINT [FK_authentdevactivity_authentdevice] FOREIGN KEY ([authentdeviceid]) REFERENCES [dbo].[authentdevices] ([authentdeviceid]);
+ALTER TABLE [dbo].[authentications] ADD CONSTRAINT [FK_authentication_authentdevice] FOREIGN KEY ([authentdeviceid]) REFERENCES [dbo].[authentdevices] ([authentdeviceid]);
+ALTER TABLE [dbo].[authentdevices] ADD CONSTRAINT [FK_authentdevice_controller] FOREIGN KEY ([controllerid]) REFERENCES [dbo].[controllers] ([controllerid]);
+ALTER TABLE [dbo].[corruptedchipreadings] ADD CONSTRAINT [FK_corruptedchipreading_authentdevice] FOREIGN KEY ([authentdeviceid]) REFERENCES [dbo].[authentdevices] ([authentdeviceid]);
+ALTER TABLE [dbo].[authentdevices] ADD CONSTRAINT [FK_authentdevice_devicegroup] FOREIGN KEY ([devicegroupid]) REFERENCES [dbo].[devicegroups] ([devicegroupid]);
+ALTER TABLE [dbo].[dooropenings] ADD CONSTRAINT [FK_dooropening_authentdevice] FOREIGN KEY ([authentdeviceid]) REFERENCES [dbo].[authentdevices] ([authentdeviceid]);
+ALTER TABLE [dbo].[personmailauthentdevices] ADD CONSTRAINT [FK_personmailauthentdevices_personmail] FOREIGN KEY ([personmailid]) REFERENCES [dbo].[personmails] ([personmailid]);
+ALTER TABLE [dbo].[personmailauthentdevices] ADD CONSTRAINT [FK_personmailauthentdevices_authentdevice] FOREIGN KEY ([authentdeviceid]) REFERENCES [dbo].[authentdevices] ([authentdeviceid]);
+ALTER TABLE [dbo].[personsettingsauthentdevices] ADD CONSTRAINT [FK_personsettingsauthentdevice_authentdevice] FOREIGN KEY ([authentdeviceid]) REFERENCES [dbo].[authentdevices] ([authentdeviceid]);
+ALTER TABLE [dbo].[personswdevices] ADD CONSTRAINT [FK_personswdevice_authentdevice] FOREIGN KEY ([authentdeviceid]) REFERENCES [dbo].[authentdevices] ([authentdeviceid]);
+ALTER TABLE [dbo].[roledevices] ADD CONSTRAINT [FK_roledevice_authentdevice] FOREIGN KEY ([authentdeviceid]) REFERENCES [dbo].[authentdevices] ([authentdeviceid]);
+ALTER TABLE [dbo].[signals] ADD CONSTRAINT [FK_signal_authentdevice] FOREIGN KEY ([authentdeviceid]) REFERENCES [dbo].[authentdevices] ([authentdeviceid]);
+ALTER TABLE [dbo].[authentdevices] ADD CONSTRAINT [FK_authentdevice_terminal] FOREIGN KEY ([terminalid]) REFERENCES [dbo].[terminals] ([terminalid]);
+ALTER TABLE [dbo].[authentications] ADD CONSTRAINT [FK_authentication_authenticationexport] FOREIGN KEY ([authenticationexportid]) REFERENCES [dbo].[authenticationexports] ([authenticationexportid]);
+ALTER TABLE [dbo].[authentications] ADD CONSTRAINT [FK_authentication_createdwtc] FOREIGN KEY ([createdwtcid]) REFERENCES [dbo].[worktimechanges] ([worktimechangeid]);
+ALTER TABLE [dbo].[authentications] ADD CONSTRAINT [FK_authentication_deletedwtc] FOREIGN KEY ([deletedwtcid]) REFERENCES [dbo].[worktimechanges] ([worktimechangeid]);
+ALTER TABLE [dbo].[authentications] ADD CONSTRAINT [FK_authentication_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[authentications] ADD CONSTRAINT [FK_authentication_personduty] FOREIGN KEY ([persondutyid]) REFERENCES [dbo].[personduties] ([persondutyid]);
+ALTER TABLE [dbo].[authentications] ADD CONSTRAINT [FK_authentication_personkey] FOREIGN KEY ([personkeyid]) REFERENCES [dbo].[personkeys] ([personkeyid]);
+ALTER TABLE [dbo].[authentications] ADD CONSTRAINT [FK_authentication_relocationrule] FOREIGN KEY ([relocationruleid]) REFERENCES [dbo].[relocationrules] ([relocationruleid]);
+ALTER TABLE [dbo].[authentications] ADD CONSTRAINT [FK_authentication_terminal_buttons] FOREIGN KEY ([terminalbuttonid]) REFERENCES [dbo].[terminal_buttons] ([terminalbuttonid]);
+ALTER TABLE [dbo].[authenticationexports] ADD CONSTRAINT [FK_authenticationexport_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[controllerdoorstates] ADD CONSTRAINT [FK_controllerdoorstate_controller] FOREIGN KEY ([controllerid]) REFERENCES [dbo].[controllers] ([controllerid]);
+ALTER TABLE [dbo].[controllerlogs] ADD CONSTRAINT [FK_controllerlog_controller] FOREIGN KEY ([controllerid]) REFERENCES [dbo].[controllers] ([controllerid]);
+ALTER TABLE [dbo].[controllerwakeups] ADD CONSTRAINT [FK_controllerwakeup_controller] FOREIGN KEY ([controllerid]) REFERENCES [dbo].[controllers] ([controllerid]);
+ALTER TABLE [dbo].[discardedsdentries] ADD CONSTRAINT [FK_discardedsdentry_controller] FOREIGN KEY ([controllerid]) REFERENCES [dbo].[controllers] ([controllerid]);
+ALTER TABLE [dbo].[dooropenings] ADD CONSTRAINT [FK_dooropening_controller] FOREIGN KEY ([controllerid]) REFERENCES [dbo].[controllers] ([controllerid]);
+ALTER TABLE [dbo].[personcontrollerfavourites] ADD CONSTRAINT [FK_personcontrollerfavourite_controller] FOREIGN KEY ([controllerid]) REFERENCES [dbo].[controllers] ([controllerid]);
+ALTER TABLE [dbo].[personsettingscontrollers] ADD CONSTRAINT [FK_personsettingscontroller_controller] FOREIGN KEY ([controllerid]) REFERENCES [dbo].[controllers] ([controllerid]);
+ALTER TABLE [dbo].[rolecontrollers] ADD CONSTRAINT [FK_rolecontroller_controller] FOREIGN KEY ([controllerid]) REFERENCES [dbo].[controllers] ([controllerid]);
+ALTER TABLE [dbo].[controllers] ADD CONSTRAINT [FK_controller_weekschedule] FOREIGN KEY ([dooropenweekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[devgroupactivities] ADD CONSTRAINT [FK_devgroupactivity_devicegroup] FOREIGN KEY ([devicegroupid]) REFERENCES [dbo].[devicegroups] ([devicegroupid]);
+ALTER TABLE [dbo].[freedayimportmappings_district] ADD CONSTRAINT [FK_freedayimportmappings_district_district] FOREIGN KEY ([districtid]) REFERENCES [dbo].[districts] ([districtid]);
+ALTER TABLE [dbo].[dooropenings] ADD CONSTRAINT [FK_dooropening_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[dooropenings] ADD CONSTRAINT [FK_dooropening_personkey] FOREIGN KEY ([personkeyid]) REFERENCES [dbo].[personkeys] ([personkeyid]);
+ALTER TABLE [dbo].[executioninfoes] ADD CONSTRAINT [FK_executioninfo_exceptionlog] FOREIGN KEY ([exceptionlogid]) REFERENCES [dbo].[exceptionlogs] ([id]);
+ALTER TABLE [dbo].[innerexceptionlogs] ADD CONSTRAINT [FK_innerexceptionlog_exceptionlog1] FOREIGN KEY ([exceptionlogid]) REFERENCES [dbo].[exceptionlogs] ([id]);
+ALTER TABLE [dbo].[executioninfoes] ADD CONSTRAINT [FK_executioninfo_scheduledjob] FOREIGN KEY ([scheduledjobid]) REFERENCES [dbo].[scheduledjobs] ([scheduledjobid]);
+ALTER TABLE [dbo].[externalfreedayblocks] ADD CONSTRAINT [FK_externalfreedayblock_freeblockcat] FOREIGN KEY ([freeblockcatid]) REFERENCES [dbo].[freeblockcats] ([freeblockcatid]);
+ALTER TABLE [dbo].[freedayblocks] ADD CONSTRAINT [FK_freedayblock_freeblockcat] FOREIGN KEY ([freeblockcatid]) REFERENCES [dbo].[freeblockcats] ([freeblockcatid]);
+ALTER TABLE [dbo].[freedayimportmappings] ADD CONSTRAINT [FK_freedayimportmapping_freeblockcat] FOREIGN KEY ([freeblockcatid]) REFERENCES [dbo].[freeblockcats] ([freeblockcatid]);
+ALTER TABLE [dbo].[freedayimportmappings_district] ADD CONSTRAINT [FK_freedayimportmappings_district_freeblockcat] FOREIGN KEY ([freeblockcatid]) REFERENCES [dbo].[freeblockcats] ([freeblockcatid]);
+ALTER TABLE [dbo].[weekschedulefreeblockcats] ADD CONSTRAINT [FK_weekschedulefreeblockcats_weekschedule] FOREIGN KEY ([weekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[weekschedulefreeblockcats] ADD CONSTRAINT [FK_weekschedulefreeblockcats_freeblockcat] FOREIGN KEY ([freeblockcatid]) REFERENCES [dbo].[freeblockcats] ([freeblockcatid]);
+ALTER TABLE [dbo].[globalpersongroups] ADD CONSTRAINT [FK_globalpersongroup_persongroup] FOREIGN KEY ([persongroupid]) REFERENCES [dbo].[persongroups] ([persongroupid]);
+ALTER TABLE [dbo].[globalteams] ADD CONSTRAINT [FK_globalteam_team] FOREIGN KEY ([teamid]) REFERENCES [dbo].[teams] ([teamid]);
+ALTER TABLE [dbo].[manualworktimes] ADD CONSTRAINT [FK_manualworktime_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[manualworktimes] ADD CONSTRAINT [FK_manualworktime_person1] FOREIGN KEY ([approvedpersonid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[vacations] ADD CONSTRAINT [FK_vacation_lastchangedbyperson] FOREIGN KEY ([lastchangedby]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[vacations] ADD CONSTRAINT [FK_vacation_createdbyperson] FOREIGN KEY ([createdby]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[worktimechanges] ADD CONSTRAINT [FK_worktimechange_person1] FOREIGN KEY ([madeby]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[relatedpersons] ADD CONSTRAINT [FK_relatedperson_relatedperson1] FOREIGN KEY ([relatedpersonid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personalternatenrs] ADD CONSTRAINT [FK_personalternatenr_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personcheckboxes] ADD CONSTRAINT [FK_personcheckbox_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personcontrollerfavourites] ADD CONSTRAINT [FK_personcontrollerfavourite_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personduties] ADD CONSTRAINT [FK_personduty_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[persongridoptions] ADD CONSTRAINT [FK_persongridoption_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[persongridsorts] ADD CONSTRAINT [FK_persongridsort_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[persons] ADD CONSTRAINT [FK_person_persongroup] FOREIGN KEY ([persongroupid]) REFERENCES [dbo].[persongroups] ([persongroupid]);
+ALTER TABLE [dbo].[personints] ADD CONSTRAINT [FK_personint_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personkeyassignmenthistories] ADD CONSTRAINT [FK_personkeyassignmenthistory_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personkeys] ADD CONSTRAINT [FK_personkey_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personmails] ADD CONSTRAINT [FK_personmail_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personmodulefavourites] ADD CONSTRAINT [FK_personmodulefavourite_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personsettingspersons] ADD CONSTRAINT [FK_personsettingsperson_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personsettingssets] ADD CONSTRAINT [FK_personsettingsset_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personstdactivities] ADD CONSTRAINT [FK_personstdactivity_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[presenceauthorizations] ADD CONSTRAINT [FK_presenceauthorization_person] FOREIGN KEY ([authorizedby]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[relatedpersons] ADD CONSTRAINT [FK_relatedperson_masterperson] FOREIGN KEY ([masterpersonid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personroles] ADD CONSTRAINT [FK_personroles_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[personroles] ADD CONSTRAINT [FK_personroles_role] FOREIGN KEY ([roleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[signals] ADD CONSTRAINT [FK_signal_person] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[persons] ADD CONSTRAINT [FK_person_team] FOREIGN KEY ([teamid]) REFERENCES [dbo].[teams] ([teamid]);
+ALTER TABLE [dbo].[worktimechanges] ADD CONSTRAINT [FK_worktimechange_person2] FOREIGN KEY ([personid]) REFERENCES [dbo].[persons] ([personid]);
+ALTER TABLE [dbo].[persons] ADD CONSTRAINT [FK_person_worktimerounding] FOREIGN KEY ([worktimeroundingid]) REFERENCES [dbo].[worktimeroundings] ([worktimeroundingid]);
+ALTER TABLE [dbo].[persondutymonthworksums] ADD CONSTRAINT [FK_persondutymonthworksum_personduty] FOREIGN KEY ([persondutyid]) REFERENCES [dbo].[personduties] ([persondutyid]);
+ALTER TABLE [dbo].[persondutyschedules] ADD CONSTRAINT [FK_persondutyschedule_personduty] FOREIGN KEY ([persondutyid]) REFERENCES [dbo].[personduties] ([persondutyid]);
+ALTER TABLE [dbo].[personduties] ADD CONSTRAINT [FK_personduty_persondutytemplate] FOREIGN KEY ([persondutytemplateid]) REFERENCES [dbo].[persondutytemplates] ([persondutytemplateid]);
+ALTER TABLE [dbo].[vacations] ADD CONSTRAINT [FK_vacation_personduty] FOREIGN KEY ([persondutyid]) REFERENCES [dbo].[personduties] ([persondutyid]);
+ALTER TABLE [dbo].[persondutyschedules] ADD CONSTRAINT [FK_persondutyschedule_weekschedule] FOREIGN KEY ([weekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[persondutytemplates] ADD CONSTRAINT [FK_persondutytemplate_weekschedule] FOREIGN KEY ([weekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[persongridwidths] ADD CONSTRAINT [FK_persongridwidth_persongridoption] FOREIGN KEY ([persongridoptionid]) REFERENCES [dbo].[persongridoptions] ([persongridoptionid]);
+ALTER TABLE [dbo].[persongroupaliases] ADD CONSTRAINT [FK_persongroupalias_persongroup] FOREIGN KEY ([persongroupid]) REFERENCES [dbo].[persongroups] ([persongroupid]);
+ALTER TABLE [dbo].[personsettingspersongroups] ADD CONSTRAINT [FK_personsettingspersongroup_persongroup] FOREIGN KEY ([persongroupid]) REFERENCES [dbo].[persongroups] ([persongroupid]);
+ALTER TABLE [dbo].[persongrouproles] ADD CONSTRAINT [FK_persongrouproles_persongroup] FOREIGN KEY ([persongroupid]) REFERENCES [dbo].[persongroups] ([persongroupid]);
+ALTER TABLE [dbo].[persongrouproles] ADD CONSTRAINT [FK_persongrouproles_role] FOREIGN KEY ([roleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[personkeyassignmenthistories] ADD CONSTRAINT [FK_personkeyassignmenthistory_personkey] FOREIGN KEY ([personkeyid]) REFERENCES [dbo].[personkeys] ([personkeyid]);
+ALTER TABLE [dbo].[signals] ADD CONSTRAINT [FK_signal_personkey] FOREIGN KEY ([personkeyid]) REFERENCES [dbo].[personkeys] ([personkeyid]);
+ALTER TABLE [dbo].[personmaillog_blockpresence] ADD CONSTRAINT [FK_personmaillog_blockpresence_personmail] FOREIGN KEY ([personmailid]) REFERENCES [dbo].[personmails] ([personmailid]);
+ALTER TABLE [dbo].[personmaillog_shiftbegin] ADD CONSTRAINT [FK_personmaillog_shiftbegin_personmail] FOREIGN KEY ([personmailid]) REFERENCES [dbo].[personmails] ([personmailid]);
+ALTER TABLE [dbo].[personmaillogs] ADD CONSTRAINT [FK_personmaillog_personmail] FOREIGN KEY ([personmailid]) REFERENCES [dbo].[personmails] ([personmailid]);
+ALTER TABLE [dbo].[personmaillog_blockpresence] ADD CONSTRAINT [FK_personmaillog_blockpresence_vacation] FOREIGN KEY ([vacationid]) REFERENCES [dbo].[vacations] ([vacationid]) ON DELETE CASCADE;
+ALTER TABLE [dbo].[personsettingsareas] ADD CONSTRAINT [FK_personsettingsarea_personsettingsset] FOREIGN KEY ([pssetnr]) REFERENCES [dbo].[personsettingssets] ([pssetnr]);
+ALTER TABLE [dbo].[personsettingsauthentdevices] ADD CONSTRAINT [FK_personsettingsauthentdevice_personsettingsset] FOREIGN KEY ([pssetnr]) REFERENCES [dbo].[personsettingssets] ([pssetnr]);
+ALTER TABLE [dbo].[personsettingscontrollers] ADD CONSTRAINT [FK_personsettingscontroller_personsettingsset] FOREIGN KEY ([pssetnr]) REFERENCES [dbo].[personsettingssets] ([pssetnr]);
+ALTER TABLE [dbo].[personsettingspersons] ADD CONSTRAINT [FK_personsettingsperson_personsettingsset] FOREIGN KEY ([pssetnr]) REFERENCES [dbo].[personsettingssets] ([pssetnr]);
+ALTER TABLE [dbo].[personsettingspersongroups] ADD CONSTRAINT [FK_personsettingspersongroup_personsettingsset] FOREIGN KEY ([pssetnr]) REFERENCES [dbo].[personsettingssets] ([pssetnr]);
+ALTER TABLE [dbo].[personsettingsteams] ADD CONSTRAINT [FK_personsettingsteam_personsettingsset] FOREIGN KEY ([pssetnr]) REFERENCES [dbo].[personsettingssets] ([pssetnr]);
+ALTER TABLE [dbo].[personsettingsterminals] ADD CONSTRAINT [FK_personsettingsterminal_personsettingsset] FOREIGN KEY ([pssetnr]) REFERENCES [dbo].[personsettingssets] ([pssetnr]);
+ALTER TABLE [dbo].[personsettingszones] ADD CONSTRAINT [FK_personsettingszone_personsettingsset] FOREIGN KEY ([pssetnr]) REFERENCES [dbo].[personsettingssets] ([pssetnr]);
+ALTER TABLE [dbo].[personsettingsteams] ADD CONSTRAINT [FK_personsettingsteam_team] FOREIGN KEY ([teamid]) REFERENCES [dbo].[teams] ([teamid]);
+ALTER TABLE [dbo].[personsettingsterminals] ADD CONSTRAINT [FK_personsettingsterminal_terminal] FOREIGN KEY ([terminalid]) REFERENCES [dbo].[terminals] ([terminalid]);
+ALTER TABLE [dbo].[personsettingszones] ADD CONSTRAINT [FK_personsettingszone_zone] FOREIGN KEY ([zoneid]) REFERENCES [dbo].[zones] ([zoneid]);
+ALTER TABLE [dbo].[vacations] ADD CONSTRAINT [FK_vacation_presauth] FOREIGN KEY ([presauthid]) REFERENCES [dbo].[presenceauthorizations] ([presauthid]);
+ALTER TABLE [dbo].[worktimechanges] ADD CONSTRAINT [FK_worktimechange_presauth] FOREIGN KEY ([presauthid]) REFERENCES [dbo].[presenceauthorizations] ([presauthid]);
+ALTER TABLE [dbo].[relocationruleteams] ADD CONSTRAINT [FK_relocationruleteams_relocationrule] FOREIGN KEY ([relocationruleid]) REFERENCES [dbo].[relocationrules] ([relocationruleid]);
+ALTER TABLE [dbo].[relocationruleteams] ADD CONSTRAINT [FK_relocationruleteams_team] FOREIGN KEY ([teamid]) REFERENCES [dbo].[teams] ([teamid]);
+ALTER TABLE [dbo].[roleareas] ADD CONSTRAINT [FK_rolearea_role] FOREIGN KEY ([roleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[rolearearoles] ADD CONSTRAINT [FK_rolearearoles_rolearea] FOREIGN KEY ([roleid], [areaid]) REFERENCES [dbo].[roleareas] ([roleid], [areaid]);
+ALTER TABLE [dbo].[rolearearoles] ADD CONSTRAINT [FK_rolearearoles_role] FOREIGN KEY ([masterroleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[rolecontrollers] ADD CONSTRAINT [FK_rolecontroller_role] FOREIGN KEY ([roleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[roledevices] ADD CONSTRAINT [FK_roledevice_role] FOREIGN KEY ([roleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[rolemoduleaccess] ADD CONSTRAINT [FK_rolemoduleaccess_role] FOREIGN KEY ([roleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[rolenoareas] ADD CONSTRAINT [FK_rolenoarea_role] FOREIGN KEY ([roleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[roleroles] ADD CONSTRAINT [FK_rolerole_masterrole] FOREIGN KEY ([masterroleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[roleroles] ADD CONSTRAINT [FK_rolerole_relatedrole] FOREIGN KEY ([relatedroleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[roleterminalbuttons] ADD CONSTRAINT [FK_roleterminalbutton_role] FOREIGN KEY ([roleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[teamroles] ADD CONSTRAINT [FK_teamroles_team] FOREIGN KEY ([teamid]) REFERENCES [dbo].[teams] ([teamid]);
+ALTER TABLE [dbo].[teamroles] ADD CONSTRAINT [FK_teamroles_role] FOREIGN KEY ([roleid]) REFERENCES [dbo].[roles] ([roleid]);
+ALTER TABLE [dbo].[roleareas] ADD CONSTRAINT [FK_rolearea_weekschedule] FOREIGN KEY ([weekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[rolecontrolaccesses] ADD CONSTRAINT [FK_rolecontrolaccess_rolemoduleaccess] FOREIGN KEY ([roleid], [modulename]) REFERENCES [dbo].[rolemoduleaccess] ([roleid], [modulename]);
+ALTER TABLE [dbo].[roledevices] ADD CONSTRAINT [FK_roledevice_weekschedule] FOREIGN KEY ([weekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[rolenoareas] ADD CONSTRAINT [FK_rolenoarea_weekschedule] FOREIGN KEY ([weekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[roleterminalbuttons] ADD CONSTRAINT [FK_roleterminalbutton_terminal_buttons] FOREIGN KEY ([terminalbuttonid]) REFERENCES [dbo].[terminal_buttons] ([terminalbuttonid]);
+ALTER TABLE [dbo].[roleterminalbuttons] ADD CONSTRAINT [FK_roleterminalbutton_weekschedule] FOREIGN KEY ([weekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[shifts] ADD CONSTRAINT [FK_shift_weekschedule] FOREIGN KEY ([weekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[teamaliases] ADD CONSTRAINT [FK_teamalias_team] FOREIGN KEY ([teamid]) REFERENCES [dbo].[teams] ([teamid]);
+ALTER TABLE [dbo].[teams] ADD CONSTRAINT [FK_team_weekschedule] FOREIGN KEY ([weekscheduleid]) REFERENCES [dbo].[weekschedules] ([weekscheduleid]);
+ALTER TABLE [dbo].[teams] ADD CONSTRAINT [FK_team_worktimerounding] FOREIGN KEY ([worktimeroundingid]) REFERENCES [dbo].[worktimeroundings] ([worktimeroundingid]);
+ALTER TABLE [dbo].[terminal_buttons] ADD CONSTRAINT [FK_terminal_buttons_terminal] FOREIGN KEY ([terminalid]) REFERENCES [dbo].[terminals] ([terminalid]);
+ALTER TABLE [dbo].[terminalbuttonactivities] ADD CONSTRAINT [FK_terminalbuttonactivity_terminal_buttons] FOREIGN KEY ([terminalbuttonid]) REFERENCES [dbo].[terminal_buttons] ([terminalbuttonid]);
+ALTER TABLE [dbo].[terminalbuttonprevactivities] ADD CONSTRAINT [FK_terminalbuttonprevactivity_terminal_buttons] FOREIGN KEY ([terminalbuttonid]) REFERENCES [dbo].[terminal_buttons] ([terminalbuttonid]);
+ALTER TABLE [dbo].[vacationnotification] ADD CONSTRAINT [FK_vacationnotification_vacation] FOREIGN KEY ([vacationid]) REFERENCES [dbo].[vacations] ([vacationid]) ON DELETE CASCADE;
+GO
+-- </generated tables>
 CREATE INDEX [IX_authentications_person_time] ON [dbo].[authentications] ([personid], [requesttime]) INCLUDE ([accepted], [deletedwtcid], [toareaid], [activityid]);
 CREATE INDEX [IX_personkeys_wiegand26code] ON [dbo].[personkeys] ([keytechid]) INCLUDE ([wiegand26code], [fullemcode], [viscode], [personid]);
 GO
@@ -1319,6 +1443,18 @@ AS
     FROM [dbo].[authentications] a
     WHERE a.[accepted] = 1 AND a.[deletedwtcid] IS NULL AND a.[personid] IS NOT NULL;
 GO
+-- Where each person is now: the area, activity, device or terminal button of the person's last
+-- effective passage up to now (fromtime), with the person's names, team and group.
+CREATE VIEW [dbo].[personstates]
+AS
+    SELECT p.[personid], p.[firstname], p.[lastname], p.[nick], p.[teamid], p.[persongroupid], st.[requesttime] AS [fromtime],
+           st.[toareaid], st.[activityid], st.[authentdeviceid], st.[terminalbuttonid]
+    FROM [dbo].[persons] p
+    OUTER APPLY (SELECT TOP 1 a.[requesttime], a.[toareaid], a.[activityid], a.[authentdeviceid], a.[terminalbuttonid]
+                 FROM [dbo].[effauthentications] a
+                 WHERE a.[personid] = p.[personid] AND a.[requesttime] <= GETDATE()
+                 ORDER BY a.[requesttime] DESC, a.[authenticationid] DESC) st;
+GO
 -- Every role of every person, given to everybody, to the person, to the person's team or to the
 -- person's group, with the flags telling which of these gave it.
 CREATE VIEW [dbo].[person_allroles]
@@ -1356,7 +1492,7 @@ CREATE VIEW [dbo].[person_module_accesses]
 AS
     SELECT DISTINCT ar.[personid], rm.[modulename]
     FROM [dbo].[person_allroles] ar
-    JOIN [dbo].[rolemoduleaccesses] rm ON rm.[roleid] = ar.[roleid]
+    JOIN [dbo].[rolemoduleaccess] rm ON rm.[roleid] = ar.[roleid]
     WHERE rm.[accesslevel] > 0;
 GO
 -- Whom a person sees: direct relations (Visible = 1, Editable = 2) and relations between roles
@@ -1769,26 +1905,6 @@ BEGIN
     RETURN @activityid;
 END
 GO
--- Brings a person's row of personstates up to the person's last effective passage up to now.
-CREATE PROCEDURE [dbo].[refreshpersonstate] @personid int
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @toareaid int, @activityid int, @authentdeviceid int, @terminalbuttonid int, @teamid int;
-    SELECT @teamid = [teamid] FROM [dbo].[persons] WHERE [personid] = @personid;
-    IF @@ROWCOUNT = 0 RETURN;
-    SELECT TOP 1 @toareaid = a.[toareaid], @activityid = a.[activityid], @authentdeviceid = a.[authentdeviceid], @terminalbuttonid = a.[terminalbuttonid]
-    FROM [dbo].[effauthentications] a
-    WHERE a.[personid] = @personid AND a.[requesttime] <= GETDATE()
-    ORDER BY a.[requesttime] DESC, a.[authenticationid] DESC;
-    UPDATE [dbo].[personstates]
-    SET [teamid] = @teamid, [toareaid] = @toareaid, [activityid] = @activityid, [authentdeviceid] = @authentdeviceid, [terminalbuttonid] = @terminalbuttonid
-    WHERE [personid] = @personid;
-    IF @@ROWCOUNT = 0
-        INSERT INTO [dbo].[personstates] ([personid], [teamid], [toareaid], [activityid], [authentdeviceid], [terminalbuttonid])
-        VALUES (@personid, @teamid, @toareaid, @activityid, @authentdeviceid, @terminalbuttonid);
-END
-GO
 -- Writes one passage; the duty is the chip's, else the person's duty valid at the passage.
 CREATE PROCEDURE [dbo].[writeauthentication]
     @personkeyid int, @authentdeviceid int, @terminalbuttonid int, @personid int, @accepted bit, @requesttime datetime,
@@ -1811,7 +1927,6 @@ BEGIN
             @personid, @persondutyid, @toareaid, @createdwtcid, @note, @chipreadmeandt, @chipreadstandarddev,
             @terminalbuttonid, @authtype, @relocationruleid);
     SET @authenticationid = SCOPE_IDENTITY();
-    EXEC [dbo].[refreshpersonstate] @personid;
 END
 GO
 -- A chip read on a hardware device: the door opening (for a device on a controller) and, for a chip of
@@ -2089,7 +2204,6 @@ BEGIN
     IF ISNULL(@tocurrent, 0) = 0 AND @totime IS NOT NULL
         EXEC [dbo].[writeauthentication] NULL, NULL, NULL, @personid, 1, @totime, NULL, NULL, NULL, 2, NULL, NULL, NULL, @wtcid, @note,
              @persondutyid, @authid OUTPUT;
-    EXEC [dbo].[refreshpersonstate] @personid;
     COMMIT TRANSACTION;
 END
 GO
@@ -2121,7 +2235,6 @@ BEGIN
     UPDATE [dbo].[authentications] SET [deletedwtcid] = @wtcid
     WHERE [authenticationid] = @authenticationid
        OR ([authenticationid] = @nextid AND @nextarea IS NULL AND @prevarea IS NULL);
-    EXEC [dbo].[refreshpersonstate] @personid;
     COMMIT TRANSACTION;
 END
 GO
@@ -2144,7 +2257,6 @@ BEGIN
     UPDATE [dbo].[authentications] SET [deletedwtcid] = NULL WHERE [deletedwtcid] = @worktimechangeid;
     DELETE FROM [dbo].[authentications] WHERE [createdwtcid] = @worktimechangeid;
     DELETE FROM [dbo].[worktimechanges] WHERE [worktimechangeid] = @worktimechangeid;
-    EXEC [dbo].[refreshpersonstate] @subject;
     COMMIT TRANSACTION;
 END
 GO
@@ -2261,7 +2373,6 @@ BEGIN
     FETCH NEXT FROM c INTO @personid;
     WHILE @@FETCH_STATUS = 0
     BEGIN
-        EXEC [dbo].[refreshpersonstate] @personid;
         FETCH NEXT FROM c INTO @personid;
     END
     CLOSE c;
@@ -2313,7 +2424,6 @@ BEGIN
     DELETE FROM [dbo].[personroles] WHERE [personid] = @otherid;
     DELETE FROM [dbo].[personactivities] WHERE [personid] = @otherid;
     DELETE FROM [dbo].[relatedpersons] WHERE [masterpersonid] = @otherid OR [relatedpersonid] = @otherid;
-    DELETE FROM [dbo].[personstates] WHERE [personid] = @otherid;
     DELETE FROM [dbo].[personmodulefavourites] WHERE [personid] = @otherid;
     DELETE FROM [dbo].[personcontrollerfavourites] WHERE [personid] = @otherid;
     DELETE FROM [dbo].[persongridwidths] WHERE [persongridoptionid] IN (SELECT [persongridoptionid] FROM [dbo].[persongridoptions] WHERE [personid] = @otherid);
@@ -2339,7 +2449,6 @@ BEGIN
     DELETE FROM [dbo].[personsettingsauthentdevices] WHERE [pssetnr] IN (SELECT [pssetnr] FROM [dbo].[personsettingssets] WHERE [personid] = @otherid);
     DELETE FROM [dbo].[personsettingssets] WHERE [personid] = @otherid;
     DELETE FROM [dbo].[persons] WHERE [personid] = @otherid;
-    EXEC [dbo].[refreshpersonstate] @masterid;
     COMMIT TRANSACTION;
 END
 GO
@@ -2364,8 +2473,6 @@ BEGIN
     UPDATE p SET [persongroupid] = COALESCE(m.[newgroupid], p.[persongroupid]), [teamid] = COALESCE(m.[newteamid], p.[teamid]),
                  [deactivatedon] = CASE WHEN m.[leave] = 1 THEN CAST(CAST(GETDATE() AS date) AS datetime) ELSE p.[deactivatedon] END
     FROM [dbo].[persons] p JOIN @map m ON m.[personid] = p.[personid];
-    UPDATE st SET [teamid] = p.[teamid] FROM [dbo].[personstates] st JOIN [dbo].[persons] p ON p.[personid] = st.[personid]
-    JOIN @map m ON m.[personid] = p.[personid];
     COMMIT TRANSACTION;
 END
 GO
@@ -2482,53 +2589,43 @@ BEGIN
     DECLARE @taken TABLE ([vacationid] int);
     UPDATE TOP (1) n SET [notificationstate] = 1, [mailstart] = GETDATE()
     OUTPUT inserted.[vacationid] INTO @taken
-    FROM [dbo].[vacationnotifications] n WITH (UPDLOCK, READPAST)
-    WHERE n.[notificationstate] = 0 AND n.[vacationid] = (SELECT MIN(m.[vacationid]) FROM [dbo].[vacationnotifications] m WITH (READPAST) WHERE m.[notificationstate] = 0);
+    FROM [dbo].[vacationnotification] n WITH (UPDLOCK, READPAST)
+    WHERE n.[notificationstate] = 0 AND n.[vacationid] = (SELECT MIN(m.[vacationid]) FROM [dbo].[vacationnotification] m WITH (READPAST) WHERE m.[notificationstate] = 0);
     SET @vacationid = (SELECT TOP 1 [vacationid] FROM @taken);
 END
 GO
 CREATE PROCEDURE [dbo].[commitvacationnotification_finished] @vacationid int
 AS
 BEGIN
-    UPDATE [dbo].[vacationnotifications] SET [notificationstate] = 2, [mailend] = GETDATE() WHERE [vacationid] = @vacationid;
+    UPDATE [dbo].[vacationnotification] SET [notificationstate] = 2, [mailend] = GETDATE() WHERE [vacationid] = @vacationid;
 END
 GO
 CREATE PROCEDURE [dbo].[commitvacationnotification_alreadyauthorized] @vacationid int
 AS
 BEGIN
-    UPDATE [dbo].[vacationnotifications] SET [notificationstate] = 3, [mailend] = GETDATE() WHERE [vacationid] = @vacationid;
+    UPDATE [dbo].[vacationnotification] SET [notificationstate] = 3, [mailend] = GETDATE() WHERE [vacationid] = @vacationid;
 END
 GO
 CREATE PROCEDURE [dbo].[commitvacationnotification_notfound] @vacationid int
 AS
 BEGIN
-    UPDATE [dbo].[vacationnotifications] SET [notificationstate] = 4, [mailend] = GETDATE() WHERE [vacationid] = @vacationid;
+    UPDATE [dbo].[vacationnotification] SET [notificationstate] = 4, [mailend] = GETDATE() WHERE [vacationid] = @vacationid;
 END
 GO
 ------------------------------------------------------------------------------------------
 -- Triggers
 ------------------------------------------------------------------------------------------
--- Every person has a row in personstates, with the person's team.
-CREATE TRIGGER [dbo].[tr_persons_personstate] ON [dbo].[persons] AFTER INSERT, UPDATE
-AS
-BEGIN
-    SET NOCOUNT ON;
-    UPDATE st SET [teamid] = i.[teamid] FROM [dbo].[personstates] st JOIN inserted i ON i.[personid] = st.[personid];
-    INSERT INTO [dbo].[personstates] ([personid], [teamid])
-    SELECT i.[personid], i.[teamid] FROM inserted i WHERE NOT EXISTS (SELECT 1 FROM [dbo].[personstates] st WHERE st.[personid] = i.[personid]);
-END
-GO
 -- A new vacation waiting for authorization is queued for notification of the managers.
 CREATE TRIGGER [dbo].[tr_vacations_notification] ON [dbo].[vacations] AFTER INSERT
 AS
 BEGIN
     SET NOCOUNT ON;
-    INSERT INTO [dbo].[vacationnotifications] ([vacationid], [notificationstate])
+    INSERT INTO [dbo].[vacationnotification] ([vacationid], [notificationstate])
     SELECT i.[vacationid], 0 FROM inserted i WHERE i.[presauthid] IS NULL;
 END
 GO
 -- A vacation is deleted only on behalf of someone (setupcontext_person / setupcontext_unknown);
--- its notification and mail log go with it.
+-- its notification and mail log go with it (cascading foreign keys).
 CREATE TRIGGER [dbo].[tr_vacations_delete] ON [dbo].[vacations] AFTER DELETE
 AS
 BEGIN
@@ -2539,8 +2636,6 @@ BEGIN
         ROLLBACK TRANSACTION;
         RETURN;
     END
-    DELETE n FROM [dbo].[vacationnotifications] n JOIN deleted d ON d.[vacationid] = n.[vacationid];
-    DELETE l FROM [dbo].[personmaillog_blockpresence] l JOIN deleted d ON d.[vacationid] = l.[vacationid];
 END
 GO
 ------------------------------------------------------------------------------------------
