@@ -2015,13 +2015,13 @@ BEGIN
 END
 GO
 -- A press of a terminal button by a chip: a passage into the button's area with the first of the
--- button's activities the person may use; always written (accepted or not).
+-- button's activities the person may use, or a previous activity (below); always written (accepted or not).
 CREATE PROCEDURE [dbo].[writeterminalaccess]
     @terminalbuttonid int, @personkeyid int, @accepted bit, @requesttime datetime, @responsetime datetime, @authenticationid int OUTPUT
 AS
 BEGIN
     SET NOCOUNT ON;
-    DECLARE @personid int, @areaid int, @activityid int;
+    DECLARE @personid int, @areaid int, @activityid int, @prevactivityid int;
     SELECT @personid = [personid] FROM [dbo].[personkeys] WHERE [personkeyid] = @personkeyid;
     IF @personid IS NULL
     BEGIN
@@ -2033,6 +2033,17 @@ BEGIN
     WHERE ta.[terminalbuttonid] = @terminalbuttonid
       AND EXISTS (SELECT 1 FROM [dbo].[person_allactivities] pa WHERE pa.[personid] = @personid AND pa.[activityid] = ta.[activityid])
     ORDER BY ta.[ordernr];
+    -- A button with previous activities brings the person back to the activity held before the
+    -- current one, when that is one of them (e.g. back from a break).
+    IF EXISTS (SELECT 1 FROM [dbo].[terminalbuttonprevactivities] WHERE [terminalbuttonid] = @terminalbuttonid)
+    BEGIN
+        SELECT TOP 1 @prevactivityid = a.[activityid] FROM [dbo].[effauthentications] a
+        WHERE a.[personid] = @personid AND a.[requesttime] <= ISNULL(@requesttime, GETDATE()) AND a.[activityid] IS NOT NULL
+          AND a.[activityid] <> ISNULL((SELECT st.[activityid] FROM [dbo].[personstates] st WHERE st.[personid] = @personid), -1)
+        ORDER BY a.[requesttime] DESC, a.[authenticationid] DESC;
+        IF @prevactivityid IN (SELECT [activityid] FROM [dbo].[terminalbuttonprevactivities] WHERE [terminalbuttonid] = @terminalbuttonid)
+            SET @activityid = @prevactivityid;
+    END
     EXEC [dbo].[writeauthentication] @personkeyid, NULL, @terminalbuttonid, @personid, @accepted, @requesttime, @responsetime, @areaid,
          @activityid, 7, NULL, NULL, NULL, NULL, NULL, NULL, @authenticationid OUTPUT;
 END
@@ -2362,21 +2373,9 @@ CREATE PROCEDURE [dbo].[applyrelocationrules] @relocationtime datetime, @priorit
 AS
 BEGIN
     DECLARE @t datetime = ISNULL(@relocationtime, GETDATE());
-    DECLARE @moved TABLE ([personid] int NOT NULL);
     INSERT INTO [dbo].[authentications] ([activityid], [accepted], [requesttime], [dbwritetime], [personid], [persondutyid], [toareaid], [authtype], [relocationruleid])
-    OUTPUT inserted.[personid] INTO @moved
     SELECT r.[efftargetactivityid], 1, @t, GETDATE(), r.[personid], r.[persondutyid], r.[efftargetareaid], 12, r.[relocationruleid]
     FROM [dbo].[relocationruleresult](@t, @priority, @relocationruleid) r;
-    DECLARE @personid int;
-    DECLARE c CURSOR LOCAL FAST_FORWARD FOR SELECT [personid] FROM @moved;
-    OPEN c;
-    FETCH NEXT FROM c INTO @personid;
-    WHILE @@FETCH_STATUS = 0
-    BEGIN
-        FETCH NEXT FROM c INTO @personid;
-    END
-    CLOSE c;
-    DEALLOCATE c;
 END
 GO
 ------------------------------------------------------------------------------------------
