@@ -12,6 +12,8 @@ namespace JalnoTro {
 
         MIVEZO = 5,
 
-        VISEM = 6
+        VISEM = 6,
+
+        wiegand26 = Wiegand26, em = FullEM, fullmifare = Mifare, mivezo = MIVEZO, mivezo_em = VISEM
     }
 }

@@ -194,7 +194,9 @@ namespace ImportExportLib
         {
             Stop = 1,
             Create = 2,
-            Skip = 3
+            Skip = 3,
+            ImportAnyway = 4,
+            AbortImport = Stop, CreateNewStreams = Create, SkipRecord = Skip, CREATE_AND_ALLOW_USE = Create, NewDummy = Create, OnlyAddNewOnes = Create
         }
 
         public readonly struct keyinfo
@@ -203,11 +205,11 @@ namespace ImportExportLib
             public readonly byte[] bytes;
             public readonly string name;
 
-            public keyinfo(KeyTechId akeytechid, byte[] abytes, string aname)
+            public keyinfo(KeyTechId keytechid, byte[] keybytes, string keyvalue)
             {
-                this.keytechid = akeytechid;
-                this.bytes = abytes;
-                this.name = aname;
+                this.keytechid = keytechid;
+                this.bytes = keybytes;
+                this.name = keyvalue;
             }
 
             public override bool Equals(object obj)
@@ -255,6 +257,16 @@ namespace ImportExportLib
                 return obj.Where(e => e != null).Select(e => e.GetHashCode()).Aggregate(17, (a, b) => (23 * a) + b);
             }
         }
+
+        /// <summary>
+        /// The named forms the add-ins and plug-ins call; they run the one import below. The import
+        /// has no switch for keepPreviouslyAppliedCourses, forceReoverwrite or autocreatecarryoutorcategory.
+        /// </summary>
+        public static ImportLog ImportPeople(IEnumerable<IPerson> importedPeople, ImportOptions Options, int? ambiguousTeamId, int? obligatoryPersongroupId, MissingCourseHandlingStrategy strategyForMissingCourses, bool keepPreviouslyAppliedCourses, bool interactive = true)
+            => ImportPeople(importedPeople, Options, ambiguousTeamId, obligatoryPersongroupId, strategyForMissingCourses, interactive);
+
+        public static ImportLog ImportPeople(IEnumerable<IPerson> importedPeople, ImportOptions Options, int? obligatoryTeamId, int? obligatoryPeopleGroupId, MissingCourseHandlingStrategy strategy, bool forceReoverwrite = false, bool autocreatecarryoutorcategory = false, bool interactive = false)
+            => ImportPeople(importedPeople, Options, obligatoryTeamId, obligatoryPeopleGroupId, strategy, interactive);
 
         public static ImportLog ImportPeople(IEnumerable<IPerson> importedPeople, ImportOptions Options, int? AmbiguousTeamId, int? obligatorybutemptypersongroupid, MissingCourseHandlingStrategy MissingCourseHandlingStrategy, bool interactive)
         {
@@ -415,6 +427,11 @@ namespace ImportExportLib
                                 skipped += ir.Item1.Count();
                                 continue;
                             }
+                            else if (MissingCourseHandlingStrategy == MissingCourseHandlingStrategy.ImportAnyway)
+                            {
+                                onemorestep.Add((ir.Item1, ir.Item2, ir.Item3, ir.Item4, ir.Item5, null));
+                                continue;
+                            }
                             else if (MissingCourseHandlingStrategy == MissingCourseHandlingStrategy.Stop)
                             {
                                 log.AddMessage($"Import přerušen, žádné změny neprovedeny: {ir.Item2.FirstName} {ir.Item2.LastName} ({ir.Item2.ID}) - neznámá třída '{ir.Item2.Group}'");
@@ -477,7 +494,7 @@ namespace ImportExportLib
 
                 if (Options.ImportChip.Value)
                 {
-                    var wiegand26allowed = db.csbehereglobals.Single().allowwiegand26;
+                    var wiegand26allowed = db.csbehereglobals.Single().allowwiegand26 ?? false;
                     if (wiegand26allowed)
                     {
                         // Two reader encodings are checked for collisions: wiegand26 compares only

@@ -1,6 +1,5 @@
 using MilaLio;
 using JalnoTro;
-using CSEntity;
 using SocialExplorer.IO.FastDBF;
 using System;
 using System.Collections.Generic;

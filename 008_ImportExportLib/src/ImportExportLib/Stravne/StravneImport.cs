@@ -1,5 +1,4 @@
 using JalnoTro;
-using CSEntity;
 using SocialExplorer.IO.FastDBF;
 using System;
 using System.Collections.Generic;

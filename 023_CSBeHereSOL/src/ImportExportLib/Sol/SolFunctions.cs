@@ -1,4 +1,5 @@
 using JalnoTro;
+using CSBeHereReports;
 using CSBeHereReports.Reports;
 using MilaLio;
 using CSBeHereSOL.SolServiceReference;
