@@ -11,6 +11,7 @@ namespace JalnoTro {
         SW_Desktop = 4,
         SW_Mobile = 5,
         SW_WWW = 6,
+        WebApp = SW_WWW,
         Terminal = 7,
         MidnightAuto = 8,
         WeirdOldHWWithoutKey = 9,

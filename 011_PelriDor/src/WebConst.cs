@@ -22,6 +22,7 @@ namespace PelriDor
         public static string Role = "Role";
         public static string Settings = "Settings";
         public static string UserHome = "UserHome";
+        public static string CurrentPage = "CurrentPage";
 
 
         public static class Attendance

@@ -26,7 +26,7 @@ using System.Data.Entity;
 
 namespace PelriDor.Controllers
 {
-    [CsAuthorize(Modul = Role.Dashboard)]
+    [CsAuthorize("Dashboard")]
     public class AttendanceController : Controller
     {
         // GET: Attendance
@@ -203,7 +203,7 @@ namespace PelriDor.Controllers
         }
 
         [HttpPost]
-        [CsAuthorize(Modul = Role.Everyone)]
+        [CsAuthorize(Role.Everyone)]
         public ActionResult DeletePresence(string base64, int presenceUserId, bool messageBoxShowen)
         {
             var loggedPersonId = Session.UserID();
@@ -254,7 +254,7 @@ namespace PelriDor.Controllers
         }
 
         [HttpPost]
-        [CsAuthorize(Modul = Role.Everyone)]
+        [CsAuthorize(Role.Everyone)]
         public ActionResult AuthorizePresence(string base64, int presenceUserID, int? vacationid)
         {
             // Block (vacation) presences are rejected here before any database access.
@@ -287,7 +287,7 @@ namespace PelriDor.Controllers
         }
 
         [HttpPost]
-        [CsAuthorize(Modul = Role.Everyone)]
+        [CsAuthorize(Role.Everyone)]
         public ActionResult ShowEditDialog(string base64, int? presenceUserID, bool? fillEnd, bool? editShowen, ValueType? from, string initTime, string fromTime, ValueType? to, string toTime, int? duty, int? area, int? activity, string note)
         {
             var loggedPersonId = Session.UserID().Value;
@@ -368,7 +368,7 @@ namespace PelriDor.Controllers
         }
 
         [HttpPost]
-        [CsAuthorize(Modul = Role.Everyone)]
+        [CsAuthorize(Role.Everyone)]
         public ActionResult ShowVacationDialog(int? vacationid, VacationType? vtype, int? duty, int? activity,
             DateTime? dateTo, DateTime? dateFrom, DayPart? fraction, string note, bool save)
         {
@@ -500,7 +500,7 @@ namespace PelriDor.Controllers
         }
 
         [HttpPost]
-        [CsAuthorize(Modul = Role.Everyone)]
+        [CsAuthorize(Role.Everyone)]
         public ActionResult DeleteVacation(int vacationID, bool messageBoxShowen)
         {
             int? loggedPersonId = Session.UserID();
@@ -550,7 +550,7 @@ namespace PelriDor.Controllers
         }
 
         [HttpPost]
-        [CsAuthorize(Modul = Role.Everyone)]
+        [CsAuthorize(Role.Everyone)]
         public ActionResult CancelLast(bool messageBoxShowen)
         {
             int? userID = Session.UserID();

@@ -1,4 +1,3 @@
-using PelriDor.Areas.ContactCRUD.Models.ViewModels;
 using System;
 using System.Web;
 using System.Web.Mvc;

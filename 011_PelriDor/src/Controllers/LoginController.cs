@@ -3,14 +3,10 @@ using System.Web.Mvc;
 using System.Web.Security;
 using System.Linq;
 using JalnoTro;
-using MilaLio.DataAccess;
-using PelriDor.Areas.UserHome.Models;
 using PelriDor.Models;
 using PelriDor.Extensions.CsAuthentication;
 using CalteTo;
 using System;
-using PelriDor.ViewModels.Admin;
-using PelriDor.ViewModels;
 using PelriDor.Extensions;
 
 namespace PelriDor.Controllers

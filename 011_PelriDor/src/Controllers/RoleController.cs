@@ -17,7 +17,7 @@ namespace PelriDor.Controllers
     {
         public ActionResult GetAllRoles()
         {
-            using (var db = new DraviraDbContext())
+            using (var db = new CsbehereDbContext())
             {
                 var roles = new List<role>(db.roles
                     .Include(r => r.persons)
@@ -50,6 +50,7 @@ namespace PelriDor.Controllers
             }
         }
 
+        [NonAction]
         public object ConvertMemberShipCount(object value)
         {
             var defaultCulture = new CultureInfo("cs-CZ", false);
@@ -65,6 +66,7 @@ namespace PelriDor.Controllers
             return String.Join(", ", result);
         }
 
+        [NonAction]
         public object RoleToAccessInfoConverter(object value)
         {
             var defaultCulture = new CultureInfo("cs-CZ", false);

@@ -6,7 +6,6 @@ using JalnoTro;
 using PelriDor.Extensions;
 using PelriDor.Extensions.CsAuthentication;
 using PelriDor.Models.School;
-using CSEntity;
 
 namespace PelriDor.Controllers
 {

@@ -1,4 +1,3 @@
-using Dravira.commoncs;
 using JalnoTro;
 using PelriDor.Extensions;
 using PelriDor.Extensions.CsAuthentication;

@@ -1,5 +1,4 @@
-using Dravira.commoncs;
-using Dravira.commoncs.CsEnum;
+using Csbehere.commoncs;
 using JalnoTro;
 using PelriDor.Extensions;
 using PelriDor.Extensions.CsAuthentication;
@@ -11,7 +10,6 @@ using System.Linq;
 using System.Net;
 using System.Web.Mvc;
 using CalteTo;
-using JalnoTro.Core.Person;
 
 namespace PelriDor.Controllers
 {
@@ -27,7 +25,7 @@ namespace PelriDor.Controllers
 
             User user = new User();
 
-            DraviraDbContext db = new DraviraDbContext();
+            CsbehereDbContext db = new CsbehereDbContext();
             person person = db.persons.Find(id);
             if (person == null)
             {
@@ -62,7 +60,7 @@ namespace PelriDor.Controllers
         {
             if (ModelState.IsValid)
             {
-                using (var scope = new DraviraDbContext())
+                using (var scope = new CsbehereDbContext())
                 {
 
                     if (scope.persons.Where((p =>

@@ -1,4 +1,3 @@
-using MilaLio.Helpers;
 using Newtonsoft.Json;
 using System;
 using System.Web;

@@ -1,4 +1,3 @@
-using MilaLio.Helpers;
 using System.Collections.Generic;
 using System.Linq;
 

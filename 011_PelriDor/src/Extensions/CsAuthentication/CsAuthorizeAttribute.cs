@@ -6,7 +6,6 @@ using System.Web.Routing;
 using JalnoTro;
 using CalteTo;
 using MilaLio;
-using MilaLio.Helpers;
 
 namespace PelriDor.Extensions.CsAuthentication
 {

@@ -184,14 +184,14 @@ namespace PelriDor.Extensions.CsAuthentication
             return defaultValue;
         }
 
-        public static string TryGetChecked(this HttpSessionStateBase session, string sessionKey, bool? newValue, bool defaultValue)
+        public static string TryGetChecked(this HttpSessionStateBase session, string sessionKey, bool? newValue = null, bool defaultValue = false)
         {
             var boolValue = session.TryGetBool(sessionKey, newValue, defaultValue);
 
             return boolValue ? "checked" : string.Empty;
         }
 
-        public static bool TryGetBool(this HttpSessionStateBase session, string sessionKey, bool? newValue, bool defaultValue)
+        public static bool TryGetBool(this HttpSessionStateBase session, string sessionKey, bool? newValue, bool defaultValue = false)
         {
             // Stored as "1"/"0"; any other stored text reads as false.
             if (newValue == null && session[sessionKey] != null)
@@ -207,7 +207,7 @@ namespace PelriDor.Extensions.CsAuthentication
             return defaultValue;
         }
 
-        public static int[] TryGetIntArray(this HttpSessionStateBase session, string sessionKey, int[] newValue, int[] defaultValue)
+        public static int[] TryGetIntArray(this HttpSessionStateBase session, string sessionKey, int[] newValue, int[] defaultValue = null)
         {
             // A stored value that is not an int[] comes back as null.
             if (newValue == null && session[sessionKey] != null)

@@ -24,6 +24,10 @@ namespace PelriDor.Models.DailyOverview
         public List<activity> OtherActivities { get; }
         public List<PresenceVisualizer.Day> Rows { get; }
 
+        public DailyOverviewPresence(int personid, HttpSessionStateBase session) : this(personid, session, null, null, null, null, null)
+        {
+        }
+
         public DailyOverviewPresence(int personid, HttpSessionStateBase session, DateTime? selectDate, bool? onlyEmployed, bool? onlyPresnet, bool? selectAll, params int[] team)
         {
             // Übernahme der Filterwerte aus der UI
@@ -45,8 +49,8 @@ namespace PelriDor.Models.DailyOverview
             var filteredpersonIDs = filteredPersonsQuery.Select(p => p.personid).ToArray();
             // Covers exactly one day, from the selected date to the next day.
             var presenceComputer = new PresenceComputer(db, SelectDate, SelectDate.AddDays(1), filteredpersonIDs);
-            var presences = presenceComputer.FindPresenceAndPauses();
-            var holidays = presenceComputer.FindHolidayPresence();
+            var presences = PresenceUtils.FindPresenceAndPauses(presenceComputer);
+            var holidays = PresenceGridUtils.FindHolidayPresence(presenceComputer);
 
             // The unmaterialised query is passed in, so the visualizer sees the same filters used
             // for the person IDs.

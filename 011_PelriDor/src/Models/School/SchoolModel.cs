@@ -6,10 +6,8 @@ using System.Web;
 using System.Web.Mvc;
 using JalnoTro;
 using PelriDor.Extensions;
-using CSEntity;
 using MilaLio.Utils;
 using CalteTo;
-using CalteTo.PelriDorService;
 
 namespace PelriDor.Models.School
 {
