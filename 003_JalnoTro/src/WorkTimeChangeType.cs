@@ -10,5 +10,6 @@ namespace JalnoTro
         EditPresence = 2,
         DeletePresence = 3,
         DeleteAuthentication = 4,
+        PresenceDeletion = DeletePresence,
     }
 }

@@ -46,7 +46,7 @@ namespace PelriDor.Controllers
         {
             using (var dbc = new CsbehereDbContext())
             {
-                var swDevices = dbc.authentdevices.Where(d => d.devicetechid == (int)AuthDevTechType.Software).ToList();
+                var swDevices = dbc.authentdevices.Where(d => d.devicetechid == DeviceTechId.SW).ToList();
                 ViewBag.devices = swDevices;
             }
 

@@ -11,5 +11,21 @@ namespace Lantavex.Base
         {
             return new DateTime(date.Year, date.Month, 1, 0, 0, 0, date.Kind);
         }
+
+        /// <summary>
+        /// The last moment (last tick) of the date's month.
+        /// </summary>
+        public static DateTime EndOfMonth(this DateTime date)
+        {
+            return date.StartOfMonth().AddMonths(1).AddTicks(-1);
+        }
+
+        /// <summary>
+        /// Midnight of the last day of the date's month.
+        /// </summary>
+        public static DateTime LastDayOfMonth(this DateTime date)
+        {
+            return date.StartOfMonth().AddMonths(1).AddDays(-1);
+        }
     }
 }
