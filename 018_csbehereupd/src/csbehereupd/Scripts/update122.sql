@@ -1709,9 +1709,10 @@ AS RETURN
     WHERE a.[accepted] = 1 AND a.[deletedwtcid] IS NULL AND a.[personid] IS NOT NULL
       AND a.[requesttime] >= @from AND a.[requesttime] < @to;
 GO
--- Presence given by blocks rather than passages, one row per day from @from up to @to: each working
--- day of a vacation (its part of the day and the hours it is worth; explicit hours of a one-day
--- vacation win), and each public holiday for every duty that would work that day.
+-- Presence given by blocks rather than passages, one row per day from @from to @to (the last day
+-- included): each working day of a vacation (its part of the day and the hours it is worth;
+-- explicit hours of a one-day vacation win), and each public holiday for every duty that would
+-- work that day.
 CREATE FUNCTION [dbo].[computeblockpresence] (@from datetime, @to datetime)
 RETURNS @r TABLE ([personid] int NOT NULL, [persondutyid] int NOT NULL, [date] datetime NULL, [datetimefrom] datetime NULL,
                   [datetimeto] datetime NULL, [activityid] int NOT NULL, [hours] decimal(18, 4) NULL, [daycount] decimal(18, 4) NULL,
@@ -1729,7 +1730,8 @@ BEGIN
     JOIN [dbo].[personduties] pd ON pd.[persondutyid] = v.[persondutyid]
     JOIN [dbo].[activities] act ON act.[activityid] = v.[activityid]
     CROSS APPLY [dbo].[vacationdays](v.[persondutyid], v.[datefrom], v.[dateto], v.[timefrom], v.[timeto]) vd
-    WHERE v.[datefrom] < @to AND v.[dateto] >= DATEADD(day, -1, @from) AND vd.[d] >= CAST(CAST(@from AS date) AS datetime) AND vd.[d] < @to;
+    WHERE v.[datefrom] < DATEADD(day, 1, @to) AND v.[dateto] >= DATEADD(day, -1, @from)
+      AND vd.[d] >= CAST(CAST(@from AS date) AS datetime) AND vd.[d] < DATEADD(day, 1, CAST(CAST(@to AS date) AS datetime));
 
     INSERT INTO @r
     SELECT pd.[personid], pd.[persondutyid], x.[d],
@@ -1739,7 +1741,7 @@ BEGIN
     CROSS JOIN [dbo].[personduties] pd
     CROSS APPLY (SELECT CAST(CAST(h.[dt] AS date) AS datetime) AS [d],
                         [dbo].[dutyhoursonday](pd.[persondutyid], h.[dt], 0) AS [dayhours]) x
-    WHERE h.[dt] >= CAST(CAST(@from AS date) AS datetime) AND h.[dt] < @to
+    WHERE h.[dt] >= CAST(CAST(@from AS date) AS datetime) AND h.[dt] < DATEADD(day, 1, CAST(CAST(@to AS date) AS datetime))
       AND pd.[fromdate] <= h.[dt] AND (pd.[todate] IS NULL OR pd.[todate] >= CAST(CAST(h.[dt] AS date) AS datetime))
       AND x.[dayhours] > 0;
     RETURN;
@@ -1773,7 +1775,7 @@ BEGIN
     INSERT INTO @r
     SELECT b.[personid], b.[persondutyid], b.[date], b.[datetimefrom], b.[datetimeto], b.[datetimefrom], b.[datetimeto], b.[activityid],
            NULL, b.[hours], b.[daycount], b.[entitykeypart], b.[name], NULL, NULL, b.[vacationid], b.[holidayid]
-    FROM [dbo].[computeblockpresence](@from, @toplusday) b;
+    FROM [dbo].[computeblockpresence](@from, DATEADD(day, -1, @toplusday)) b;
     RETURN;
 END
 GO
