@@ -183,7 +183,7 @@ CREATE TABLE [dbo].[activities] (
     [color] int NOT NULL,
     [passpresence] bit NOT NULL CONSTRAINT [DF_activities_passpresence] DEFAULT (0),
     [blockpresence] bit NOT NULL CONSTRAINT [DF_activities_blockpresence] DEFAULT (0),
-    [holidays1] bit NOT NULL CONSTRAINT [DF_activities_holidays1] DEFAULT (0),
+    [holidays] bit NOT NULL CONSTRAINT [DF_activities_holidays] DEFAULT (0),
     [closeatendofshift] bit NOT NULL CONSTRAINT [DF_activities_closeatendofshift] DEFAULT (0),
     [svgimage] varbinary(max) NULL,
     [appordering] smallint NULL,
@@ -477,7 +477,7 @@ CREATE TABLE [dbo].[exceptionlogs] (
     [id] int IDENTITY(1,1) NOT NULL,
     [exdatetime] datetime NOT NULL,
     [msg] nvarchar(max) NULL,
-    [exceptionlog1] nvarchar(max) NULL,
+    [exceptionlog] nvarchar(max) NULL,
     [computername] nvarchar(max) NULL,
     [networkdeployed] bit NULL,
     [assemblyversion] nvarchar(max) NULL,
@@ -688,9 +688,9 @@ CREATE TABLE [dbo].[globalpersongroups] (
 );
 GO
 CREATE TABLE [dbo].[teamaliases] (
-    [teamalias1] nvarchar(128) NOT NULL,
+    [teamalias] nvarchar(128) NOT NULL,
     [teamid] int NOT NULL,
-    CONSTRAINT [PK_teamaliases] PRIMARY KEY CLUSTERED ([teamalias1])
+    CONSTRAINT [PK_teamaliases] PRIMARY KEY CLUSTERED ([teamalias])
 );
 GO
 CREATE TABLE [dbo].[personcheckboxes] (
