@@ -1353,7 +1353,7 @@ AS RETURN
           FROM [dbo].[advancedscheduleweeks] aw) w
       ON w.[advancedscheduleid] = a.[advancedscheduleid]
      AND wc.[n] > 0
-     AND w.[idx] = ((CAST(FLOOR(DATEDIFF(day, r.[monday], dd.[d]) / 7.0) AS int) % wc.[n]) + wc.[n]) % wc.[n]
+     AND w.[idx] = ((CAST(FLOOR(DATEDIFF(day, r.[monday], dd.[d]) / 7.0) AS int) % NULLIF(wc.[n], 0)) + wc.[n]) % NULLIF(wc.[n], 0)
     CROSS APPLY [dbo].[shiftinstancesof](w.[weekscheduleid], dd.[d], DATEADD(day, 1, dd.[d])) si;
 GO
 -- The shifts of every person duty valid on each day: the duty's schedule from persondutyschedules
