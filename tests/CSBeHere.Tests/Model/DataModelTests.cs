@@ -26,6 +26,16 @@ namespace CSBeHere.Tests.Model
                 // Every DbSet must map to an entity set of the model.
                 foreach (var set in typeof(CsbehereDbContext).GetProperties().Where(p => p.PropertyType.IsGenericType && p.PropertyType.GetGenericTypeDefinition() == typeof(DbSet<>)))
                     Assert.Contains("FROM", ctx.Set(set.PropertyType.GetGenericArguments()[0]).ToString());
+                // Every settable scalar of an entity class is mapped, except the UI helpers computed from mapped ones.
+                var helpers = new[] { "shift.fromtime", "shift.totime" };
+                foreach (var type in Objects(ctx).MetadataWorkspace.GetItems<EntityType>(DataSpace.CSpace))
+                    foreach (var p in typeof(person).Assembly.GetType("JalnoTro." + type.Name).GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
+                    {
+                        var t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
+                        if ((t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(DateTime) || t == typeof(TimeSpan) || t == typeof(decimal) || t == typeof(byte[]))
+                            && !helpers.Contains(type.Name + "." + p.Name) && !(type.Name == "relocationrule" && p.Name.Contains("Is")))
+                            Assert.True(type.Properties.Contains(p.Name), type.Name + "." + p.Name + " is not mapped");
+                    }
                 var mapping = (StorageMappingItemCollection)Objects(ctx).MetadataWorkspace.GetItemCollection(DataSpace.CSSpace);
                 var errors = new List<EdmSchemaError>();
                 mapping.GenerateViews(errors);
