@@ -12,7 +12,7 @@ namespace CSBeHereEduPage
         /// Synchronous scheduled job: checks required settings, downloads base data and imports
         /// every student and teacher.
         /// </summary>
-        public override (bool success, string log) DoJob()
+        public override (bool success, string message) DoJob()
         {
             EduPageCtx epctx = new EduPageCtx(new CsbehereDbContext());
             if (epctx.apikey == null) return (false, $"EduPage - chybí API KEY");

@@ -5,7 +5,7 @@ namespace CSBeHereEduPage
 {
     public class EduPageExportAuthenticationsJob : ATypedBase
     {
-        public override (bool success, string log) DoJob()
+        public override (bool success, string message) DoJob()
         {
             EduPageCtx epctx = new EduPageCtx(new CsbehereDbContext());
             if (epctx.apikey == null) return (false, $"EduPage - chybí API KEY");

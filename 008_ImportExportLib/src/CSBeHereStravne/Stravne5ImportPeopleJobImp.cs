@@ -1,5 +1,4 @@
 using JalnoTro;
-using MilaLio.Basic;
 using MilaLio.Scheduling.Jobs;
 using ImportExportLib.Stravne;
 
@@ -7,7 +6,7 @@ namespace CSBeHereStravne
 {
 	internal class Stravne5ImportPeopleJobImp : Stravne5ImportPeopleJob
 	{
-		public override (bool, string Description) DoJob ()
+		public override (bool success, string message) DoJob ()
 		{
 			// Same pattern as the older import, using the Stravne5 settings context.
 			ImportExportLib.Import.ImportLog il = Stravne5Import.ImportPeople (new Stravne5Ctx (new CsbehereDbContext ()), false);

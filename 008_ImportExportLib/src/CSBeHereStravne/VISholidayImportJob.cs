@@ -135,7 +135,7 @@ namespace CSBeHereStravne
 
 	public class MIVEZOHolidayImportJob : ATypedBase
 	{
-		public override (bool, string Description) DoJob ()
+		public override (bool success, string message) DoJob ()
 		{
 			return (true, MIVEZOHolidayImport.ImportCZ ());
 		}
@@ -143,7 +143,7 @@ namespace CSBeHereStravne
 
 	public class MIVEZOHolidayImportJobSK : ATypedBase
 	{
-		public override (bool, string Description) DoJob ()
+		public override (bool success, string message) DoJob ()
 		{
 			return (true, MIVEZOHolidayImport.ImportSK ());
 		}

@@ -13,7 +13,7 @@ namespace CSBeHereBakalari
 
     internal class BakalariExportAuthenticationsJobImp : BakalariExportAuthenticationsJob
     {
-        public override (bool result, string message) DoJob()
+        public override (bool success, string message) DoJob()
         {
             using var dbctx = new CsbehereDbContext();
 

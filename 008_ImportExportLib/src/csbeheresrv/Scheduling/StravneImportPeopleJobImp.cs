@@ -1,7 +1,6 @@
 using JalnoTro;
-using MilaLio.Basic;
 using MilaLio.Scheduling.Jobs;
-using ImportExportLib.Import;
+using static ImportExportLib.Import;
 using ImportExportLib.Stravne;
 
 namespace csbeheresrv.Scheduling
@@ -12,7 +11,7 @@ namespace csbeheresrv.Scheduling
 		/// Always reports success; the import log summary becomes the job description, and
 		/// exceptions from the import propagate.
 		/// </summary>
-		public override (bool, string Description) DoJob ()
+		public override (bool success, string message) DoJob ()
 		{
 			// The false flag is passed straight to ImportPeople; each run builds its own database
 			// context.

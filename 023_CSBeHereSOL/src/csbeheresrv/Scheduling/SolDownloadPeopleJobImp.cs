@@ -1,5 +1,4 @@
 using MilaLio.Scheduling.Jobs;
-using MilaLio.Types;
 using CSBeHereReports;
 using ImportExportLib;
 using ImportExportLib.Sol;
@@ -14,7 +13,7 @@ namespace csbeheresrv.Scheduling
     /// </summary>
     class SolDownloadPeopleJobImp : SolDownloadPeopleJob
     {
-        public override (bool Success, string Details) DoJob()
+        public override (bool success, string message) DoJob()
         {
             var solctx = new SolDBCtx(new JalnoTro.CsbehereDbContext());
 

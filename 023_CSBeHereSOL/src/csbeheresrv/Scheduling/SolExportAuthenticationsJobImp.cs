@@ -1,5 +1,4 @@
 using MilaLio.Scheduling.Jobs;
-using MilaLio.Types;
 using ImportExportLib;
 using ImportExportLib.Sol;
 using System;
@@ -12,7 +11,7 @@ namespace csbeheresrv.Scheduling
         /// Exports attendance from today's midnight minus DaysToExport days, so with the default of
         /// 1 it covers yesterday and today so far.
         /// </summary>
-        public override (bool Success, string Details) DoJob()
+        public override (bool success, string message) DoJob()
         {
             var solctx = new SolDBCtx(new JalnoTro.CsbehereDbContext());
 

@@ -9,7 +9,7 @@ namespace csbeheresrv.Scheduling
 {
     class BakalariDownloadPeopleJobImp : BakalariDownloadPeopleJob
     {
-        public override (bool result, string message) DoJob(string missingCourseHandlingStrategy)
+        public override (bool success, string message) DoJob(string missingCourseHandlingStrategy)
         {
             using var context = new CsbehereDbContext();
 
