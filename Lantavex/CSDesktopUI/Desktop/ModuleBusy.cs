@@ -1,0 +1,8 @@
+namespace Lantavex.UI.Desktop
+{
+    public enum ModuleBusy
+    {
+        Idle,
+        Busy,
+    }
+}
