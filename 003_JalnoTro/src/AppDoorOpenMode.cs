@@ -4,6 +4,8 @@ namespace JalnoTro {
     /// </summary>
     public enum AppDoorOpenMode : short {
         AllAccessibleControllers = 0,
-        OnlyFavouriteControllers = 1
+        OnlyFavouriteControllers = 1,
+        AllAccessible = AllAccessibleControllers,
+        ManuallyDefinedFavourites = OnlyFavouriteControllers,
     }
 }

@@ -22,5 +22,6 @@ namespace JalnoTro {
         SW_c = SW_Mobile,
         SW_d = SW_WWW,
         CONFIG = 13,
+        opendoorclick = HWBySW,
     }
 }

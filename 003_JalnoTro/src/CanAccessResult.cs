@@ -6,5 +6,8 @@ namespace JalnoTro {
         Denied = 0,
         Allowed = 1,
         Signal = 2,
+        OK = Allowed,
+        ACCESS_GRANTED = Allowed,
+        SignalPermission = Signal,
     }
 }

@@ -6,6 +6,11 @@ namespace JalnoTro {
         Cutter125kHz = 1,
         SW = 2,
         ELVIs = 3,
-        Lantavex = 4
+        Lantavex = 4,
+        CUTTER = Cutter125kHz,
+        ELVIS = ELVIs,
+        LANTAVEX = Lantavex,
+        RFID125 = Lantavex,
+        Unknown = 5,
     }
 }

@@ -17,5 +17,7 @@ namespace JalnoTro {
         /// Jde o DoorState zaznam; Object reference v discardedsdentry je na vazbu presenceauthorizations discardedsdoorstates, kde tvori pouze jednu cast klice
         /// </summary>
         DoorState = 1,
+        Authorization = Authentication,
+        Door = DoorState,
     }
 }

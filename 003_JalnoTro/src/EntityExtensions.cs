@@ -15,5 +15,9 @@ namespace JalnoTro
         {
             return property;
         }
+        public static T NotNullDefault<T>(this T? property) where T : struct
+        {
+            return property ?? default(T);
+        }
     }
 }

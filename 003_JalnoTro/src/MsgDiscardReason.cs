@@ -25,5 +25,8 @@ namespace JalnoTro {
         /// Zprava je mensi než HMAC
         /// </summary>
         IncorrectMsgSize = 3,
+        InvalidMessage = IncorrectHmac,
+        MessageDuplicated = NonceLeq,
+        ValidMessage = NonceLeq,
     }
 }

@@ -10,5 +10,7 @@ namespace JalnoTro
         EditPresence = 2,
         DeletePresence = 3,
         DeleteAuthentication = 4,
+        manualEdit = EditPresence,
+        manualDelete = DeletePresence,
     }
 }

@@ -18,7 +18,9 @@ namespace MilaLio
             InstableConnection,
             Off = NoRestrictions,
             Ontime = InstableConnection,
-            Random
+            Random,
+            AlwaysOn = NoRestrictions,
+            Cyclic = InstableConnection,
         }
 
         [DataMember]

@@ -1,4 +1,3 @@
-using CSBase;
 using JalnoTro;
 using System;
 using System.Data.SqlClient;

@@ -1,7 +1,6 @@
 using Csbehere.commoncs;
 using JalnoTro;
 using MilaLio.Logging;
-using csbeheresrv.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -73,7 +73,7 @@ namespace csbeheresrv {
                 throw new NotImplementedException();
                 }
 
-            public IDisposable OpenMappedContext(string key, string value)
+            public IDisposable OpenMappedContext(string key, object value, bool destructure = false)
                 {
                 throw new NotImplementedException();
                 }

@@ -1,7 +1,6 @@
 using System.Net.Sockets;
 using Csbehere.commoncs;
 using Csbehere.Arduino;
-using ArpSource;
 using JalnoTro;
 using MilaLio.Utils;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Net;
-using ArpSource;
-using csbehereservice.ConfigFile;
 using MilaLio;
 using CutterProtocol2;
 

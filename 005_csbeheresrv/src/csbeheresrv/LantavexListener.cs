@@ -3,7 +3,6 @@ using Csbehere.Arduino;
 using Csbehere.Utils;
 using csbeheresrv.OfflineAuthorization;
 using Lantavex.Base;
-using Lantavex.Crypt;
 using MilaLio.Utils;
 using System;
 using System.Collections.Concurrent;

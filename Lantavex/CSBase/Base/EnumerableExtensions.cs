@@ -38,5 +38,19 @@ namespace Lantavex.Base
                 dict.Add(keySelector(i), valueSelector(i));
             return dict;
         }
+
+        /// <summary>
+        /// Each item paired with what the selector gives for it, leaving out the items it gives
+        /// null for.
+        /// </summary>
+        public static IEnumerable<(T, TResult)> WhereNotNull<T, TResult>(this IEnumerable<T> source, Func<T, TResult> selector) where TResult : class
+        {
+            foreach (var i in source)
+            {
+                var r = selector(i);
+                if (r != null)
+                    yield return (i, r);
+            }
+        }
     }
 }

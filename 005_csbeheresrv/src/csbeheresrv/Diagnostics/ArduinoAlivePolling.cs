@@ -1,4 +1,3 @@
-using csbeheresrv.Properties;
 using MilaLio;
 using System;
 using System.Collections.Generic;

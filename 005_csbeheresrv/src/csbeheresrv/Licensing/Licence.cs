@@ -14,7 +14,6 @@ using System.Text;
 using Lantavex.Base;
 using JalnoTro;
 using csbeheresrv.LantavexLicensingSrv;
-using csbeheresrv.Utils;
 using MilaLio;
 using MilaLio.Logging;
 using Extensions = System.Data.Entity.QueryableExtensions;

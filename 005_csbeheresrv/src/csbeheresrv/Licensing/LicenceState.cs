@@ -12,6 +12,8 @@ namespace csbeheresrv.Licensing
         Corrupted = 2,
         NeverActivated = 4,
         Expired = 8,
-        Active = 16
+        Active = 16,
+        NoConnection = 32,
+        NotPresent = 64,
     }
 }

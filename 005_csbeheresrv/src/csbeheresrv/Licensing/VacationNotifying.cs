@@ -1,7 +1,6 @@
 using Lantavex.Entity;
 using JalnoTro;
 using MilaLio;
-using csbeheresrv.Properties;
 using Quartz;
 using System;
 using System.Data;

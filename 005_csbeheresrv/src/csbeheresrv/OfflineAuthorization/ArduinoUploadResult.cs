@@ -6,7 +6,8 @@ namespace csbeheresrv.OfflineAuthorization
    public enum ArduinoUploadResult : int
     {
         Uptodate = 1,
-        Success = 2
+        Success = 2,
+        DeviceReset = Uptodate,
     }
 
     /// <summary>
