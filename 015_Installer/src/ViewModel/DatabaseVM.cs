@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows.Threading;
 using Lantavex.Base;
 using Installer.Properties;
+using Library;
 
 namespace Installer.ViewModel {
 	/// <summary>

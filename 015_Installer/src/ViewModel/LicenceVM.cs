@@ -1,4 +1,4 @@
-using Installer.LicensingService;
+using csbeheresrv.LantavexLicensingSrv;
 using System;
 using System.Data.SqlClient;
 using System.Linq;
