@@ -11,6 +11,7 @@ namespace JalnoTro {
         SW_Desktop = 4,
         SW_Mobile = 5,
         SW_WWW = 6,
+        WebApp = SW_WWW,
         Terminal = 7,
         MidnightAuto = 8,
         WeirdOldHWWithoutKey = 9,
@@ -22,5 +23,6 @@ namespace JalnoTro {
         SW_c = SW_Mobile,
         SW_d = SW_WWW,
         CONFIG = 13,
+        opendoorclick = HWBySW,
     }
 }

@@ -15,7 +15,12 @@ namespace MilaLio
         {
             NoRestrictions,
             Blackout,
-            InstableConnection
+            InstableConnection,
+            Off = NoRestrictions,
+            Ontime = InstableConnection,
+            Random,
+            AlwaysOn = NoRestrictions,
+            Cyclic = InstableConnection,
         }
 
         [DataMember]
