@@ -85,8 +85,9 @@ namespace csbeheresrv {
             
             // Asks the service control manager for two more minutes, since startup opens the
             // database, polling, device listeners and hosts. The call is skipped under a debugger,
-            // where the service is started directly rather than by the control manager.
-            if (!Debugger.IsAttached) RequestAdditionalTime(120000);
+            // where the service is started directly rather than by the control manager, and under
+            // Mono's mono-service, which does not implement the request.
+            if (!Debugger.IsAttached && Type.GetType("Mono.Runtime") == null) RequestAdditionalTime(120000);
 
             // Tags connections with an application name so the server's sessions can be identified
             // on the SQL side.

@@ -13,7 +13,7 @@ namespace CSBeHereSrvNotify
         {
             // Points configuration at the server's config file, so the connection string and
             // settings are shared; this must run before the first DbContext is created.
-            AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", "Csbeheresrv.exe.config");
+            AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", "csbeheresrv.exe.config");
             try
             {
 
