@@ -10,6 +10,7 @@ namespace JalnoTro
         EditPresence = 2,
         DeletePresence = 3,
         DeleteAuthentication = 4,
+        PresenceDeletion = DeletePresence,
         manualEdit = EditPresence,
         manualDelete = DeletePresence,
     }
