@@ -30,7 +30,8 @@ namespace PelriDor
         {
             AreaRegistration.RegisterAllAreas();
             RegisterRoutes(RouteTable.Routes);
-            CheckDbVersion();
+            // In the background, so that pages not needing the database answer while it connects.
+            System.Threading.Tasks.Task.Run(() => CheckDbVersion());
         }
 
         public static void RegisterRoutes(RouteCollection routes)

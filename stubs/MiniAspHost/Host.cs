@@ -21,11 +21,15 @@ namespace MiniAspHost
             listener = new HttpListener();
             listener.Prefixes.Add(prefix);
             listener.Start();
+            // ASP.NET unloads the application's AppDomain when Web.config or bin/ changes; the port is then freed for the next one.
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => listener.Close();
             Console.WriteLine("listening on " + prefix + " app=" + HttpRuntime.AppDomainAppPath);
             new Thread(Loop) { IsBackground = true }.Start();
         }
 
         public void Stop() { listener?.Close(); }
+
+        public bool IsListening => listener.IsListening;
 
         void Loop()
         {
@@ -148,8 +152,19 @@ namespace MiniAspHost
         static void Main(string[] args)
         {
             var port = args.Length > 1 ? int.Parse(args[1]) : 8099;
-            Bridge.Run(args[0], port);
-            Thread.Sleep(Timeout.Infinite);
+            var bridge = Bridge.Run(args[0], port);
+            while (true)
+            {
+                Thread.Sleep(1000);
+                bool alive;
+                try { alive = bridge.IsListening; }
+                catch (AppDomainUnloadedException) { alive = false; }
+                if (!alive)
+                {
+                    Console.WriteLine("application restarted");
+                    bridge = Bridge.Run(args[0], port);
+                }
+            }
         }
     }
 }
