@@ -23,6 +23,18 @@ namespace DbRestorer
         }
 
         /// <summary>
+        /// Runs the command line: -restore &lt;service&gt; &lt;connection string&gt; &lt;backup path&gt; &lt;position&gt; &lt;personid&gt;.
+        /// Returns false for any other arguments, which do nothing.
+        /// </summary>
+        public static bool Run(string[] args)
+        {
+            if (args.Length != 6 || args[0] != "-restore")
+                return false;
+            RestoreBackup(args[1], ConnectionStringUtils.TransformConnectionString(args[2]), args[3], int.Parse(args[4]), int.Parse(args[5]));
+            return true;
+        }
+
+        /// <summary>
         /// Restores the backup and starts the service again; failures are reported to users via their greeting
         /// </summary>
         public static void RestoreBackup(string serviceName, string connectionString, string backupPath, int postion, int userid)

@@ -7,8 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using csbehereupd;
-using CSBase;
-using CSBase.DataBase;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 

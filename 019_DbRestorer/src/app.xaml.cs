@@ -12,8 +12,7 @@ namespace DbRestorer
         {
             if (e.Args.Length > 0)
             {
-                if (e.Args[0] == "-restore" && e.Args.Length == 6)
-                    CmdAPI.RestoreBackup(e.Args[1], ConnectionStringUtils.TransformConnectionString(e.Args[2]), e.Args[3], int.Parse(e.Args[4]), int.Parse(e.Args[5]));
+                CmdAPI.Run(e.Args);
                 this.Shutdown();
                 return;
             }
