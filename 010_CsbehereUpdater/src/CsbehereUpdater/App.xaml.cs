@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace CsbehereUpdater
+{
+    public partial class App : Application
+    {
+    }
+}
