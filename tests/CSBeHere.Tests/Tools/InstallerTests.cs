@@ -1,0 +1,108 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using Installer;
+using Installer.Installers;
+using Installer.Resources;
+using Installer.ViewModel;
+using Xunit;
+
+namespace CSBeHere.Tests.Tools
+{
+    public class InstallerTests
+    {
+        [Fact]
+        public void DatabaseStep_BuildsConnectionStringFromServerInstanceAndDatabase()
+        {
+            var vm = new DatabaseVM { SelectedIntance = @"SRV01\SQL2017", DatabaseName = "csbh_test" };
+
+            var csb = new SqlConnectionStringBuilder(vm.ConnectionStringBuilder.ConnectionString);
+            Assert.Equal(@"SRV01\SQL2017", csb.DataSource);
+            Assert.Equal("csbh_test", csb.InitialCatalog);
+            Assert.True(csb.IntegratedSecurity);
+            Assert.Equal("csbh_test", vm.GetDbName());
+
+            vm.DatabaseName = "other";
+            Assert.Equal("other", vm.ConnectionStringBuilder.InitialCatalog);
+        }
+
+        [Fact]
+        public void DatabaseStep_ValidateNamesMissingFieldsFolderAndBackup()
+        {
+            var missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            var vm = new DatabaseVM
+            {
+                DatabaseName = " ",
+                ScheduleBackups = true,
+                BackupsFolder = missing,
+                InitBackup = new DatabaseVM.BackupInfo { BackupFile = Path.Combine(missing, "csbehere.bak") }
+            };
+
+            var messages = vm.Validate().ToList();
+
+            Assert.Contains("Field DatabaseName is required", messages);
+            Assert.Contains("Field SelectedIntance is required", messages);
+            Assert.Contains($"Backup folder {missing} not found", messages);
+            Assert.Contains($"Initial Db backup {vm.InitBackup.BackupFile} not found", messages);
+        }
+
+        class NoDb : IDbInfo
+        {
+            public SqlConnectionStringBuilder ConnectionStringBuilder { get; } = new SqlConnectionStringBuilder { DataSource = "127.0.0.1,1", ConnectTimeout = 1 };
+            public string GetInstanceName() => throw new InvalidOperationException("no SQL Server");
+            public string GetDbName() => "csbehere";
+        }
+
+        [Fact]
+        public void LicenceStep_RefusesWithoutLicenceServer()
+        {
+            CSServiceInstaller.licenseurl = "https://127.0.0.1:1/Licensing.svc";
+            var vm = new LicenceTabVM(new NoDb());
+
+            vm.QueryLicenceAsync().Wait(TimeSpan.FromSeconds(60));
+
+            Assert.False(vm.IsLicenceActive);
+            Assert.False(vm.IsProcessing);
+            Assert.Equal(Constants.Licence_retrievingResErr, vm.RetrievalResult);
+            Assert.False(string.IsNullOrEmpty(vm.LicenceText));
+        }
+
+        [Fact]
+        public void CopyAll_CopiesTreeAndOverwritesOnlyWhenAsked()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            var src = Path.Combine(root, "src");
+            var dst = Path.Combine(root, "dst");
+            Directory.CreateDirectory(Path.Combine(src, "a", "b"));
+            File.WriteAllText(Path.Combine(src, "top.txt"), "1");
+            File.WriteAllText(Path.Combine(src, "a", "b", "deep.txt"), "2");
+            try
+            {
+                CSDirectoriesFiles.CopyAll(src, dst, false);
+                Assert.Equal("1", File.ReadAllText(Path.Combine(dst, "top.txt")));
+                Assert.Equal("2", File.ReadAllText(Path.Combine(dst, "a", "b", "deep.txt")));
+
+                File.WriteAllText(Path.Combine(src, "top.txt"), "new");
+                Assert.Throws<IOException>(() => CSDirectoriesFiles.CopyAll(src, dst, false));
+                Assert.Equal("1", File.ReadAllText(Path.Combine(dst, "top.txt")));
+
+                CSDirectoriesFiles.CopyAll(src, dst, true);
+                Assert.Equal("new", File.ReadAllText(Path.Combine(dst, "top.txt")));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Theory]
+        [InlineData("/csbehere", "csbehere", true)]
+        [InlineData("/csb?here", "csbehere", false)]
+        [InlineData("/csbehere", "pool[1]", false)]
+        public void IISChecks_RejectInvalidPathAndPoolCharacters(string virtualPath, string pool, bool valid)
+        {
+            Assert.Equal(valid, CSIIS.IsAppPathValid(virtualPath) && CSIIS.IsAppPoolNameValid(pool));
+        }
+    }
+}
