@@ -4,6 +4,7 @@ namespace JalnoTro {
     /// </summary>
     public enum ButtonType : short {
         Access = 1,
-        UrlForPerson = 2
+        UrlForPerson = 2,
+        Passthrough = Access, Weblink = UrlForPerson
     }
 }

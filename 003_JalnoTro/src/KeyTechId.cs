@@ -14,6 +14,7 @@ namespace JalnoTro {
 
         VISEM = 6,
 
-        wiegand26 = Wiegand26, em = FullEM, fullmifare = Mifare, mivezo = MIVEZO, mivezo_em = VISEM
+        wiegand26 = Wiegand26, em = FullEM, fullmifare = Mifare, mivezo = MIVEZO, mivezo_em = VISEM,
+        Mifare4bytes = Mifare, Mifare5bytes = 7
     }
 }

@@ -1,5 +1,5 @@
 using MilaLio.Logging;
-using Dravira.View.ExceptionViewer;
+using Csbehere.View.ExceptionViewer;
 using System;
 using System.Windows;
 using System.Windows.Threading;

@@ -25,7 +25,7 @@ namespace VelveVel
     }
 
 
-    public class DraviRaSrvConnection_Terminal_WCF : DraviRaSrvConnectionBase_WCF, IDraviRaSrvConnection_Terminal
+    public class DraviRaSrvConnection_Terminal_WCF : CSBehereSrvConnectionBase_WCF, IDraviRaSrvConnection_Terminal
     {
         internal DraviRaSrvConnection_Terminal_WCF() : base()
         {
@@ -40,7 +40,7 @@ namespace VelveVel
 
 
 
-    public class DraviRaSrvConnection_Terminal_Grpc : DraviRaSrvConnectionBase_Grpc, IDraviRaSrvConnection_Terminal
+    public class DraviRaSrvConnection_Terminal_Grpc : CSBehereSrvConnectionBase_Grpc, IDraviRaSrvConnection_Terminal
     {
         internal DraviRaSrvConnection_Terminal_Grpc(string address) : base(address)
         {

@@ -7,8 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using JalnoTro;
 using CalteTo;
-using Dravira.commoncs;
-using Dravira.Utils.ChipReaders;
+using Csbehere.commoncs;
+using Csbehere.Utils.ChipReaders;
 using MilaLio;
 using MilaLio.Logging;
 
@@ -110,7 +110,7 @@ namespace VelveVel
             try
             {
                 CalteTo.CalteTo.SetupDbContext(DraviRaSrvConnection.Instance, () => Application.Current.Dispatcher.BeginInvokeShutdown(System.Windows.Threading.DispatcherPriority.Normal));
-                using (DraviraDbContext dbctx = new DraviraDbContext())
+                using (CsbehereDbContext dbctx = new CsbehereDbContext())
                 {
                     // SingleOrDefault throws if two terminals share the shortcut; no match is
                     // turned into an explicit error below.
@@ -177,7 +177,7 @@ namespace VelveVel
             pendinguirefresh = false;
             // Reloads by terminalid instead of shortcut, so this needs the terminal that a
             // successful TryInit loaded.
-            using (DraviraDbContext dbctx = new DraviraDbContext()) terminal = dbctx.terminals.Include(t => t.terminal_buttons).SingleOrDefault(t => t.terminalid == terminal.terminalid);
+            using (CsbehereDbContext dbctx = new CsbehereDbContext()) terminal = dbctx.terminals.Include(t => t.terminal_buttons).SingleOrDefault(t => t.terminalid == terminal.terminalid);
             CreateUI();
         }
 
@@ -356,7 +356,7 @@ namespace VelveVel
         /// </summary>
         private bool Chipreader_ChipRead(KeyTechId keytechid, byte[] chipid)
         {
-            authentication GetAuthentication(DraviraDbContext dbctx, int authenticationid)
+            authentication GetAuthentication(CsbehereDbContext dbctx, int authenticationid)
             {
                 return dbctx.authentications.Include(a => a.person.persongroup).Single(a => a.authenticationid == authenticationid);
             }
@@ -373,7 +373,7 @@ namespace VelveVel
                 terminal_buttons tb = (terminal_buttons)checkedbutton.Tag;
 
                 personkey pk;
-                using (DraviraDbContext dbctx = new DraviraDbContext())
+                using (CsbehereDbContext dbctx = new CsbehereDbContext())
                 {
                     pk = personkey.FindPersonKey(dbctx, dbctx.personkeys, keytechid, chipid);
                 }
@@ -397,7 +397,7 @@ namespace VelveVel
                         catch (System.ServiceModel.EndpointNotFoundException) { LastPerson.Text = "Přístup odepřen, server není dostupný!"; break; }
                         if (passed)
                         {
-                            using (DraviraDbContext dbctx2 = new DraviraDbContext())
+                            using (CsbehereDbContext dbctx2 = new CsbehereDbContext())
                             {
                                 authentication authentication2 = GetAuthentication(dbctx2, authenticationid);
                                 // Cross-checks that the authentication the server returned belongs
@@ -410,7 +410,7 @@ namespace VelveVel
                         }
                         else
                         {
-                            using (DraviraDbContext dbctx2 = new DraviraDbContext())
+                            using (CsbehereDbContext dbctx2 = new CsbehereDbContext())
                             {
                                 authentication authentication2 = GetAuthentication(dbctx2, authenticationid);
                                 if (authentication2.personid != pk.personid) throw new InvalidOperationException($"cip patri jine osobe ({pk.personid}) nez novy zakazany pruchod ({authentication2.personid})?! ");
@@ -424,7 +424,7 @@ namespace VelveVel
                         else
                         {
                             person p;
-                            using (DraviraDbContext dbctx = new DraviraDbContext())
+                            using (CsbehereDbContext dbctx = new CsbehereDbContext())
                             {
                                 p = dbctx.persons.Find(pk.personid);
                                 if (p == null) throw new ApplicationException("cip je prirazen osobe, ale osoba nebyla nalezena?!");
@@ -453,7 +453,7 @@ namespace VelveVel
                 switch (checkedbuttons.Count)
                 {
                     case 0:
-                        using (DraviraDbContext dbctx = new DraviraDbContext())
+                        using (CsbehereDbContext dbctx = new CsbehereDbContext())
                         {
                             personkey pk = personkey.FindPersonKey(dbctx, dbctx.personkeys.Include(k => k.person.persongroup), keytechid, chipid);
                             if (pk == null) LastPerson.Text = "Není vybrána aktivita, neznámý čip";
@@ -466,7 +466,7 @@ namespace VelveVel
                         break;
                     default:
 
-                        using (DraviraDbContext dbctx = new DraviraDbContext())
+                        using (CsbehereDbContext dbctx = new CsbehereDbContext())
                         {
                             personkey pk = personkey.FindPersonKey(dbctx, dbctx.personkeys.Include(k => k.person.persongroup), keytechid, chipid);
                             if (pk == null) LastPerson.Text = "Je vybráno více aktivit, neznámý čip!";
@@ -501,7 +501,7 @@ namespace VelveVel
                         state.ButtonProcessed();
                         break;
                     case AppState.EnterAdmWindow:
-                        using (DraviraDbContext dbctx = new DraviraDbContext())
+                        using (CsbehereDbContext dbctx = new CsbehereDbContext())
                         {
                             // The roles are included so the terminaladministration check runs on
                             // loaded data.

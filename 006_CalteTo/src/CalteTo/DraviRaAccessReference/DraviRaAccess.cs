@@ -2,6 +2,7 @@ using JalnoTro;
 using MilaLio.Logging;
 using CalteTo;
 using CalteTo.DraviRaAccessReference;
+using CalteTo.CSBeHereAccessReference;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

@@ -1,6 +1,4 @@
 using Lantavex.Base;
-using CSBeHereUI.Dashboard.SprDevice;
-using GenericUI;
 using System;
 using System.Linq;
 
