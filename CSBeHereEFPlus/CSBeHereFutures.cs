@@ -18,5 +18,25 @@ namespace CSBeHereEFPlus
                 .Where(psp => psp.personsettingsset.personid == personid && psp.personsettingsset.pssetname == settingsname)
                 .Select(psp => psp.personid);
         }
+
+        /// <summary>
+        /// Items of the named settings list of the given person (a null item stands for "none").
+        /// </summary>
+        public static IQueryable<persongroup> PersonSettingsPersonGroupList(this CsbehereDbContext ctx, int? personid, string settingsname) =>
+            ctx.personsettingspersongroups.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.persongroup);
+        public static IQueryable<person> PersonSettingsPersonList(this CsbehereDbContext ctx, int? personid, string settingsname) =>
+            ctx.personsettingspersons.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.person);
+        public static IQueryable<team> PersonSettingsTeamList(this CsbehereDbContext ctx, int? personid, string settingsname) =>
+            ctx.personsettingsteams.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.team);
+        public static IQueryable<zone> PersonSettingsZoneList(this CsbehereDbContext ctx, int? personid, string settingsname) =>
+            ctx.personsettingszones.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.zone);
+        public static IQueryable<area> PersonSettingsAreaList(this CsbehereDbContext ctx, int? personid, string settingsname) =>
+            ctx.personsettingsareas.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.area);
+        public static IQueryable<controller> PersonSettingsControllerList(this CsbehereDbContext ctx, int? personid, string settingsname) =>
+            ctx.personsettingscontrollers.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.controller);
+        public static IQueryable<authentdevice> PersonSettingsAuthentDeviceList(this CsbehereDbContext ctx, int? personid, string settingsname) =>
+            ctx.personsettingsauthentdevices.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.authentdevice);
+        public static IQueryable<terminal> PersonSettingsTerminalList(this CsbehereDbContext ctx, int? personid, string settingsname) =>
+            ctx.personsettingsterminals.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.terminal);
     }
 }

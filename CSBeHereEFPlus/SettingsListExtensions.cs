@@ -12,5 +12,10 @@ namespace CSBeHereEFPlus
         {
             return query.ToList();
         }
+
+        public static FuturePersonSettingsList_Empty<T> Future_Empty<T>(this IQueryable<T> query)
+        {
+            return new FuturePersonSettingsList_Empty<T>(query);
+        }
     }
 }

@@ -29,5 +29,8 @@ namespace JalnoTro {
 
         ///<summary>VISCOM_S</summary>
         VISCOM_S = 7,
+
+        None = No, InpuMagicTechReader = ClassicAllCOMPorts, MIVEZO = VISCOM, EmSubReader = MIVEZOKeyboard,
+        EmSubReaderDecimal = DecimalKeyboard, MIVEZO_Mifare = VISCOMMifare, HidOmnikeyReader = VISCOM_S, SmartCardReader = SmartCard,
     }
 }

@@ -11,6 +11,7 @@ using System.Windows.Input;
 using JalnoTro;
 using CalteTo;
 using Z.EntityFramework.Plus;
+using CSBeHereEFPlus;
 
 namespace CSBeHereDashboard
 {
