@@ -11,5 +11,7 @@ namespace JalnoTro
         DeletePresence = 3,
         DeleteAuthentication = 4,
         PresenceDeletion = DeletePresence,
+        manualEdit = EditPresence,
+        manualDelete = DeletePresence,
     }
 }
