@@ -11,8 +11,6 @@ using MilaLio;
 
 using Grpc.Core;
 
-using Csbehere.Dto;
-using Com.CsBeHere.Grpc;
 
 using DeviceId = System.Int32;
 using CardId = System.String;

@@ -2,7 +2,6 @@ using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;
 
-using Lumen.Controls;
 
 namespace Csbehere.CommonControls
 {

@@ -138,8 +138,8 @@ namespace Csbehere.Dialogs
                         (cbha) =>
                         {
                             var result = cbha.GetLicenceProperties();
-                            CustomerExternalID = result.CustomerExternalID;
-                            CustomerNote = result.CustomerNote;
+                            CustomerExternalID = result.ExternalID;
+                            CustomerNote = result.Note;
                         }
                         );
                     SecretModeLoaded = true;

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using Lantavex.BasicLib;
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
 using JalnoTro;
 using CSBeHereEFPlus;
 using CalteTo;
-using CSBeHereRes;
 using Z.EntityFramework.Plus;
 
 namespace Csbehere.Main

@@ -1,11 +1,9 @@
 // ReSharper disable RedundantUsingDirective
 
 using Lantavex.Base;
-using Lantavex.Base.Annotations;
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Desktop.MainWindow;
 using Lantavex.UI.Generic;
-using CSBeHereEFPlus.EF6Plus;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Input;
 using System.Collections.Generic;
 using System.Windows;
-using CSDesktopUI;
 using Csbehere.Main;
 using Lantavex.UI.Desktop;
 using Lantavex.Entity;

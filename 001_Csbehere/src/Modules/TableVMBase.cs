@@ -1,6 +1,5 @@
 using Lantavex.UI.Desktop;
 using Csbehere.Utils;
-using MsgBox;
 using System;
 
 namespace Csbehere.Modules

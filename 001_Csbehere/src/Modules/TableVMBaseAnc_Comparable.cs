@@ -11,8 +11,6 @@ using System.Linq;
 using System.Windows;
 using static CSDesktopUI.Utils.DataGridExtensions;
 using System.Windows.Controls;
-using MsgBox;
-using Csbehere.Modules.ObsluhaCipKlic;
 using System.Windows.Controls.Ribbon;
 using Z.EntityFramework.Plus;
 

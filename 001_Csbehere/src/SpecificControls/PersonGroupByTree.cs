@@ -1,5 +1,4 @@
 using JalnoTro;
-using CSGenericUI.UtilsW;
 using MilaLio.Utils;
 using Microsoft.Win32;
 using System;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
 
-namespace Dravira.CommonControls
+namespace Csbehere.CommonControls
 {
 	/// <summary>
 	/// A plain data holder with no change notification, so bindings do not see later edits to these

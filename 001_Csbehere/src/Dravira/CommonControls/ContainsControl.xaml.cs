@@ -5,10 +5,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using JalnoTro;
-using Dravira.Properties;
-using Dravira.Utils;
+using Csbehere.Properties;
+using Csbehere.Utils;
 
-namespace Dravira.CommonControls
+namespace Csbehere.CommonControls
 {
     public partial class ContainsControl : INotifyPropertyChanged
     {

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace Dravira.CommonControls
+namespace Csbehere.CommonControls
 {
     public partial class DataGridAndStats : UserControl
     {

@@ -1,4 +1,4 @@
-namespace Dravira.CommonControls
+namespace Csbehere.CommonControls
 {
 	using System.Windows;
 	using System.Windows.Controls;

@@ -1,4 +1,4 @@
-namespace Dravira.CommonControls
+namespace Csbehere.CommonControls
 {
 	using System.Linq;
 	using System.Windows;

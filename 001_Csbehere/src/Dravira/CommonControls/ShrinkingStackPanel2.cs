@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace Dravira.CommonControls
+namespace Csbehere.CommonControls
 {
 	public class ShrinkingStackPanel2 : Panel
 	{

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace Dravira.CommonControls
+namespace Csbehere.CommonControls
 {
     public abstract class TreeNodeAnc : INotifyPropertyChanged
     {

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows;
 
-namespace Dravira.Dialogs
+namespace Csbehere.Dialogs
 {
     /// <summary>
     /// Interaction logic for SelectAndOrderActivities.xaml

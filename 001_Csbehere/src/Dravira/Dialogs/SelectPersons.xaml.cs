@@ -1,12 +1,12 @@
 using JalnoTro;
-using Dravira.SpecificControls;
+using Csbehere.SpecificControls;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 
-namespace Dravira.Dialogs
+namespace Csbehere.Dialogs
 {
     /// <summary>
     /// Interaction logic for SelectPersons.xaml

@@ -1,36 +1,18 @@
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Desktop.MainWindow;
-using Dravira.Data.Other;
-using Dravira.Modules;
-using Dravira.Modules.BlockPresenceAuthorizing;
-using Dravira.Modules.CommercialStaff;
-using Dravira.Modules.DetailedPresence;
-using Dravira.Modules.Duties;
-using Dravira.Modules.Holidays;
-using Dravira.Modules.Information;
-using Dravira.Modules.MonthlyAnalytics;
-using Dravira.Modules.MonthOverview;
-using Dravira.Modules.Nonattendances;
-using Dravira.Modules.People;
-using Dravira.Modules.PersonAbnormalities;
-using Dravira.Modules.PersonRelationships;
-using Dravira.Modules.ProgramSettings;
-using Dravira.Modules.QuartzService;
-using Dravira.Modules.Todo;
-using Dravira.Modules.UnauthorizedPresence;
-using Dravira.Modules.UserSettings;
-using Dravira.Modules.VacationBalance;
-using Dravira.Modules.WorkCalendarDefinitions;
-using Dravira.Modules.WorkCalendarGeneration;
-using Dravira.Modules.WorktimeChanges;
-using Dravira.MVVM;
+using Csbehere.Data.Other;
+using Csbehere.Modules;
+using Csbehere.Modules.BlockPresenceAuthorizing;
+using Csbehere.Modules.Holidays;
+using Csbehere.Modules.MonthOverview;
+using Csbehere.Modules.UnauthorizedPresence;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
 
-namespace Dravira.Main {
+namespace Csbehere.Main {
     class BeHereTreeViewModel : TreeViewModel {
         /// <summary>
         /// Each module type in the basic order must carry exactly one ModuleInfoAttribute, or

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Lantavex.UI.Admin;
 using Lantavex.UI.Desktop;
 using Csbehere.Properties;
 using Csbehere.Utils;

@@ -8,7 +8,6 @@ using System.Windows;
 using Z.EntityFramework.Plus;
 using Csbehere.Properties;
 using System.Collections.ObjectModel;
-using Lantavex.UI.Generic.Conversion;
 using Microsoft.Win32;
 using Csbehere.Utils;
 using SharpVectors.Renderers.Wpf;
@@ -17,7 +16,6 @@ using DLog = System.Diagnostics.Debug;
 using Csbehere.commoncs;
 using System.Collections;
 using System.Data.Entity;
-using Lantavex.UI.Desktop.Modularity;
 
 namespace Csbehere.Modules.Activities
 {

@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using System.Data.Entity;
 using JalnoTro;
 using Csbehere.Utils;
-using Lantavex.UI.Admin;
 using Lantavex.UI.Desktop;
 using Csbehere.CommonControls;
 

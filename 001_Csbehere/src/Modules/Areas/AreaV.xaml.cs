@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using JalnoTro;
 using System.Data.Entity;
 using Csbehere.Utils;
-using Lantavex.UI.Admin;
 
 namespace Csbehere.Modules.Areas
 {

@@ -2,7 +2,6 @@ using Lantavex.UI.Desktop;
 using System.Windows;
 using Csbehere.CommonControls;
 using Csbehere.Modules.Authentications;
-using Csbehere.Modules.Devices;
 
 namespace Csbehere.Modules.AuthentDevices
 {

@@ -9,24 +9,16 @@ using System.Windows.Controls;
 using CSBeHereEFPlus;
 using Csbehere.CommonControls;
 using Csbehere.SpecificControls;
-using Csbehere.Modules.Reports.Settings;
 using Csbehere.Modules.AuthentDevices;
-using Csbehere.Modules.Devices;
 using System.Collections.ObjectModel;
 using System.Windows.Data;
-using CSBeHereEFPlus.Exceptions;
 using CSBeHereReports;
 
-using Csbehere.UtilsChip;
 using System.Windows;
 using Z.EntityFramework.Plus;
 using Csbehere.Utils;
-using Csbehere.AuthentDeviceVersions;
-using Csbehere.Devices.USB.ACR122U;
-using Csbehere.AuthenticationsTypes;
 using Lantavex.UI.Desktop;
 using System.Data.Entity;
-using Csbehere.AccessLevels;
 
 namespace Csbehere.Modules.Authentications
 {

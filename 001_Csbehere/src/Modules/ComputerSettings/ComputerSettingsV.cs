@@ -1,5 +1,4 @@
 using Lantavex.UI.Desktop;
-using Lantavex.Utility.Collections;
 using CSBeHereEFPlus;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,4 @@
 using Lantavex.UI.Desktop;
-using Lantavex.Utility.Collections;
-using CSBeHere.Properties;
-using CSBeHere.Resources;
 using JalnoTro;
 using CSBeHereEFPlus;
 

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using JalnoTro;
 using Lantavex.UI.Desktop;
-using CalteTo.API;
 using Lantavex.UI.Generic;
 using Csbehere.Main;
 using Csbehere.Utils;

@@ -1,7 +1,5 @@
 using Lantavex.Base;
-using Lantavex.Linq;
 using Lantavex.UI.Generic;
-using Lantavex.UI.Generic.Binding;
 using Csbehere.Arduino;
 using JalnoTro;
 using CalteTo;

@@ -13,7 +13,6 @@ using Lantavex.Base;
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
 using JalnoTro;
-using Lantavex.UI.SharedList;
 using Csbehere.Modules;
 using Csbehere.commoncs;
 using System.Collections;

@@ -2,7 +2,6 @@ using Lantavex.Base;
 using Lantavex.Entity;
 using Lantavex.UI.Desktop;
 
-using Csbehere.Desktop;
 using Csbehere.Properties;
 using System.Linq.Expressions;
 using System.Windows.Controls;

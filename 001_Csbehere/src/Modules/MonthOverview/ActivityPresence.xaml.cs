@@ -5,11 +5,8 @@ using JalnoTro;
 using MilaLio;
 using MilaLio.Data;
 using Lantavex.UI.Generic;
-using Lantavex.UI.Windows;
 using Csbehere;
 using Csbehere.Data.Other;
-using Csbehere.Entity;
-using Csbehere.Base;
 
 namespace Csbehere.Modules.MonthOverview
 {

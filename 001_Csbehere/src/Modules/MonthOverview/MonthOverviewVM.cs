@@ -1,6 +1,5 @@
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
-using Lantavex.UI.VM;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
@@ -13,15 +12,10 @@ using Csbehere.SpecificControls;
 using MilaLio.Data;
 using Csbehere.CommonControls;
 using static CSBeHereEFPlus.CSBeHereFutures;
-using Lantavex.UI.Others;
 using System.Collections.Generic;
 using System.Windows;
 using CSBeHereEFPlus;
-using JalnoTro.CustomValues;
 using Csbehere.Modules.UnauthorizedPresence;
-using Lantavex.Base.Annotations;
-using Csbehere.Modules.OrganIndex;
-using Csbehere.Modules.Presence;
 using Csbehere.Properties;
 
 namespace Csbehere.Modules.MonthOverview

@@ -9,7 +9,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using Lantavex.UI.VM;
 
 namespace Csbehere.Modules.MonthOverview
 {

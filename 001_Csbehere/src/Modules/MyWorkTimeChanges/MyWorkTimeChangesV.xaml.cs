@@ -1,6 +1,5 @@
 using Lantavex.UI.Desktop;
 using CalteTo;
-using CalteTo.Srv;
 using System.Windows.Controls;
 
 namespace Csbehere.Modules.MyWorkTimeChanges

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Lantavex.UI.Generic;
-using MilaLio.BL;
 using JalnoTro;
 
 namespace Csbehere.Modules.Persons

@@ -16,8 +16,6 @@ using Lantavex.Base;
 using CSBeHereEFPlus;
 using JalnoTro;
 
-using Csbehere.Services;
-using Csbehere.Controls;
 using Csbehere.Properties;
 
 

@@ -1,7 +1,6 @@
 using Lantavex.Entity;
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
-using Lantavex.UserWPFControls;
 using JalnoTro;
 using Csbehere.View.Other;
 using System.Windows;

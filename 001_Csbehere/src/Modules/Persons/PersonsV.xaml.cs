@@ -1,4 +1,3 @@
-using Csbehere.Modules.Common;
 using Csbehere.Utils;
 using JalnoTro;
 using Microsoft.WindowsAPICodePack.Dialogs;

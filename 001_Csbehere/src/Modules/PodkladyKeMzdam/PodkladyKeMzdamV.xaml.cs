@@ -9,9 +9,7 @@ using Lantavex.UI.Desktop;
 using Lantavex.Base;
 using Csbehere.Properties;
 using Csbehere.Utils;
-using Utils;
 using JalnoTro;
-using Csbehere.Model;
 
 namespace Csbehere.Modules.PodkladyKeMzdam
 {

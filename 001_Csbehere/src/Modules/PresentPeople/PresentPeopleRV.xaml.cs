@@ -1,5 +1,3 @@
-using CSBeHere.Properties;
-using CSBeHere.Resources;
 using JalnoTro;
 using CSBeHereEFPlus;
 using System;
@@ -10,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Lantavex.UI.Desktop;
-using CSBeHereReports.CSBHModern;
 using Microsoft.Reporting.WinForms;
 
 namespace Csbehere.Modules.PresentPeople

@@ -1,13 +1,9 @@
-using CSBeHere.Properties;
-using CSBeHere.Resources;
 using JalnoTro;
 using CSBeHereEFPlus;
 using System.Windows;
 using System.Windows.Controls;
 using Lantavex.UI.Desktop;
 using System.Data.SqlClient;
-using Lantavex.Utility.Collections;
-using Lantavex.EF.ChangeTracking;
 
 namespace Csbehere.Modules.PresentPeople
 {

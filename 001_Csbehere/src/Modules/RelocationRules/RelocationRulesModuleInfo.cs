@@ -1,7 +1,6 @@
 using Csbehere.Properties;
 using Csbehere.Modules;
 using Lantavex.UI.Desktop;
-using Lantavex.UI.Desktop.Modularity;
 
 namespace Csbehere.Modules.RelocationRules
 {

@@ -1,5 +1,4 @@
 using Lantavex.UI.Desktop;
-using LantavexCommon;
 using Csbehere.Properties;
 using System.Collections.Generic;
 using System.Windows;

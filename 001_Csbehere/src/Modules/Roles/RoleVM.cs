@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using Lantavex.UI.Generic;
-using Csbehere.CommonCS;
 using JalnoTro;
 using Csbehere.Utils;
 using MilaLio.Utils;

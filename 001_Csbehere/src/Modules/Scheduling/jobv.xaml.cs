@@ -1,16 +1,10 @@
 using JalnoTro;
-using milalio.audiotools;
 using Csbehere.Modules.Scheduling.Quartz;
-using Lantavex.Services.Security;
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
 using Csbehere.Modules.Scheduling;
 using MilaLio.Scheduling;
 using Csbehere.Utils;
-using Csbehere.Utils.Controls;
-using Csbehere.Utils.Misc;
-using milalio.scheduler;
-using milalio.notifies.common;
 using DataGridExtensions;
 using Quartz;
 using System;

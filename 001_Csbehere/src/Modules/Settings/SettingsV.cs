@@ -1,17 +1,9 @@
 using JalnoTro;
 using Csbehere.Modules.Scheduling.Quartz;
-using Csbehere.Modules.Terminals.Events;
-using Csbehere.Modules.Terminals.Hwcontrollers;
-using Csbehere.Modules.Terminals.Utils;
-using Csbehere.Modules.Utils.Controls;
 using Csbehere.Properties;
-using milalio.face.DB;
-using milalio.face.Utils;
 using Lantavex.Entity;
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
-using CSBase.commoncs;
-using CSBeHere.srv;
 using Microsoft.Win32;
 using Quartz;
 using Quartz.Impl;
@@ -28,15 +20,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
 using System.Windows.Threading;
-using milalio.face.Utils.Localization;
-using milalio.face.Hwcontrollers;
-using milalio.face.Misc;
-using milalio.scheduler;
-using milalio.commoncs;
-using milalio.face.Messages;
-using Csbehere.Modules.Utils;
 using Csbehere.Utils;
-using Csbehere.commoncs.Messages;
 
 namespace Csbehere.Modules.Settings
 {

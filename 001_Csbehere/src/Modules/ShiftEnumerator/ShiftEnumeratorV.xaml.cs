@@ -1,8 +1,6 @@
 using Lantavex.Base;
 using Lantavex.UI.Desktop;
-using Csbehere.Modules.RiderLicences;
 using Csbehere.Properties;
-using MsgBox;
 using System.Windows;
 using System.Windows.Controls;
 

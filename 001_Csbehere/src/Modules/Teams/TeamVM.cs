@@ -7,12 +7,9 @@ using System.Windows;
 using Lantavex.UI.Generic;
 using JalnoTro;
 using Csbehere.Utils;
-using Csbehere.Devices;
 using Lantavex.UI.Desktop;
-using Csbehere.Modules.SmenaExpirationProcessing;
 using Csbehere.Properties;
 using Csbehere.Modules.Settings;
-using Csbehere.Model;
 using Csbehere.Modules.AdvancedSchedules;
 using System.Windows.Controls;
 

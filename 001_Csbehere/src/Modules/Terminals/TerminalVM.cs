@@ -1,9 +1,5 @@
 using JalnoTro;
-using Csbehere.Modules.Terminals.Controlls;
-using Csbehere.Modules.Terminals.Utils;
 using Csbehere.Properties;
-using milalio.audiotools;
-using milalio.commoncs;
 using Lantavex.Entity;
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
@@ -17,10 +13,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Resources;
 using System.Windows.Threading;
-using Lantavex.Services.Security;
 using Csbehere.Utils;
-using Csbehere.Utils.Misc;
-using Csbehere.Modules.Terminals.Buttons;
 using Csbehere.Modules.Terminals;
 
 namespace Csbehere.Modules.Terminals

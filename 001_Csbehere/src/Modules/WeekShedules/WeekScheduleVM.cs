@@ -1,6 +1,5 @@
 using Lantavex.UI.Generic;
 using JalnoTro;
-using CSBeHereEFPlus.ScheduleDays;
 using Csbehere.Utils;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Lantavex.Base;
-using Lantavex.Data;
 using JalnoTro;
 
 using System.Collections.ObjectModel;

@@ -1,13 +1,13 @@
 using Lantavex.Base;
 using Lantavex.UI.Desktop;
 using JalnoTro;
-using Dravira.Data.Other;
-using Dravira.Main;
-using Dravira.Modules.MonthOverview;
-using Dravira.Modules.UnauthorizedPresence;
-using Dravira.Properties;
-using Dravira.SpecificControls;
-using Dravira.Utils;
+using Csbehere.Data.Other;
+using Csbehere.Main;
+using Csbehere.Modules.MonthOverview;
+using Csbehere.Modules.UnauthorizedPresence;
+using Csbehere.Properties;
+using Csbehere.SpecificControls;
+using Csbehere.Utils;
 using MilaLio;
 using MilaLio.Data;
 using MilaLio.Utils;
@@ -21,7 +21,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 
-namespace Dravira.Modules.BlockPresenceAuthorizing {
+namespace Csbehere.Modules.BlockPresenceAuthorizing {
 	class BlockPresenceAuthorizingVM : VMBase, IHasContextButtons {
 		DateTime _fromdate = DateTime.Today;
 		DateTime _todate = DateTime.Today.AddMonths(1);
@@ -57,7 +57,7 @@ namespace Dravira.Modules.BlockPresenceAuthorizing {
         }
 
 		void Compute () {
-			using (var context = new DraviraDbContext()) {
+			using (var context = new CsbehereDbContext()) {
 				var people = context.persons.Where(person.VacationCanBeEditedBy_Expression(App.LoggedPersonId)).ToList();
 				// The presence computer's end bound is exclusive, so one day is added to include
 				// ToDate itself.
@@ -124,7 +124,7 @@ namespace Dravira.Modules.BlockPresenceAuthorizing {
 
         void ShowCompleteTable() {
 			List<int> vacs;
-			using (var context = new DraviraDbContext()) {
+			using (var context = new CsbehereDbContext()) {
 				// This ignores the period and tree checks: it takes every unauthorized vacation,
 				// of anyone the user may edit, that has not ended before today.
 				vacs = context.persons.Where(person.VacationCanBeEditedBy_Expression(App.LoggedPersonId))

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows;
 
-namespace Dravira.Modules.Maintenance
+namespace Csbehere.Modules.Maintenance
 {
     /// <summary>
     /// Dialog pro zálohu databáze

@@ -6,7 +6,7 @@ using System.Windows.Threading;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-namespace Dravira.Modules.MonthOverview
+namespace Csbehere.Modules.MonthOverview
 {
     /// <summary>
     /// Zakreslení mřížky pod prvky jako je rok či výkaz

@@ -1,9 +1,7 @@
-using Dravira.Modules.IO;
 using JalnoTro;
-using Dravira.IO;
 using System;
 
-namespace Dravira.Modules.VykazPrace
+namespace Csbehere.Modules.VykazPrace
 {
     class datefromtoandactivity /* pro alternativni integraci bez pouziti holidaypropertyformatted */
     {

@@ -41,7 +41,7 @@ using Xceed.Wpf.Toolkit.PropertyGrid.Converters;
 using Xceed.Wpf.Toolkit.PropertyGrid.Editors;
 
 
-namespace Dravira.Modules.WorkTimeRoundings {
+namespace Csbehere.Modules.WorkTimeRoundings {
     /// <summary>
     /// WorkTimeRoundingV
     /// </summary>

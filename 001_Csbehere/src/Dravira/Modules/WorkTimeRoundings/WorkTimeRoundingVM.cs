@@ -1,6 +1,5 @@
 using JalnoTro;
 using Lantavex.UI.Desktop;
-using CSDesktopUI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,9 +7,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Data.Entity;
 using Lantavex.UI.Generic;
-using Dravira.IO;
 
-namespace Dravira.Modules.WorkTimeRoundings
+namespace Csbehere.Modules.WorkTimeRoundings
 {
     /// <summary>
     /// Interaction logic for WorkTimeRoundingV.xaml

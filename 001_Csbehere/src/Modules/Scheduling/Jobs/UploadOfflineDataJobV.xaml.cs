@@ -1,21 +1,10 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using Csbehere.Modules.Services;
-using JalnoTro.Models;
-using JalnoTro.ViewModels;
-using CalteTo.BL.Scheduling;
-using CSGenericUI.CommonUtils;
 using Csbehere;
 using JalnoTro;
-using JalnoTro.Cache;
-using Csbehere.dialogs;
-using CSGenericUI.CommonControls.Abstracts;
-using CSDesktopUI.WindowsCommunication;
 using System.Linq.Expressions;
 using Quartz;
-using CalteTo.BL.Communication;
-using CSDesktopUI.CommonControls;
 using MilaLio.Scheduling;
 using MilaLio.Scheduling.Jobs;
 
