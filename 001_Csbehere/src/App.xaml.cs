@@ -16,18 +16,6 @@ namespace Csbehere
     {
         private static Mutex singleInstance;
 
-        /// <summary>
-        /// The person who logged in; null for the super user (empty login).
-        /// </summary>
-        public static person LoggedPerson { get; set; }
-
-        public static int? LoggedPersonId => LoggedPerson?.personid;
-
-        /// <summary>
-        /// Set while the server restores the database: the client closes and starts again.
-        /// </summary>
-        public static bool RestartAfterBadDBState { get; set; }
-
         private void Application_Startup(object sender, StartupEventArgs e)
         {
             // A second start only brings the running instance to the front.

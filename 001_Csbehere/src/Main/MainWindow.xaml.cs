@@ -1,6 +1,7 @@
 // ReSharper disable RedundantUsingDirective
 
 using Lantavex.Base;
+using Lantavex.Base.Annotations;
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Desktop.MainWindow;
 using Lantavex.UI.Generic;

@@ -103,6 +103,12 @@ namespace Csbehere.Modules
                 Modifiers = ModifierKeys.Control,
                 HasFeedBack = true,
             });
+            list.Add(new ButtonData
+            {
+                Command = SaveAndCloseCommand,
+                Label = "Uložit a zavřít",
+                Drawing = (System.Windows.Media.Drawing)Application.Current.FindResource("DG_Save"),
+            });
         }
 
         public virtual string TitleForSaveChangesDialog => TabTitle;

@@ -71,9 +71,13 @@ namespace Csbehere.Modules
 
         protected void OnPropertyChanged(string propertyName) => RaisePropertyChanged(propertyName);
 
-        protected abstract IItemVM<ItemClass> CreateVM();
+        /// <summary>
+        /// The editor of an item; a list without editors (CanInsert and CanEditSpecific false) has none.
+        /// </summary>
+        protected virtual IItemVM<ItemClass> CreateVM() => throw new NotSupportedException("This list has no item editor.");
 
-        protected abstract void FindOrCreateView(Func<IItemVM<ItemClass>, bool> finder, Action<IItemVM<ItemClass>> foundinitializer, Func<IItemVM<ItemClass>> notfoundcreator);
+        protected virtual void FindOrCreateView(Func<IItemVM<ItemClass>, bool> finder, Action<IItemVM<ItemClass>> foundinitializer, Func<IItemVM<ItemClass>> notfoundcreator) =>
+            throw new NotSupportedException("This list has no item editor.");
 
         internal virtual bool CanInsert => true;
         internal virtual bool CanDelete => SelectedItemsTyped.Count > 0;

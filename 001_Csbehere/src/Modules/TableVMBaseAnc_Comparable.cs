@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Windows;
-using static CSDesktopUI.Utils.DataGridExtensions;
 using System.Windows.Controls;
 using System.Windows.Controls.Ribbon;
 using Z.EntityFramework.Plus;

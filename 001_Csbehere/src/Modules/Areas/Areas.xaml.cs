@@ -3,7 +3,6 @@ using JalnoTro;
 using Csbehere.commoncs;
 using Csbehere.Properties;
 using Csbehere.Utils;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using SharpVectors.Converters;
 using System.Data.Entity;
 using System.Windows;

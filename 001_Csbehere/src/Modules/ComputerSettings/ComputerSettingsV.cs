@@ -2,7 +2,6 @@ using Lantavex.UI.Desktop;
 using CSBeHereEFPlus;
 using System.Windows;
 using System.Windows.Controls;
-using Device = Csbehere.Utils.Device;
 
 namespace Csbehere.Modules.ComputerSettings
 {

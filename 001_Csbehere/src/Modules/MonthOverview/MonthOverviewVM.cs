@@ -7,6 +7,7 @@ using System.Windows.Media;
 using System.Linq;
 using System;
 using Lantavex.Base;
+using Lantavex.Base.Annotations;
 using JalnoTro;
 using Csbehere.SpecificControls;
 using MilaLio.Data;

@@ -1,6 +1,7 @@
 using Csbehere.CommonControls;
 using Csbehere.Properties;
 using Lantavex.Base;
+using Lantavex.Base.Annotations;
 using JalnoTro;
 using CSBeHereEFPlus;
 using Lantavex.UI.Desktop;

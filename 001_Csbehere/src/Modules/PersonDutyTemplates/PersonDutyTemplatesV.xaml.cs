@@ -23,7 +23,7 @@ namespace Csbehere.Modules.PersonDutyTemplates
         }
     }
 
-    class PersonDutyTemplatesVM : Csbehere.Utils.TableVMBase<persondutytemplate, PersonDutyTemplateV, PersonDutyTemplateVM>
+    class PersonDutyTemplatesVM : Csbehere.Modules.TableVMBase<persondutytemplate, PersonDutyTemplateV, PersonDutyTemplateVM>
     {
         public PersonDutyTemplatesVM(DataGrid maingrid) : base(maingrid)
         {

@@ -10,7 +10,7 @@ using GenericUI = Lantavex.UI.Generic;
 using Lantavex.Base;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
-using Csbehere.Properties; using Csbehere.Modules.PersonDutyEdit; using System.Reflection; using Csbehere.Model; using System.Data.Entity.Core.Metadata.Edm; using Csbehere.Modules.PersonDutyEdit.NoArea; using MilaLio.Utils;using System.Collections; using Z.EntityFramework.Plus; using Csbehere.Utils; using System.Collections.Specialized; using MilaLio.Model; using Csbehere.SpecificWindows.ReportParamEdit; using System.Text;
+using Csbehere.Properties; using Csbehere.Modules.PersonDutyEdit; using System.Reflection; using System.Data.Entity.Core.Metadata.Edm; using MilaLio.Utils; using System.Collections; using Z.EntityFramework.Plus; using Csbehere.Utils; using System.Collections.Specialized; using System.Text;
 using System.Globalization;
 using Csbehere.View.Other;
 using JalnoTro;

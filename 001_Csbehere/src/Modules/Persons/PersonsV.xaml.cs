@@ -1,6 +1,5 @@
 using Csbehere.Utils;
 using JalnoTro;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;

@@ -2,7 +2,6 @@ using Csbehere.CommonControls;
 using Csbehere.Properties;
 using Csbehere.Utils;
 using JalnoTro;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using Lantavex.Entity;
 using MilaLio;
+using Const = MilaLio.Const;
 
 namespace Csbehere.Modules.Vacations 
 {
