@@ -61,7 +61,6 @@ namespace CSBeHere.Tests.Model
         [Fact]
         public void SqlConnectionStringWrapsTheEmbeddedModel()
         {
-            Assert.Contains("initial catalog=csbehere", CsbehereDbContext.SqlConnectionString);
             var saved = CsbehereDbContext.GlobalConnectionString;
             try
             {

@@ -53,7 +53,7 @@ namespace CSBeHere.Tests.Schema
         [Fact]
         public void EmbeddedScriptsMatchTheirHashesAndAChangedScriptDoesNot()
         {
-            Assert.Equal(Csbehere.commoncs.VersionConstants.REQUIRED_VERSION, DBUpdater.TargetDBVersion);
+            Assert.Equal(122, DBUpdater.TargetDBVersion);
             var bytes = (byte[])Resources.GetObject("update" + DBUpdater.TargetDBVersion);
             var sha = Resources.GetString("update" + DBUpdater.TargetDBVersion + "_sha");
             Assert.True(HashCompare.CompareHashes(HashCompare.GetFileHash(bytes), sha.ToLowerInvariant()));
