@@ -1,4 +1,5 @@
-// Stand-in for AvalonDock's LayoutElement: a node of the docking layout, knowing its parent and its root.
+// Stand-in for AvalonDock's LayoutElement: a node of the docking layout, knowing its parent, its root and the
+// elements below it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -20,5 +21,17 @@ namespace Xceed.Wpf.AvalonDock.Layout
         }
 
         internal virtual IEnumerable<LayoutElement> ChildElements => Enumerable.Empty<LayoutElement>();
+
+        /// <summary>
+        /// All elements below this one, depth first.
+        /// </summary>
+        public IEnumerable<LayoutElement> Descendents()
+        {
+            foreach (var c in ChildElements.ToList())
+            {
+                yield return c;
+                foreach (var d in c.Descendents()) yield return d;
+            }
+        }
     }
 }
