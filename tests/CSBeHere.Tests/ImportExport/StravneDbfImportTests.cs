@@ -51,13 +51,15 @@ namespace CSBeHere.Tests.ImportExport
 
         // Runs the import's own DBF pass: the rows not imported yet, marked in the in-memory copy,
         // written back on Commit.
-        static List<Import.IPerson> ReadPass(string path, bool commit)
+        static List<Import.IPerson> ReadPass(string path, bool commit, Type import = null)
         {
-            var txType = typeof(Stravne5Import).GetNestedType("DbfTransaction", BindingFlags.NonPublic);
-            var proc = typeof(Stravne5Import).GetMethod("ImportProc", BindingFlags.NonPublic | BindingFlags.Static);
+            import = import ?? typeof(Stravne5Import);
+            var txType = import.GetNestedType("DbfTransaction", BindingFlags.NonPublic);
+            var proc = import.GetMethod("ImportProc", BindingFlags.NonPublic | BindingFlags.Static);
+            var formats = import == typeof(Stravne5Import) ? Formats.Cast<object>() : new object[] { ChipImportFormat.MIVEZO_EM };
             using (var tx = (IDisposable)Activator.CreateInstance(txType, path))
             {
-                var people = ((IEnumerable<Import.IPerson>)proc.Invoke(null, new object[] { tx }.Concat(Formats.Cast<object>()).ToArray())).ToList();
+                var people = ((IEnumerable<Import.IPerson>)proc.Invoke(null, new object[] { tx }.Concat(formats).ToArray())).ToList();
                 if (commit) txType.GetMethod("Commit").Invoke(tx, null);
                 return people;
             }
@@ -87,6 +89,19 @@ namespace CSBeHere.Tests.ImportExport
             Assert.True((bool)people[2].GetType().GetProperty("Discarded").GetValue(people[2]));
             // The marks reached the file: a second run finds nothing new.
             Assert.Empty(ReadPass(path, commit: false));
+        }
+
+        [Fact]
+        public void OlderLayoutLeavesDiscardedRowsOutAndImportsBrokenCardsWithoutKeys()
+        {
+            var path = MakeDbf(Row("1001", "Jan", "Novák", "1.A", karta: "258"), Row("1002", "Eva", "Malá", "2.B", karta: "xyz"), Row("1004", "Ota", "Pryč", "4.D", vyrazen: "T"));
+
+            var people = ReadPass(path, commit: true, import: typeof(StravneImport));
+
+            Assert.Equal(new[] { "1001", "1002" }, people.Select(p => p.ID));
+            Assert.Equal(new byte[] { 0, 0, 1, 2 }, people[0].Keys.Single().bytes);
+            Assert.Empty(people[1].Keys);
+            Assert.Empty(ReadPass(path, commit: false, import: typeof(StravneImport)));
         }
     }
 }
