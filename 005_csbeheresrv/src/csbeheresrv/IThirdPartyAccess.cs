@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.ServiceModel;
+using System.ServiceModel.Web;
 
 namespace csbeheresrv
 {
@@ -11,6 +12,7 @@ namespace csbeheresrv
     public interface IThirdPartyAccess
     {
         [OperationContract]
+        [WebInvoke(BodyStyle = WebMessageBodyStyle.Wrapped, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         [FaultContract(typeof(PersonNotSpecifiedFault))]
         [FaultContract(typeof(PersonNotFoundFault))]
         PassInformation[] GetPasses(string externalnr, DateTime from, DateTime to);
