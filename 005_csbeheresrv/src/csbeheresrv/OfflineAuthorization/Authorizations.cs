@@ -62,8 +62,8 @@ namespace csbeheresrv.OfflineAuthorization
 
         /// <summary>
         /// Builds the tables from the current key assignments: a key gets offline access on a door
-        /// of the controller for the span its person may pass that door at any time; access bound
-        /// to a schedule stays online only.
+        /// of the controller for the whole span when a role of its person lets it enter there
+        /// without condition; access bound to shifts, a master or a schedule stays online only.
         /// </summary>
         internal static Metadata BuildTables(CsbehereDbContext ctx, ControllerInfo ci, DateTime now, out byte[][] keys, out byte[] intervals)
         {
@@ -79,7 +79,7 @@ namespace csbeheresrv.OfflineAuthorization
                 {
                     var door = device.keybinarydata1[ci.serialnr.Length];
                     if (door != OfflineConstants.Door0Pin && door != OfflineConstants.Door1Pin) continue;
-                    if (accessible[device].Any(a => a.schedulename == null))
+                    if (accessible[device].Any(a => a.accesstype == (int)AreaAccessType.Enter))
                         collection.Add(pk, door, null, null);
                 }
             }
