@@ -18,16 +18,16 @@ namespace CSBeHere.Tests.Service
         [Theory]
         [InlineData("!", typeof(IdentityProvider.SuperUser))]
         [InlineData("#", typeof(IdentityProvider.Terminal))]
-        [InlineData("bm92YWs=", typeof(IdentityProvider.NormalUser))]
+        [InlineData("bgBvAHYA4QBrAA==", typeof(IdentityProvider.NormalUser))]
         public void ClientUserNameTellsTheKindOfCaller(string identity, Type kind)
         {
-            Assert.IsType(kind, IdentityProvider.GetUserInfoFromIdentity(identity == "bm92YWs=" ? Encode("novák") : identity));
+            Assert.IsType(kind, IdentityProvider.GetUserInfoFromIdentity(identity));
         }
 
         [Fact]
         public void NormalUserNickIsDecodedFromUtf16Base64()
         {
-            var user = (IdentityProvider.NormalUser)IdentityProvider.GetUserInfoFromIdentity(Encode("novák"));
+            var user = (IdentityProvider.NormalUser)IdentityProvider.GetUserInfoFromIdentity("bgBvAHYA4QBrAA==");
             Assert.Equal("novák", user.loggedinnick);
         }
 
