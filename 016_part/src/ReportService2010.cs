@@ -51,6 +51,21 @@ namespace ReportService2010
             return (CatalogItem)results[0];
         }
 
+        [SoapDocumentMethod(Action + "GetPolicies", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [return: XmlArray("Policies")]
+        public Policy[] GetPolicies(string ItemPath, out bool InheritParent)
+        {
+            var results = Invoke("GetPolicies", new object[] { ItemPath });
+            InheritParent = (bool)results[1];
+            return (Policy[])results[0];
+        }
+
+        [SoapDocumentMethod(Action + "SetPolicies", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public void SetPolicies(string ItemPath, Policy[] Policies)
+        {
+            Invoke("SetPolicies", new object[] { ItemPath, Policies });
+        }
+
         [SoapDocumentMethod(Action + "SetItemDataSources", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public void SetItemDataSources(string ItemPath, DataSource[] DataSources)
         {
@@ -72,6 +87,20 @@ namespace ReportService2010
     {
         public string Name { get; set; }
         public string Value { get; set; }
+    }
+
+    [XmlType(Namespace = ReportingService2010.Ns)]
+    public class Policy
+    {
+        public string GroupUserName { get; set; }
+        public Role[] Roles { get; set; }
+    }
+
+    [XmlType(Namespace = ReportingService2010.Ns)]
+    public class Role
+    {
+        public string Name { get; set; }
+        public string Description { get; set; }
     }
 
     [XmlType(Namespace = ReportingService2010.Ns)]

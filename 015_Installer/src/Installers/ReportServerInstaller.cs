@@ -9,7 +9,7 @@ namespace Installer.Installers
 {
     /// <summary>
     /// Reports step: creates the shared data source and uploads the chosen reports to the report server, each report's
-    /// shared data source pointed at the new one.
+    /// shared data source pointed at the new one, and gives the admin account and the web app's pool access to them.
     /// </summary>
     class ReportServerInstaller
     {
@@ -57,6 +57,20 @@ namespace Installer.Installers
                         rs.Service.SetItemDataSources(ReportsPath.TrimEnd('/') + "/" + report.Name, dataSources);
                     _main.EndAction("ok");
                 }
+
+                // The admin account manages the reports; the web app's pool identity may read them.
+                _main.StartAction("Report permissions...");
+                var policies = rs.Service.GetPolicies(ReportsPath, out _).ToList();
+                void grant(string user, string role)
+                {
+                    if (!policies.Any(p => string.Equals(p.GroupUserName, user, StringComparison.OrdinalIgnoreCase)))
+                        policies.Add(new Policy { GroupUserName = user, Roles = new[] { new Role { Name = role } } });
+                }
+                grant(Environment.MachineName + "\\" + AdminName, "Content Manager");
+                if (SetIIS)
+                    grant(@"IIS AppPool\" + IISAppPoolName, "Browser");
+                rs.Service.SetPolicies(ReportsPath, policies.ToArray());
+                _main.EndAction("ok");
             }
 
             Installed = true;
