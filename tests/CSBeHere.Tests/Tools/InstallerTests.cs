@@ -28,6 +28,22 @@ namespace CSBeHere.Tests.Tools
         }
 
         [Fact]
+        public void ServiceStep_EntityConnectionStringUsesSqlLogin()
+        {
+            var ecsb = new System.Data.Entity.Core.EntityClient.EntityConnectionStringBuilder(
+                CSServiceInstaller.EntityConnectionString(@".\SQL2017", "csbh_test", "csbeheresrv", "p;w'd"));
+
+            Assert.Equal("System.Data.SqlClient", ecsb.Provider);
+            Assert.Contains("res://*/CsbehereDataModel.ssdl", ecsb.Metadata);
+            var csb = new SqlConnectionStringBuilder(ecsb.ProviderConnectionString);
+            Assert.Equal(@".\SQL2017", csb.DataSource);
+            Assert.Equal("csbh_test", csb.InitialCatalog);
+            Assert.False(csb.IntegratedSecurity);
+            Assert.Equal("csbeheresrv", csb.UserID);
+            Assert.Equal("p;w'd", csb.Password);
+        }
+
+        [Fact]
         public void DatabaseStep_ValidateNamesMissingFieldsFolderAndBackup()
         {
             var missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
