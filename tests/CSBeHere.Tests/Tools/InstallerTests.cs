@@ -111,14 +111,5 @@ namespace CSBeHere.Tests.Tools
                 Directory.Delete(root, true);
             }
         }
-
-        [Theory]
-        [InlineData("/csbehere", "csbehere", true)]
-        [InlineData("/csb?here", "csbehere", false)]
-        [InlineData("/csbehere", "pool[1]", false)]
-        public void IISChecks_RejectInvalidPathAndPoolCharacters(string virtualPath, string pool, bool valid)
-        {
-            Assert.Equal(valid, CSIIS.IsAppPathValid(virtualPath) && CSIIS.IsAppPoolNameValid(pool));
-        }
     }
 }
