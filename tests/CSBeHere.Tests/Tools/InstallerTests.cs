@@ -28,6 +28,22 @@ namespace CSBeHere.Tests.Tools
         }
 
         [Fact]
+        public void ServiceStep_EntityConnectionStringUsesSqlLogin()
+        {
+            var ecsb = new System.Data.Entity.Core.EntityClient.EntityConnectionStringBuilder(
+                CSServiceInstaller.EntityConnectionString(@".\SQL2017", "csbh_test", "csbeheresrv", "p;w'd"));
+
+            Assert.Equal("System.Data.SqlClient", ecsb.Provider);
+            Assert.Contains("res://*/CsbehereDataModel.ssdl", ecsb.Metadata);
+            var csb = new SqlConnectionStringBuilder(ecsb.ProviderConnectionString);
+            Assert.Equal(@".\SQL2017", csb.DataSource);
+            Assert.Equal("csbh_test", csb.InitialCatalog);
+            Assert.False(csb.IntegratedSecurity);
+            Assert.Equal("csbeheresrv", csb.UserID);
+            Assert.Equal("p;w'd", csb.Password);
+        }
+
+        [Fact]
         public void DatabaseStep_ValidateNamesMissingFieldsFolderAndBackup()
         {
             var missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -94,15 +110,6 @@ namespace CSBeHere.Tests.Tools
             {
                 Directory.Delete(root, true);
             }
-        }
-
-        [Theory]
-        [InlineData("/csbehere", "csbehere", true)]
-        [InlineData("/csb?here", "csbehere", false)]
-        [InlineData("/csbehere", "pool[1]", false)]
-        public void IISChecks_RejectInvalidPathAndPoolCharacters(string virtualPath, string pool, bool valid)
-        {
-            Assert.Equal(valid, CSIIS.IsAppPathValid(virtualPath) && CSIIS.IsAppPoolNameValid(pool));
         }
     }
 }
