@@ -59,11 +59,30 @@ namespace Csbehere
                     continue;
                 }
                 var asm = Assembly.LoadFrom(path);
-                var types = asm.GetExportedTypes().Where(t => t.IsClass && !t.IsAbstract).ToList();
-                var resources = types.Where(typeof(IPluginResource).IsAssignableFrom)
-                    .Select(t => (IPluginResource)Activator.CreateInstance(t)).ToList();
-                AddinStore.ModuleOwners.AddRange(types.Where(typeof(IModuleOwner).IsAssignableFrom)
-                    .Select(t => (IModuleOwner)Activator.CreateInstance(t)));
+                Type[] exported;
+                try
+                {
+                    exported = asm.GetExportedTypes();
+                }
+                catch (ReflectionTypeLoadException ex)
+                {
+                    // The types that load still serve; the others are logged.
+                    ExceptionLogging.LogHandledException(ex, false);
+                    exported = ex.Types.Where(t => t != null && t.IsPublic).ToArray();
+                }
+                var resources = new List<IPluginResource>();
+                foreach (var t in exported.Where(t => t.IsClass && !t.IsAbstract))
+                {
+                    try
+                    {
+                        if (typeof(IPluginResource).IsAssignableFrom(t)) resources.Add((IPluginResource)Activator.CreateInstance(t));
+                        if (typeof(IModuleOwner).IsAssignableFrom(t)) AddinStore.ModuleOwners.Add((IModuleOwner)Activator.CreateInstance(t));
+                    }
+                    catch (TypeLoadException ex)
+                    {
+                        ExceptionLogging.LogHandledException(ex, false);
+                    }
+                }
                 AddinStore.PluginResources.AddRange(resources);
                 var info = new AddinInfo { Name = name, Version = asm.GetName().Version.ToString(), Path = path, Assembly = asm };
                 AddinStore.Addins.Add(info);

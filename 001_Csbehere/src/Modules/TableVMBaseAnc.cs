@@ -20,7 +20,9 @@ namespace Csbehere.Modules
     /// </summary>
     public abstract class TableVMBaseAnc<ItemClass> : VMBase, IHasContextButtons, IRefreshable where ItemClass : class, new()
     {
-        protected readonly DataGrid maingrid;
+        // Held as object so that the class loads where no WPF is present (the non-visual tests).
+        private readonly object grid;
+        protected DataGrid maingrid => (DataGrid)grid;
 
         protected TableVMBaseAnc()
         {
@@ -29,7 +31,7 @@ namespace Csbehere.Modules
 
         protected TableVMBaseAnc(DataGrid amaingrid) : this()
         {
-            maingrid = amaingrid;
+            grid = amaingrid;
             if (maingrid != null)
             {
                 maingrid.SelectionChanged += (s, e) => { RaisePropertyChanged(nameof(SelectedItems)); CommandManager.InvalidateRequerySuggested(); };
@@ -92,13 +94,13 @@ namespace Csbehere.Modules
             return vm;
         }
 
-        internal virtual void OpenNew() =>
+        protected internal virtual void OpenNew() =>
             FindOrCreateView(vm => false, null, () => { var vm = Watch(CreateVM()); vm.InitInsert(); return vm; });
 
-        internal virtual void OpenItem(ItemClass item) =>
+        protected internal virtual void OpenItem(ItemClass item) =>
             FindOrCreateView(vm => vm.Contains(item), null, () => { var vm = Watch(CreateVM()); vm.InitEdit(item, CanEditSpecific(item)); return vm; });
 
-        internal virtual void OpenClone(ItemClass item) =>
+        protected internal virtual void OpenClone(ItemClass item) =>
             FindOrCreateView(vm => false, null, () => { var vm = Watch(CreateVM()); vm.InitClone(item); return vm; });
 
         /// <summary>
@@ -112,7 +114,7 @@ namespace Csbehere.Modules
         /// <summary>
         /// Deletes the selected items once the warning allows it.
         /// </summary>
-        internal virtual void DeleteSelected()
+        protected internal virtual void DeleteSelected()
         {
             var items = SelectedItemsTyped;
             if (items.Count == 0 || !CanDelete || !DeleteWarning()) return;

@@ -27,7 +27,7 @@ namespace Csbehere.Modules
         /// </summary>
         protected new abstract TCanDelete DeleteWarning();
 
-        internal override void DeleteSelected()
+        protected internal override void DeleteSelected()
         {
             var items = SelectedItemsTyped;
             if (items.Count == 0 || !CanDelete) return;
@@ -50,10 +50,10 @@ namespace Csbehere.Modules
             return vm;
         }
 
-        internal override void OpenNew() =>
+        protected internal override void OpenNew() =>
             DocumentManager.FindOrCreateDocument_EDC<V, ItemVMPreBaseNew<T, F>>(() => Watch(ItemVMPreBaseNew<T, F>.CreateForCreate(typeof(VM))));
 
-        internal override void OpenItem(T item) =>
+        protected internal override void OpenItem(T item) =>
             DocumentManager.FindOrCreateDocument_EDC<V, ItemVMPreBaseNew<T, F>>(vm => !vm.IsNew && vm.CurrentItem.KeyEquals(item), null, () =>
             {
                 var vm = Watch(ItemVMPreBaseNew<T, F>.CreateForEdit(typeof(VM), item));
@@ -61,7 +61,7 @@ namespace Csbehere.Modules
                 return vm;
             });
 
-        internal override void OpenClone(T item) =>
+        protected internal override void OpenClone(T item) =>
             DocumentManager.FindOrCreateDocument_EDC<V, ItemVMPreBaseNew<T, F>>(() => Watch(ItemVMPreBaseNew<T, F>.CreateForDuplicate(typeof(VM), item)));
     }
 }
