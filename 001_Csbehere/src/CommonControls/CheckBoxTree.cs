@@ -159,7 +159,7 @@ namespace Csbehere.CommonControls
 					// removes its data; duplicates or missing entries throw.
 					if (IsChecked.Value)
 					{
-						if (value.CheckedItems.Count(r => r.IsEqual(data)) != 0)
+						if (value.CheckedItems.Count(r => r.KeyEquals(data)) != 0)
 						{
 							throw new InvalidOperationException("Checked items already contains the data");
 						}
@@ -167,7 +167,7 @@ namespace Csbehere.CommonControls
 					}
 					else
 					{
-						value.CheckedItems.Remove(value.CheckedItems.Single(r => r.IsEqual(data)));
+						value.CheckedItems.Remove(value.CheckedItems.Single(r => r.KeyEquals(data)));
 					}
 				};
 			}
@@ -243,7 +243,7 @@ namespace Csbehere.CommonControls
 			{
 				foreach (LeafNode<T> l in leaves)
 				{
-					switch (CheckedItems.Count(r => r.IsEqual(l.data)))
+					switch (CheckedItems.Count(r => r.KeyEquals(l.data)))
 					{
 						case 0:
 							l._ischecked = false;

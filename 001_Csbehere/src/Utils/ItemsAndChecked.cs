@@ -16,6 +16,12 @@ namespace Csbehere.Utils
             items = aitems.ToList();
         }
 
+        /// <summary>
+        /// One row per item, checked when the inner set holds it.
+        /// </summary>
+        public ItemsAndChecked(IEnumerable<T> all, ICollection<T> innerSet)
+            : this(all.Select(i => new ItemAndChecked<T>(i, innerSet))) { }
+
         public bool ItemChangedFlag
         {
             get { return items.Any(i => i.ChangedFlag); }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Lantavex.Base
 {
@@ -52,5 +53,10 @@ namespace Lantavex.Base
                     yield return (i, r);
             }
         }
+
+        /// <summary>
+        /// The items that are not null.
+        /// </summary>
+        public static IEnumerable<T> WhereNotNull<T>(this IEnumerable<T> source) where T : class => source.Where(i => i != null);
     }
 }

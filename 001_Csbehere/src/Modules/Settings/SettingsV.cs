@@ -21,6 +21,7 @@ using System.Windows.Controls;
 using System.Windows.Interactivity;
 using System.Windows.Threading;
 using Csbehere.Utils;
+using static Csbehere.commoncs.Messages;
 
 namespace Csbehere.Modules.Settings
 {
