@@ -6,7 +6,6 @@ using System.Linq;
 
 namespace Csbehere.Utils.ChipReaders
 {
-  using GenericUI = global::GenericUI;
 
   class ChipReaderSmartCard : IChipReader, IDisposable
   {
