@@ -1,72 +1,79 @@
+extern alias web;
 using System;
 using System.Web;
 using System.Web.Security;
-using Newtonsoft.Json;
-using PelriDor;
-using PelriDor.Extensions.CsAuthentication;
+using web::PelriDor;
+using web::PelriDor.Extensions.CsAuthentication;
 using Xunit;
 
 namespace CSBeHere.Tests.Web
 {
     public class AuthenticationTests
     {
-        // Forms authentication maps its URLs against the application path, which only an ASP.NET
-        // application domain has; this one is given the root path.
-        static AuthenticationTests() { AppDomain.CurrentDomain.SetData(".appVPath", "/"); }
+        internal class Steps : MarshalByRefObject
+        {
+            static HttpCookie Cookie(int validMinutes, string userData) =>
+                new HttpCookie("CsCookie", FormsAuthentication.Encrypt(new FormsAuthenticationTicket(1, "jnovak", DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(validMinutes), false, userData)));
 
-        static HttpCookie Cookie(DateTime expires, string userData) =>
-            new HttpCookie("CsCookie", FormsAuthentication.Encrypt(new FormsAuthenticationTicket(1, "jnovak", DateTime.Now.AddMinutes(-1), expires, false, userData)));
+            public string Principal(int validMinutes, string userData)
+            {
+                var p = MvcApplication.PrincipalFromCookie(Cookie(validMinutes, userData));
+                return p == null ? null : $"{p.Identity.Name} {p.Identity.IsAuthenticated} {p.UserId} {p.IsInModule("Druzina")} {p.IsInModule("Roles")} {p.IsInRole(Role.Everyone)}";
+            }
+
+            public bool Refuses(string value) => MvcApplication.PrincipalFromCookie(value == null ? null : new HttpCookie("CsCookie", value)) == null;
+
+            class Authorize : CsAuthorizeAttribute
+            {
+                readonly CsPrincipal user;
+                public Authorize(CsPrincipal user, string module) : base(module) { this.user = user; }
+                public Authorize(CsPrincipal user, Role role) : base(role) { this.user = user; }
+                public Authorize(CsPrincipal user, bool access) : base(access) { this.user = user; }
+                protected override CsPrincipal CurrentUser => user;
+                // Called by reflection so that the test assembly holds no token of System.Web.Mvc (see refs/Web.props).
+                public bool Allows() => (bool)typeof(CsAuthorizeAttribute).GetMethod("AuthorizeCore", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this, new object[] { null });
+            }
+
+            static CsPrincipal User(string[] modules) => modules == null ? null : new CsPrincipal("jnovak") { Modules = modules, Roles = new[] { 1 } };
+
+            public bool ModuleAllows(string module, string[] userModules) => new Authorize(User(userModules), module).Allows();
+            public bool RoleAllows(string[] userModules) => new Authorize(User(userModules), Role.Everyone).Allows();
+            public bool ForbiddenAllows(string[] userModules) => new Authorize(User(userModules), false).Allows();
+        }
 
         [Fact]
         public void AuthCookieBecomesPrincipalWithItsModulesAndRoles()
         {
-            var data = JsonConvert.SerializeObject(new CookieModel { UserId = 7, FirstName = "Jan", LastName = "Novák", Modules = new System.Collections.Generic.List<string> { "Dashboard", "Druzina" }, Roles = new[] { 1 } });
+            var data = "{\"UserId\":7,\"FirstName\":\"Jan\",\"LastName\":\"Novák\",\"Modules\":[\"Dashboard\",\"Druzina\"],\"Roles\":[1]}";
 
-            var principal = MvcApplication.PrincipalFromCookie(Cookie(DateTime.Now.AddMinutes(15), data));
-
-            Assert.Equal("jnovak", principal.Identity.Name);
-            Assert.True(principal.Identity.IsAuthenticated);
-            Assert.Equal(7, principal.UserId);
-            Assert.True(principal.IsInModule("Druzina"));
-            Assert.False(principal.IsInModule("Roles"));
-            Assert.True(principal.IsInRole(Role.Everyone));
+            Assert.Equal("jnovak True 7 True False True", WebDomain.Create<Steps>().Principal(15, data));
         }
 
         [Fact]
         public void ExpiredOrForeignCookieGivesNoPrincipal()
         {
-            Assert.Null(MvcApplication.PrincipalFromCookie(Cookie(DateTime.Now.AddMinutes(-1), "{\"UserId\":7}")));
-            Assert.Null(MvcApplication.PrincipalFromCookie(new HttpCookie("CsCookie", "not-a-ticket")));
-            Assert.Null(MvcApplication.PrincipalFromCookie(null));
+            var steps = WebDomain.Create<Steps>();
+            Assert.Null(steps.Principal(-1, "{\"UserId\":7}"));
+            Assert.True(steps.Refuses("not-a-ticket"));
+            Assert.True(steps.Refuses(null));
         }
-
-        class Authorize : CsAuthorizeAttribute
-        {
-            readonly CsPrincipal user;
-            public Authorize(CsPrincipal user, string module) : base(module) { this.user = user; }
-            public Authorize(CsPrincipal user, Role role) : base(role) { this.user = user; }
-            public Authorize(CsPrincipal user, bool access) : base(access) { this.user = user; }
-            protected override CsPrincipal CurrentUser => user;
-            public bool Allows() => AuthorizeCore(null);
-        }
-
-        static CsPrincipal User(params string[] modules) => new CsPrincipal("jnovak") { Modules = modules, Roles = new[] { 1 } };
 
         [Theory]
         [InlineData("Dashboard", new[] { "Dashboard" }, true)]
         [InlineData("DayOverview", new[] { "Dashboard", "Druzina" }, false)]
         [InlineData("Persons", new[] { "PersonsAdmin" }, false)]
+        [InlineData("Dashboard", null, false)]
         public void CsAuthorizeAllowsOnlyTheModuleOfTheUser(string module, string[] userModules, bool allowed)
         {
-            Assert.Equal(allowed, new Authorize(User(userModules), module).Allows());
+            Assert.Equal(allowed, WebDomain.Create<Steps>().ModuleAllows(module, userModules));
         }
 
         [Fact]
-        public void CsAuthorizeDeniesForbiddenAndAnonymous()
+        public void CsAuthorizeGoesByRoleAndDeniesForbidden()
         {
-            Assert.True(new Authorize(User(), Role.Everyone).Allows());
-            Assert.False(new Authorize(User("Dashboard"), false).Allows());
-            Assert.False(new Authorize(null, "Dashboard").Allows());
+            var steps = WebDomain.Create<Steps>();
+            Assert.True(steps.RoleAllows(new string[0]));
+            Assert.False(steps.ForbiddenAllows(new[] { "Dashboard" }));
         }
     }
 }

@@ -1,3 +1,4 @@
+extern alias web;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -5,7 +6,7 @@ using Csbehere.Utils;
 using JalnoTro;
 using MilaLio.Data;
 using MilaLio.Utils;
-using PelriDor.Extensions;
+using web::PelriDor.Extensions;
 using Xunit;
 
 namespace CSBeHere.Tests.Web

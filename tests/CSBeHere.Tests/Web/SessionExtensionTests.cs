@@ -1,55 +1,71 @@
+extern alias web;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
-using PelriDor.Extensions.CsAuthentication;
+using web::PelriDor.Extensions.CsAuthentication;
 using Xunit;
 
 namespace CSBeHere.Tests.Web
 {
     public class SessionExtensionTests
     {
-        class Session : HttpSessionStateBase
+        internal class Steps : MarshalByRefObject
         {
-            readonly Dictionary<string, object> values = new Dictionary<string, object>();
-            public override object this[string name]
+            class Session : HttpSessionStateBase
             {
-                get { return values.TryGetValue(name, out var v) ? v : null; }
-                set { values[name] = value; }
+                readonly Dictionary<string, object> values = new Dictionary<string, object>();
+                public override object this[string name]
+                {
+                    get { return values.TryGetValue(name, out var v) ? v : null; }
+                    set { values[name] = value; }
+                }
             }
+
+            // Typed object so that loading Steps in the test domain does not load System.Web there.
+            readonly object session = new Session();
+            HttpSessionStateBase s => (HttpSessionStateBase)session;
+
+            public string Checked(string key) => s.TryGetChecked(key);
+            public bool Bool(string key, bool? value) => s.TryGetBool(key, value);
+            public int[] Ints(string key, int[] value, int[] defaultValue) => s.TryGetIntArray(key, value, defaultValue);
+            public DateTime Date(string key, DateTime? value, DateTime defaultValue) => s.TryGetDate(key, value, defaultValue);
+            public DateTime? Month(string key, DateTime? value, DateTime defaultValue) => s.TryGetMonth(key, value, defaultValue);
+            public bool NewReady(params int[] personIds) => s.NewReadySchool(personIds.Select(id => new JalnoTro.signal { personid = id }).ToList());
         }
 
         [Fact]
         public void FilterFlagsKeepTheLastGivenValue()
         {
-            var s = new Session();
-            Assert.Equal(string.Empty, s.TryGetChecked("DOE"));
-            Assert.True(s.TryGetBool("DOE", true));
-            Assert.Equal("checked", s.TryGetChecked("DOE"));
-            Assert.False(s.TryGetBool("DOE", false));
-            Assert.False(s.TryGetBool("DOE", null));
+            var s = WebDomain.Create<Steps>();
+            Assert.Equal(string.Empty, s.Checked("DOE"));
+            Assert.True(s.Bool("DOE", true));
+            Assert.Equal("checked", s.Checked("DOE"));
+            Assert.False(s.Bool("DOE", false));
+            Assert.False(s.Bool("DOE", null));
         }
 
         [Fact]
         public void TeamsAndDateArePersistedUntilReplaced()
         {
-            var s = new Session();
-            Assert.Empty(s.TryGetIntArray("DOT", null, Array.Empty<int>()));
-            s.TryGetIntArray("DOT", new[] { 3, 5 });
-            Assert.Equal(new[] { 3, 5 }, s.TryGetIntArray("DOT", null));
+            var s = WebDomain.Create<Steps>();
+            Assert.Empty(s.Ints("DOT", null, new int[0]));
+            s.Ints("DOT", new[] { 3, 5 }, null);
+            Assert.Equal(new[] { 3, 5 }, s.Ints("DOT", null, null));
 
             var today = new DateTime(2024, 3, 5);
-            Assert.Equal(today, s.TryGetDate("DOD", null, today));
-            Assert.Equal(today, s.TryGetDate("DOD", null, new DateTime(2000, 1, 1)));
-            Assert.Equal(new DateTime(2024, 2, 1), s.TryGetMonth("month", new DateTime(2024, 2, 1), today));
+            Assert.Equal(today, s.Date("DOD", null, today));
+            Assert.Equal(today, s.Date("DOD", null, new DateTime(2000, 1, 1)));
+            Assert.Equal(new DateTime(2024, 2, 1), s.Month("month", new DateTime(2024, 2, 1), today));
         }
 
         [Fact]
         public void NewReadySchoolReportsOnlyNewSignals()
         {
-            var s = new Session();
-            Assert.True(s.NewReadySchool(new List<JalnoTro.signal> { new JalnoTro.signal { personid = 1 } }));
-            Assert.False(s.NewReadySchool(new List<JalnoTro.signal> { new JalnoTro.signal { personid = 1 } }));
-            Assert.True(s.NewReadySchool(new List<JalnoTro.signal> { new JalnoTro.signal { personid = 1 }, new JalnoTro.signal { personid = 2 } }));
+            var s = WebDomain.Create<Steps>();
+            Assert.True(s.NewReady(1));
+            Assert.False(s.NewReady(1));
+            Assert.True(s.NewReady(1, 2));
         }
     }
 }
