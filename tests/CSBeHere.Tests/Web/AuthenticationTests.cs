@@ -12,12 +12,11 @@ namespace CSBeHere.Tests.Web
     {
         internal class Steps : MarshalByRefObject
         {
-            static HttpCookie Cookie(int validMinutes, string userData) =>
-                new HttpCookie("CsCookie", FormsAuthentication.Encrypt(new FormsAuthenticationTicket(1, "jnovak", DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(validMinutes), false, userData)));
-
+            // Members of Steps name no System.Web type, so that its proxy in the test domain does not load System.Web there.
             public string Principal(int validMinutes, string userData)
             {
-                var p = MvcApplication.PrincipalFromCookie(Cookie(validMinutes, userData));
+                var ticket = FormsAuthentication.Encrypt(new FormsAuthenticationTicket(1, "jnovak", DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(validMinutes), false, userData));
+                var p = MvcApplication.PrincipalFromCookie(new HttpCookie("CsCookie", ticket));
                 return p == null ? null : $"{p.Identity.Name} {p.Identity.IsAuthenticated} {p.UserId} {p.IsInModule("Druzina")} {p.IsInModule("Roles")} {p.IsInRole(Role.Everyone)}";
             }
 

@@ -22,16 +22,15 @@ namespace CSBeHere.Tests.Web
                 }
             }
 
-            // Typed object so that loading Steps in the test domain does not load System.Web there.
+            // Members of Steps name no System.Web type, so that its proxy in the test domain does not load System.Web there.
             readonly object session = new Session();
-            HttpSessionStateBase s => (HttpSessionStateBase)session;
 
-            public string Checked(string key) => s.TryGetChecked(key);
-            public bool Bool(string key, bool? value) => s.TryGetBool(key, value);
-            public int[] Ints(string key, int[] value, int[] defaultValue) => s.TryGetIntArray(key, value, defaultValue);
-            public DateTime Date(string key, DateTime? value, DateTime defaultValue) => s.TryGetDate(key, value, defaultValue);
-            public DateTime? Month(string key, DateTime? value, DateTime defaultValue) => s.TryGetMonth(key, value, defaultValue);
-            public bool NewReady(params int[] personIds) => s.NewReadySchool(personIds.Select(id => new JalnoTro.signal { personid = id }).ToList());
+            public string Checked(string key) => ((HttpSessionStateBase)session).TryGetChecked(key);
+            public bool Bool(string key, bool? value) => ((HttpSessionStateBase)session).TryGetBool(key, value);
+            public int[] Ints(string key, int[] value, int[] defaultValue) => ((HttpSessionStateBase)session).TryGetIntArray(key, value, defaultValue);
+            public DateTime Date(string key, DateTime? value, DateTime defaultValue) => ((HttpSessionStateBase)session).TryGetDate(key, value, defaultValue);
+            public DateTime? Month(string key, DateTime? value, DateTime defaultValue) => ((HttpSessionStateBase)session).TryGetMonth(key, value, defaultValue);
+            public bool NewReady(params int[] personIds) => ((HttpSessionStateBase)session).NewReadySchool(personIds.Select(id => new JalnoTro.signal { personid = id }).ToList());
         }
 
         [Fact]
