@@ -1,9 +1,7 @@
 using Lantavex.UI.Desktop;
-using Lantavex.Utility.Collections;
 using CSBeHereEFPlus;
 using System.Windows;
 using System.Windows.Controls;
-using Device = Csbehere.Utils.Device;
 
 namespace Csbehere.Modules.ComputerSettings
 {

@@ -1,6 +1,5 @@
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
-using Lantavex.UI.VM;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
@@ -8,20 +7,16 @@ using System.Windows.Media;
 using System.Linq;
 using System;
 using Lantavex.Base;
+using Lantavex.Base.Annotations;
 using JalnoTro;
 using Csbehere.SpecificControls;
 using MilaLio.Data;
 using Csbehere.CommonControls;
 using static CSBeHereEFPlus.CSBeHereFutures;
-using Lantavex.UI.Others;
 using System.Collections.Generic;
 using System.Windows;
 using CSBeHereEFPlus;
-using JalnoTro.CustomValues;
 using Csbehere.Modules.UnauthorizedPresence;
-using Lantavex.Base.Annotations;
-using Csbehere.Modules.OrganIndex;
-using Csbehere.Modules.Presence;
 using Csbehere.Properties;
 
 namespace Csbehere.Modules.MonthOverview
