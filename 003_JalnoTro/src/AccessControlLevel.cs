@@ -7,5 +7,7 @@ namespace JalnoTro {
         NoControl = 1,
         Area = 2,
         Device = 3,
+        // Names the admin client uses for the same values.
+        None = NoControl,
     }
 }

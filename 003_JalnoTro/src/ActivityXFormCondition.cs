@@ -9,5 +9,9 @@ namespace JalnoTro {
         PRESENCEINSHIFT = WeekSchedule,
         PRESENCEINSERVICE = Holiday,
         OUTSIDEPLACE = OverMidnightNoLeave,
+        // Names the admin client uses for the same values.
+        OverMidnightNoEnd = OverMidnightNoLeave,
+        Holidays = Holiday,
+        WeeklySchedule = WeekSchedule,
     }
 }

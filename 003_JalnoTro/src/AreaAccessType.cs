@@ -10,6 +10,14 @@ namespace JalnoTro {
         SpecificWeekSchedule = 4,
         SpecificAdvancedSchedule = 5,
         Advanced = SpecificWeekSchedule,
-        AdvancedSchedule = SpecificAdvancedSchedule
+        AdvancedSchedule = SpecificAdvancedSchedule,
+        // Names the admin client uses for the same values.
+        None = NoAccess,
+        Full = Enter,
+        DuringShift = ShiftOnly,
+        DuringPresenceByRole = MasterOnly,
+        DuringWeeklySchedule = SpecificWeekSchedule,
+        DuringAdvancedSchedule = SpecificAdvancedSchedule,
+        Weekly = SpecificWeekSchedule,
     }
 }

@@ -10,5 +10,13 @@ namespace JalnoTro {
         Fri = 4,
         Sat = 5,
         Sun = 6,
+        // Names the admin client uses for the same values.
+        Monday = Mon,
+        Tuesday = Tue,
+        Wednesday = Wed,
+        Thursday = Thu,
+        Friday = Fri,
+        Saturday = Sat,
+        Sunday = Sun,
     }
 }

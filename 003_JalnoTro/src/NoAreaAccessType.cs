@@ -8,5 +8,13 @@ namespace JalnoTro {
         ShiftOnly = 2,
         SpecificWeekSchedule = 4,
         SpecificAdvancedSchedule = 5,
+        // Names the admin client uses for the same values.
+        None = NoAccess,
+        Full = Enter,
+        DuringShift = ShiftOnly,
+        DuringWeeklySchedule = SpecificWeekSchedule,
+        DuringAdvancedSchedule = SpecificAdvancedSchedule,
+        Weekly = SpecificWeekSchedule,
+        Advanced = SpecificAdvancedSchedule,
     }
 }

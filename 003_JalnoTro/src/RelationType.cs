@@ -10,5 +10,10 @@ namespace JalnoTro
         AuthenticationEditing =3,
         VacationEditing =4,
         CanCreateAbsenceRequestsForOthers = VacationEditing,
+        // Names the admin client uses for the same values.
+        CanSeeRole = Visible,
+        CanModifyRole = Editable,
+        CanAddAuthenticationToPerson = AuthenticationEditing,
+        CanSimulateVacationForPerson = VacationEditing,
     }
 }

@@ -15,5 +15,8 @@ namespace JalnoTro
         FIXEDWAGE_DAILYHOURS_LUNCHTICKETS = Days,
         HOURLYWAGE_HOURS_LUNCHTOKENS = WageByHours,
         GUEST = FixedWage,
+        // Names the admin client uses for the same values.
+        OnlyAmountCalc = WageByHours,
+        OnlyAmountFixed = FixedWage,
     }
 }

@@ -17,5 +17,12 @@ namespace JalnoTro
         MINUTES15 = m15,
         MINUTES30 = m30,
         MINUTES60 = m60,
+        // Names the admin client uses for the same values.
+        Zadne = noRounding,
+        Minuta = m1,
+        Pet = m5,
+        Petnact = m15,
+        Tricet = m30,
+        Hodina = m60,
     }
 }

@@ -8,5 +8,10 @@ namespace JalnoTro
         Reserved = 0,
         All = 1,
         OnlySelected =2,
+        // Names the admin client uses for the same values.
+        AllSubItems = All,
+        SelectedSubItems = OnlySelected,
+        ItemOnly = 3,
+        BlackList = 4,
     }
 }

@@ -8,7 +8,11 @@ namespace JalnoTro
         Reserved = 0,
         None =1,
         Simple=2,
-        Advanced=3
+        Advanced=3,
+        // Names the admin client uses for the same values.
+        No_model = None,
+        For_all = Simple,
+        By_week = Advanced,
     }
 
 }

@@ -10,5 +10,12 @@ namespace JalnoTro
         ShiftOnly=2,
         SpecificWeekSchedule=4,
         SpecificAdvancedSchedule=5,
+        // Names the admin client uses for the same values.
+        Full = Enter,
+        DuringShift = ShiftOnly,
+        DuringWeeklySchedule = SpecificWeekSchedule,
+        DuringAdvancedSchedule = SpecificAdvancedSchedule,
+        Weekly = SpecificWeekSchedule,
+        Advanced = SpecificAdvancedSchedule,
     }
 }

@@ -9,5 +9,7 @@ namespace JalnoTro
         Left=1,
         Right=2,
         Popup=3,
+        // Names the admin client uses for the same values.
+        Unspecified = Reserved,
     }
 }

@@ -13,5 +13,12 @@ namespace JalnoTro
         PresenceDeletion = DeletePresence,
         manualEdit = EditPresence,
         manualDelete = DeletePresence,
+        // Names the admin client uses for the same values.
+        None = Unknown,
+        Created = CreatePresence,
+        Changed = EditPresence,
+        Deleted = DeletePresence,
+        PassDeleted = DeleteAuthentication,
+        FullPresenceChange = 5,
     }
 }
