@@ -1,13 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity.Validation;
+using System.Linq;
+using System.Windows;
+using System.Windows.Input;
 using JalnoTro;
 using Lantavex.Base;
+using Lantavex.Entity;
 using Lantavex.UI.Desktop;
+using Lantavex.UI.Generic;
 
 namespace Csbehere.Modules
 {
     /// <summary>
-    /// A view model that works in its own database context, for as long as its document is open.
+    /// A view model that works in its own database context, for as long as its document is open,
+    /// and saves that context as a whole: validate, then write.
     /// </summary>
     public abstract class DBBasedVM : VMBase, IHasContextButtons, IDisposable
     {
@@ -32,12 +39,77 @@ namespace Csbehere.Modules
             }
         }
 
-        protected virtual void CreateContextButtons(List<ButtonData> list) { }
+        protected virtual void CreateContextButtons(List<ButtonData> list)
+        {
+            list.Add(new ButtonData
+            {
+                Command = SaveCommand,
+                Label = "Uložit",
+                Drawing = (System.Windows.Media.Drawing)Application.Current.FindResource("DG_Save"),
+                Key = Key.S,
+                Modifiers = ModifierKeys.Control,
+                HasFeedBack = true,
+            });
+        }
 
         /// <summary>
         /// Checks the data before it is saved; false keeps it unsaved (the check tells the user why).
         /// </summary>
         protected virtual bool Validate() => true;
+
+        /// <summary>
+        /// Whether the context holds changes that a save would write.
+        /// </summary>
+        public virtual bool HasChanges
+        {
+            get
+            {
+                dbctx.ChangeTracker.DetectChanges();
+                return dbctx.ChangeTracker.HasChanges();
+            }
+        }
+
+        protected virtual bool CanSave() => true;
+
+        /// <summary>
+        /// Validates, then writes; false when validation refused or nothing could be written.
+        /// </summary>
+        protected virtual bool Save() => CanSave() && Validate() && InternalSave();
+
+        /// <summary>
+        /// Writes the context; the context validates the entities first and announces the changes.
+        /// </summary>
+        protected virtual bool InternalSave()
+        {
+            dbctx.SaveChanges();
+            return true;
+        }
+
+        /// <summary>
+        /// Ends pending edits of the focused control, then saves; errors of the data are shown.
+        /// </summary>
+        public bool PrepareUIAndSaveChanges()
+        {
+            if (Keyboard.FocusedElement is UIElement fe)
+                fe.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+            try
+            {
+                return Save();
+            }
+            catch (DbEntityValidationException ex)
+            {
+                MessageBox.Show(string.Join(Environment.NewLine, ex.EntityValidationErrors.SelectMany(e => e.ValidationErrors).Select(e => e.PropertyName + ": " + e.ErrorMessage)), "Uložení selhalo", MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
+            }
+            catch (ContextValidationException ex)
+            {
+                MessageBox.Show(ex.Message, "Uložení selhalo", MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
+            }
+        }
+
+        private RelayCommand<object> _saveCommand;
+        public RelayCommand<object> SaveCommand => _saveCommand ?? (_saveCommand = new RelayCommand<object>(o => PrepareUIAndSaveChanges(), o => CanSave()));
 
         public virtual void Dispose() => dbctx.Dispose();
     }

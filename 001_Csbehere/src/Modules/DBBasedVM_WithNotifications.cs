@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Entity.Validation;
-using System.Linq;
 using System.Windows;
-using System.Windows.Input;
-using Lantavex.Entity;
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
 
 namespace Csbehere.Modules
 {
     /// <summary>
-    /// A view model that saves its context as a whole: validate, write in one transaction whose
-    /// entity notifications go out on commit, tell listeners it was saved.
+    /// A view model whose saves are announced (ContextSaved) and whose document asks about
+    /// unsaved changes before it closes.
     /// </summary>
     public abstract class DBBasedVM_WithNotifications : DBBasedVM, ICanClose, INotifyContextSaved
     {
@@ -26,65 +22,14 @@ namespace Csbehere.Modules
         /// </summary>
         public void CopyOnSave(DBBasedVM_WithNotifications other) => ContextSaved += other.ContextSaved;
 
-        /// <summary>
-        /// Whether the context holds changes that a save would write.
-        /// </summary>
-        public virtual bool HasChanges
+        protected override bool Save()
         {
-            get
-            {
-                dbctx.ChangeTracker.DetectChanges();
-                return dbctx.ChangeTracker.HasChanges();
-            }
-        }
-
-        protected virtual bool CanSave() => true;
-
-        /// <summary>
-        /// Validates, then writes; false when validation refused or nothing could be written.
-        /// </summary>
-        protected virtual bool Save()
-        {
-            if (!CanSave() || !Validate()) return false;
-            if (!InternalSave()) return false;
+            if (!base.Save()) return false;
             ContextSaved?.Invoke(this, EventArgs.Empty);
             return true;
         }
 
-        /// <summary>
-        /// Writes the context; the context validates the entities first and announces the changes.
-        /// </summary>
-        protected virtual bool InternalSave()
-        {
-            dbctx.SaveChanges();
-            return true;
-        }
-
-        /// <summary>
-        /// Ends pending edits of the focused control, then saves; errors of the database are shown.
-        /// </summary>
-        public bool PrepareUIAndSaveChanges()
-        {
-            if (Keyboard.FocusedElement is UIElement fe)
-                fe.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
-            try
-            {
-                return Save();
-            }
-            catch (DbEntityValidationException ex)
-            {
-                MessageBox.Show(string.Join(Environment.NewLine, ex.EntityValidationErrors.SelectMany(e => e.ValidationErrors).Select(e => e.PropertyName + ": " + e.ErrorMessage)), "Uložení selhalo", MessageBoxButton.OK, MessageBoxImage.Error);
-                return false;
-            }
-            catch (ContextValidationException ex)
-            {
-                MessageBox.Show(ex.Message, "Uložení selhalo", MessageBoxButton.OK, MessageBoxImage.Error);
-                return false;
-            }
-        }
-
-        private RelayCommand<object> _saveCommand, _saveAndCloseCommand;
-        public RelayCommand<object> SaveCommand => _saveCommand ?? (_saveCommand = new RelayCommand<object>(o => PrepareUIAndSaveChanges(), o => CanSave()));
+        private RelayCommand<object> _saveAndCloseCommand;
         public RelayCommand<object> SaveAndCloseCommand => _saveAndCloseCommand ?? (_saveAndCloseCommand = new RelayCommand<object>(o =>
         {
             if (PrepareUIAndSaveChanges())
@@ -96,15 +41,6 @@ namespace Csbehere.Modules
             base.CreateContextButtons(list);
             list.Add(new ButtonData
             {
-                Command = SaveCommand,
-                Label = "Uložit",
-                Drawing = (System.Windows.Media.Drawing)Application.Current.FindResource("DG_Save"),
-                Key = Key.S,
-                Modifiers = ModifierKeys.Control,
-                HasFeedBack = true,
-            });
-            list.Add(new ButtonData
-            {
                 Command = SaveAndCloseCommand,
                 Label = "Uložit a zavřít",
                 Drawing = (System.Windows.Media.Drawing)Application.Current.FindResource("DG_Save"),
@@ -114,7 +50,7 @@ namespace Csbehere.Modules
         public virtual string TitleForSaveChangesDialog => TabTitle;
 
         /// <summary>
-        /// Nothing changed: it closes; changes that validate: a save makes it closable; otherwise not.
+        /// Nothing changed: it closes; changes that may be saved: a save makes it closable; otherwise not.
         /// </summary>
         public virtual CanCloseState CanClose()
         {
