@@ -1,19 +1,14 @@
 using Lantavex.Base;
-using Lantavex.Types;
 using MilaLio;
 using MilaLio.Scheduling;
 using Csbehere.Modules;
 using CSBeHereReports;
-using Csbehere.WindowsProgramDir;
 using JalnoTro;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using Lantavex.UI.Generic;
-using Lantavex.Utils.WPF;
-using Lantavex.UI.Generic.Table;
-using CSGenericUI;
 using Csbehere.Properties;
 using Lantavex.UI.Desktop;
 using System.Windows;
@@ -23,7 +18,6 @@ using System.Linq.Expressions;
 using static MilaLio.Scheduling.Jobs.SolExportAuthenticationsJob;
 using ImportExportLib.Sol;
 using ImportExportLib;
-using MilaLio.Exporting.Sol;
 using CSBeHereSOL;
 
 namespace SolAddin

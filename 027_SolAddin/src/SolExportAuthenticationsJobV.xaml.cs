@@ -5,7 +5,6 @@ using Csbehere.Properties;
 using Lantavex.UI.Generic;
 using Lantavex.UI.Desktop;
 using JalnoTro;
-using CSBase.Db;
 using MilaLio.Scheduling.Jobs;
 using System.Windows;
 

@@ -20,7 +20,7 @@ namespace ImportExportLib.Sol
 {
     public static class SolFunctions
     {
-        public static (bool,string) EnsureConnectionInformation(SolDBCtx soldbctx)
+        public static (bool success, string message) EnsureConnectionInformation(SolDBCtx soldbctx)
         {
             if (soldbctx.APIURL == null || soldbctx.APIUser == null || soldbctx.APIPassword == null)
             {
@@ -158,7 +158,7 @@ namespace ImportExportLib.Sol
             return true;
         }
 
-        public static (bool, BHReportBase) ImportPeople(SolDBCtx soldbctx, IEnumerable<SOLPersonDTO> importedPeople, CoursePersongroupMapVM map, bool interactive)
+        public static (bool success, BHReportBase report) ImportPeople(SolDBCtx soldbctx, IEnumerable<SOLPersonDTO> importedPeople, CoursePersongroupMapVM map, bool interactive)
         {
             if(importedPeople == null)
             {
