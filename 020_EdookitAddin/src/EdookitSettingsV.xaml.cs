@@ -5,7 +5,6 @@ using Csbehere.Properties;
 using Csbehere.Reports;
 using Csbehere.View.ExceptionViewer;
 using JalnoTro;
-using JalnoTro.Extensions;
 using CSBeHereReports;
 using CSBeHereReports.Reports;
 using ImportExportLib;
