@@ -8,13 +8,9 @@ using Csbehere.Dialogs.ExceptionViewer;
 using System.ComponentModel;
 using JalnoTro;
 using System.Data.Entity;
-using MilaLio.Scheduling.ProfileTypes;
 using ImportExportLib.Bakalari;
-using CSBeHereBakalari.UI;
 using CSBeHereReports;
-using ReportsLib.ExportFormats;
-using ImportExportLib.Import.Logging;
-using ImportExportLib.Import;
+using static ImportExportLib.Import;
 using ImportExportLib;
 
 namespace BakalariAddin

@@ -2,16 +2,14 @@ using System.Collections.Generic;
 using System.Linq;
 
 using MilaLio.Scheduling;
-using MilaLio.Scheduling.ProfileTypes;
 using MilaLio.Scheduling.Jobs;
 
 using JalnoTro;
 using ImportExportLib;
-using ImportExportLib.Import;
+using static ImportExportLib.Import;
 using ImportExportLib.Bakalari;
 using ImportExportLib.Bakalari.EntityTypes;
 
-using Lantavex.Base.Reflection;
 using Lantavex.UI.Generic;
 using System.Windows;
 
