@@ -138,11 +138,29 @@ namespace Skola {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Okresy.
+        /// </summary>
+        public static string Okresy {
+            get {
+                return ResourceManager.GetString("Okresy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Šablona výukového týdne.
         /// </summary>
         public static string TeamTemplate {
             get {
                 return ResourceManager.GetString("TeamTemplate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Transformace tříd.
+        /// </summary>
+        public static string TransformaceTrid {
+            get {
+                return ResourceManager.GetString("TransformaceTrid", resourceCulture);
             }
         }
     }

@@ -1,8 +1,6 @@
 namespace Skola.ClassTransform
 {
-  using CSBase;
   using JalnoTro;
-  using ReportingServices;
   using System.Windows;
 
   public enum TransformType

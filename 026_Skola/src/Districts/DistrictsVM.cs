@@ -6,7 +6,6 @@ using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
 using Csbehere.Modules;
 using JalnoTro;
-using Skola.Properties;
 
 namespace Skola.Districts
 {

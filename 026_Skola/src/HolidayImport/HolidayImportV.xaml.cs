@@ -17,6 +17,7 @@ namespace Skola.HolidayImport
         public HolidayImportV()
         {
             InitializeComponent();
+            DataContext = new HolidayImportVM();
         }
     }
 }

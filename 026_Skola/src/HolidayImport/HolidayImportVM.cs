@@ -3,7 +3,6 @@ using CSBeHereStravne;
 using Csbehere.Modules;
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
-using Skola.Properties;
 
 using System;
 using System.Collections.Generic;
