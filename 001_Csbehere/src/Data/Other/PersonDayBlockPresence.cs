@@ -59,9 +59,9 @@ namespace Csbehere.Data.Other
 				var vac = db.vacations.Single(vac_ => vac_.vacationid == PersonPresence.Vacation.vacationid);
 				// Without rights over other people, a person may still delete their own block
 				// absence, but only while it has no authorization id.
-				if (!db.CanPersonChangeBlockPresenceOfOtherPerson(MilaLio.Data.App.LoggedPersonId, vac.personduty.personid.NotNullFK()))
+				if (!db.CanPersonChangeBlockPresenceOfOtherPerson(App.LoggedPersonId, vac.personduty.personid.NotNullFK()))
 				{
-					if (MilaLio.Data.App.LoggedPersonId != vac.personduty.personid)
+					if (App.LoggedPersonId != vac.personduty.personid)
 					{
 						MessageBox.Show("Nemáte oprávnění k úpravám blokových aktivit.");
 						return;
@@ -73,7 +73,7 @@ namespace Csbehere.Data.Other
 					}
 				}
 				// Listeners are notified only after SaveChanges succeeds.
-				db.RemoveVacation(vac, MilaLio.Data.App.LoggedPersonId);
+				db.RemoveVacation(vac, App.LoggedPersonId);
 				db.SaveChanges();
 				VacationAddedOrChanged?.Invoke();
 			}
@@ -92,14 +92,14 @@ namespace Csbehere.Data.Other
 				throw new ApplicationException("Nothing to authorize!");
 			using (var db = new CsbehereDbContext())
 			{
-				if (!db.CanPersonChangeBlockPresenceOfOtherPerson(MilaLio.Data.App.LoggedPersonId, PersonPresence.Vacation.personduty.personid.NotNullFK()))
+				if (!db.CanPersonChangeBlockPresenceOfOtherPerson(App.LoggedPersonId, PersonPresence.Vacation.personduty.personid.NotNullFK()))
 				{
 					MessageBox.Show("Nemáte oprávnění pro autorizaci prezence.");
 					return;
 				}
 				// Only the vacation id is passed; the work time change list stays empty for block
 				// absences.
-				db.TestAndAuthorizePresences(new int[0] { }, new int[1] { PersonPresence.Vacation.vacationid }, MilaLio.Data.App.LoggedPersonId);
+				db.TestAndAuthorizePresences(new int[0] { }, new int[1] { PersonPresence.Vacation.vacationid }, App.LoggedPersonId);
 				VacationAddedOrChanged?.Invoke();
 			}
 		}
