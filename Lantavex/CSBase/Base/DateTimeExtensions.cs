@@ -27,5 +27,17 @@ namespace Lantavex.Base
         {
             return date.StartOfMonth().AddMonths(1).AddDays(-1);
         }
+
+        /// <summary>
+        /// The earlier of the two times.
+        /// </summary>
+        public static DateTime Min(this DateTime a, DateTime b) => a <= b ? a : b;
+
+        /// <summary>
+        /// Whether the span from..to (both days included) meets the interval; a missing bound of
+        /// the interval is open.
+        /// </summary>
+        public static bool IsInInterval(this DateTime from, DateTime to, DateTime? intervalFrom, DateTime? intervalTo)
+            => (intervalTo == null || from <= intervalTo) && (intervalFrom == null || to >= intervalFrom);
     }
 }

@@ -30,7 +30,7 @@ namespace Csbehere.Modules.DayOverview
         /// grouping and checked-people settings for this view, so the saved filter comes back with
         /// them.
         /// </summary>
-        public PersonGroupByTreeVM PersonTree { get; } = new PersonGroupByTreeVM("DayOverviewWithDutyOnly", "DayOverviewPresentOnly", "DayOverviewGroupingIndex", "DayOverviewPeople");
+        public PersonGroupByTreeVM PersonTree { get; } = new PersonGroupByTreeVM("DayOverviewWithDutyOnly", "DayOverviewPresentOnly", "DayOverviewGroupingIndex", "DayOverviewPeople", null, false, false, true);
 
         public DayOverviewVM()
         {
@@ -116,7 +116,7 @@ namespace Csbehere.Modules.DayOverview
             // it.
             var people = ctx.persons.Future();
 
-            var pc = new PresenceComputer(ctx, displayfrom, displayto);
+            var pc = new PresenceComputer(ctx, displayfrom, displayto, null);
 
             var presence = MilaLio.Utils.PresenceUtils.FindPresenceAndPauses(pc);
             var holidays = MilaLio.Utils.PresenceGridUtils.FindHolidayPresence(pc);

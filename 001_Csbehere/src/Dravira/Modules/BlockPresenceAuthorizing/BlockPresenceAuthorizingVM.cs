@@ -61,7 +61,7 @@ namespace Csbehere.Modules.BlockPresenceAuthorizing {
 				var people = context.persons.Where(person.VacationCanBeEditedBy_Expression(App.LoggedPersonId)).ToList();
 				// The presence computer's end bound is exclusive, so one day is added to include
 				// ToDate itself.
-				var pc = new PresenceComputer(context, FromDate, ToDate.AddDays(1));
+				var pc = new PresenceComputer(context, FromDate, ToDate.AddDays(1), null);
 
                 var holidays = PresenceGridUtils.FindHolidayPresence(pc);
 
