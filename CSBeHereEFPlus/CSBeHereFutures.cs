@@ -1,5 +1,6 @@
 using System.Linq;
 using JalnoTro;
+using Z.EntityFramework.Plus;
 
 namespace CSBeHereEFPlus
 {
@@ -38,5 +39,23 @@ namespace CSBeHereEFPlus
             ctx.personsettingsauthentdevices.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.authentdevice);
         public static IQueryable<terminal> PersonSettingsTerminalList(this CsbehereDbContext ctx, int? personid, string settingsname) =>
             ctx.personsettingsterminals.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.terminal);
+
+        /// <summary>
+        /// The person's saved checkboxes of the given names, queued as a future.
+        /// </summary>
+        public static FuturePersonStructValues<bool> PreparePersonCheckboxes(this CsbehereDbContext ctx, int? personid, params string[] names)
+        {
+            var future = ctx.personcheckboxes.Where(c => c.personid == personid && names.Contains(c.checkboxname)).Future();
+            return new FuturePersonStructValues<bool>(() => future.ToList().ToDictionary(c => c.checkboxname, c => c.@checked));
+        }
+
+        /// <summary>
+        /// The person's saved number of the given name, queued as a future.
+        /// </summary>
+        public static FuturePersonStructValue<int> PreparePersonInt(this CsbehereDbContext ctx, int? personid, string name)
+        {
+            var future = ctx.personints.Where(i => i.personid == personid && i.intname == name).Future();
+            return new FuturePersonStructValue<int>(new FuturePersonStructValues<int>(() => future.ToList().ToDictionary(i => i.intname, i => i.intvalue)), name);
+        }
     }
 }

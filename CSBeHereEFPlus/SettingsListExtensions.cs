@@ -17,5 +17,10 @@ namespace CSBeHereEFPlus
         {
             return new FuturePersonSettingsList_Empty<T>(query);
         }
+
+        public static FuturePersonSettingsList_Nulling<T> Future_Null<T>(this IQueryable<T> query)
+        {
+            return new FuturePersonSettingsList_Nulling<T>(query);
+        }
     }
 }

@@ -58,5 +58,19 @@ namespace Lantavex.Base
         /// The items that are not null.
         /// </summary>
         public static IEnumerable<T> WhereNotNull<T>(this IEnumerable<T> source) where T : class => source.Where(i => i != null);
+
+        /// <summary>
+        /// The values as nullable, e.g. for Contains against a nullable column.
+        /// </summary>
+        public static IEnumerable<T?> MakeNullable<T>(this IEnumerable<T> source) where T : struct => source.Select(i => (T?)i);
+
+        /// <summary>
+        /// The only element, or null when there is none or more than one.
+        /// </summary>
+        public static T? SingleOrNull<T>(this IEnumerable<T> source) where T : struct
+        {
+            var two = source.Take(2).ToList();
+            return two.Count == 1 ? two[0] : (T?)null;
+        }
     }
 }

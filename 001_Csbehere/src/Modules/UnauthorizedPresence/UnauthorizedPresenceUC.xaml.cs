@@ -97,9 +97,8 @@ namespace Csbehere.Modules.UnauthorizedPresence
             // two sets are combined with Union so each person appears once; with people given,
             // persons with pending blocks are still added.
             var treepersonids = (people ?? (WorkTimeChanges?.Select(wtc => wtc.personid.NotNullFK()) ?? Enumerable.Empty<int>()).Union(Vacations.Select(v => v.personduty.personid.NotNullFK()))).ToList();
-            PersonTree = new PersonGroupByTreeVM(
-                personFilter: p => treepersonids.Contains(p.personid),
-                withPersonsWithoutGroup: true);
+            PersonTree = new PersonGroupByTreeVM(null, null, null, null,
+                p => treepersonids.Contains(p.personid), false, false, true);
             // Checking or unchecking people in the tree re-runs FilterWtc and FilterVacations on
             // both grids.
             PersonTree.CheckedPeople.CollectionChanged += checkedPeople_CollectionChanged;
