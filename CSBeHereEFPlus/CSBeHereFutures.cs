@@ -41,21 +41,19 @@ namespace CSBeHereEFPlus
             ctx.personsettingsterminals.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.terminal);
 
         /// <summary>
-        /// The person's saved checkboxes of the given names, queued as a future.
+        /// The given person's saved check boxes of the given names, read together as a future.
         /// </summary>
         public static FuturePersonStructValues<bool> PreparePersonCheckboxes(this CsbehereDbContext ctx, int? personid, params string[] names)
         {
-            var future = ctx.personcheckboxes.Where(c => c.personid == personid && names.Contains(c.checkboxname)).Future();
-            return new FuturePersonStructValues<bool>(() => future.ToList().ToDictionary(c => c.checkboxname, c => c.@checked));
+            var fut = ctx.personcheckboxes.Where(pc => pc.personid == personid && names.Contains(pc.checkboxname))
+                .Select(pc => new { pc.checkboxname, pc.@checked }).Future();
+            return new FuturePersonStructValues<bool>(() => fut.ToDictionary(pc => pc.checkboxname, pc => pc.@checked));
         }
 
         /// <summary>
-        /// The person's saved number of the given name, queued as a future.
+        /// The given person's saved number of the given name, read as a future.
         /// </summary>
-        public static FuturePersonStructValue<int> PreparePersonInt(this CsbehereDbContext ctx, int? personid, string name)
-        {
-            var future = ctx.personints.Where(i => i.personid == personid && i.intname == name).Future();
-            return new FuturePersonStructValue<int>(new FuturePersonStructValues<int>(() => future.ToList().ToDictionary(i => i.intname, i => i.intvalue)), name);
-        }
+        public static FuturePersonStructValue<int> PreparePersonInt(this CsbehereDbContext ctx, int? personid, string name) =>
+            new FuturePersonStructValue<int>(ctx.personints.Where(pi => pi.personid == personid && pi.intname == name).Select(pi => (int?)pi.intvalue).FutureValue());
     }
 }

@@ -1,22 +1,20 @@
-using System;
+using Z.EntityFramework.Plus;
 
 namespace CSBeHereEFPlus
 {
     /// <summary>
-    /// One named value of a person's settings queued as a future; Value() runs the batch and
-    /// gives null when the value was never saved.
+    /// One named value of one person queued as a future: Value() runs the batch; a value that was
+    /// never saved gives null.
     /// </summary>
     public class FuturePersonStructValue<T> where T : struct
     {
-        private readonly FuturePersonStructValues<T> values;
-        private readonly string name;
+        private readonly QueryFutureValue<T?> future;
 
-        public FuturePersonStructValue(FuturePersonStructValues<T> values, string name)
+        public FuturePersonStructValue(QueryFutureValue<T?> afuture)
         {
-            this.values = values;
-            this.name = name;
+            future = afuture;
         }
 
-        public T? Value() => values[name];
+        public T? Value() => future.Value;
     }
 }

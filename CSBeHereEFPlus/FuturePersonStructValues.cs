@@ -4,17 +4,17 @@ using System.Collections.Generic;
 namespace CSBeHereEFPlus
 {
     /// <summary>
-    /// Several named values of a person's settings queued as a future; the first read runs the
-    /// batch. A value that was never saved reads as null.
+    /// Named values of one person (check boxes and the like) queued as a future: the first read
+    /// runs the batch; a name that was never saved gives null.
     /// </summary>
     public class FuturePersonStructValues<T> where T : struct
     {
         private readonly Func<Dictionary<string, T>> load;
         private Dictionary<string, T> values;
 
-        public FuturePersonStructValues(Func<Dictionary<string, T>> load)
+        public FuturePersonStructValues(Func<Dictionary<string, T>> aload)
         {
-            this.load = load;
+            load = aload;
         }
 
         public T? this[string name]

@@ -18,5 +18,9 @@ namespace JalnoTro
         // Names the admin client uses for the same values.
         OnlyAmountCalc = WageByHours,
         OnlyAmountFixed = FixedWage,
+        DAY = Days,
+        HALFDAY = 10,
+        CP = Days,
+        PZ = HALFDAY,
     }
 }

@@ -98,7 +98,7 @@ namespace Csbehere.Modules.MonthSaldos
             var fromtime = SelectedMonth; var totime = fromtime.AddMonths(1).AddDays(-1);
             using (var mdb = new CsbehereDbContext())
             {
-                var pss = mdb.computepersonstats(fromtime, totime);
+                var pss = PresenceUtils.computepersonstats(mdb, fromtime, totime, null);
 
                 if (OrderByDuty)
                     pss = pss.OrderBy(ps => Tuple.Create(agn(ps.personduty.reportingtype), ps.person.lastname, ps.person.firstname));
