@@ -9,6 +9,7 @@ using System.Windows;
 using Lantavex.Entity;
 using MilaLio;
 using Const = MilaLio.Const;
+using VacationType = MilaLio.Const.VacationType;
 
 namespace Csbehere.Modules.Vacations 
 {
