@@ -5,6 +5,7 @@ namespace CSBeHereReports.Helpers {
     public enum PageSizeName { 
         A4Portrait,
         A4Landscape,
+        A4 = A4Portrait,
     }
     public static class PageSizeHelper {
         public const int DPI = 96;
