@@ -42,5 +42,14 @@ namespace CSBeHere.Tests.AddIns
             slot.ImportKey = true;
             Assert.Equal(ChipImportFormat.MIVEZONormalChip, stored);
         }
+
+        // SkolaResources merges these labels into the client, whose module tree looks them up.
+        [Fact]
+        public void EverySkolaLabelHasItsText()
+        {
+            foreach (var p in typeof(Skola.Labels).GetProperties().Where(p => p.PropertyType == typeof(string)))
+                Assert.False(string.IsNullOrEmpty((string)p.GetValue(null)), p.Name);
+            Assert.Equal("Studijní skupiny", Skola.Labels.ResourceManager.GetString("Label_teams"));
+        }
     }
 }
