@@ -87,4 +87,28 @@ namespace Csbehere.Modules.PersonDutyTemplates
             }
         }
     }
+
+    /// <summary>
+    /// Asks which groups of the template's values to push to its employments, then pushes them.
+    /// </summary>
+    public partial class PersonDutyWriteThroughV : Window
+    {
+        public PersonDutyWriteThroughV()
+        {
+            InitializeComponent();
+        }
+
+        public void Execute(persondutytemplate pdt)
+        {
+            var vm = new PersonDutyWriteThroughVM(pdt);
+            DataContext = vm;
+            if (ShowDialog() == true)
+                vm.DoIt();
+        }
+
+        private void OkClick(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+    }
 }

@@ -193,6 +193,35 @@ namespace Csbehere.Modules.Persons
         }
 
 
+        /// <summary>
+        /// Lists the keys (only the unassigned ones with OnlyNotAssigned), each with its last
+        /// passage on one of the selected devices, the most recently used first.
+        /// </summary>
+        private void Compute()
+        {
+            var devids = SelectedDevices.Where(sd => sd.dev != null).Select(sd => sd.dev.authentdeviceid).ToList();
+            var terids = SelectedDevices.Where(sd => sd.ter != null).Select(sd => sd.ter.terminalid).ToList();
+            bool nodevice = SelectedDevices.Contains(authentdeviceorterminal.NoDevice);
+            bool onlynotassigned = OnlyNotAssigned;
+            using (var ctx = new CsbehereDbContext())
+            {
+                var auths = ctx.authentications.Where(a =>
+                    (a.authentdeviceid == null && a.terminalbuttonid == null && nodevice)
+                    || (a.authentdeviceid != null && devids.Contains(a.authentdeviceid.Value))
+                    || (a.terminalbuttonid != null && terids.Contains(a.terminal_buttons.terminalid)));
+                PersonKeys = new ObservableCollection<PersonkeyAccess>(ctx.personkeys
+                    .Where(pk => !onlynotassigned || pk.personid == null)
+                    .Select(pk => new PersonkeyAccess
+                    {
+                        pk = pk,
+                        person = pk.person,
+                        lastaccess = auths.Where(a => a.personkeyid == pk.personkeyid).OrderByDescending(a => a.requesttime).FirstOrDefault()
+                    })
+                    .ToList()
+                    .OrderByDescending(pka => pka.lastaccess?.requesttime));
+            }
+        }
+
         public bool Execute(out int perskeyid)
         {
             // DialogResult is set when the dialog closes - or is cancelled

@@ -13,6 +13,11 @@ namespace Csbehere.Modules.Persons
             InitializeComponent();
         }
 
+        private void OkClick(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+
 
         public bool Execute(IEnumerable<person> persons)
         {

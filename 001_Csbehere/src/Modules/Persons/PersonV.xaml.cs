@@ -13,6 +13,8 @@ namespace Csbehere.Modules.Persons
         public PersonV()
         {
             InitializeComponent();
+            // The mails part works on its own VM over the same person and context.
+            DataContextChanged += (s, e) => PersonMails.DataContext = e.NewValue is PersonVM p ? new PersonMailsVM(p) : null;
         }
         /// <summary>
         /// Closes the drop-down after either add-key menu item is clicked, as it would otherwise

@@ -23,6 +23,11 @@ namespace Csbehere.Modules.Roles
             get { return ((ModifyRoleControlAccessVM)DataContext).localrolecontrolaccesses; }
         }
 
+        private void OkClick(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+
     }
 
     class ModifyRoleControlAccessVM
