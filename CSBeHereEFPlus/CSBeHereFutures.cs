@@ -1,5 +1,6 @@
 using System.Linq;
 using JalnoTro;
+using Z.EntityFramework.Plus;
 
 namespace CSBeHereEFPlus
 {
@@ -38,5 +39,21 @@ namespace CSBeHereEFPlus
             ctx.personsettingsauthentdevices.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.authentdevice);
         public static IQueryable<terminal> PersonSettingsTerminalList(this CsbehereDbContext ctx, int? personid, string settingsname) =>
             ctx.personsettingsterminals.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.terminal);
+
+        /// <summary>
+        /// The given person's saved check boxes of the given names, read together as a future.
+        /// </summary>
+        public static FuturePersonStructValues<bool> PreparePersonCheckboxes(this CsbehereDbContext ctx, int? personid, params string[] names)
+        {
+            var fut = ctx.personcheckboxes.Where(pc => pc.personid == personid && names.Contains(pc.checkboxname))
+                .Select(pc => new { pc.checkboxname, pc.@checked }).Future();
+            return new FuturePersonStructValues<bool>(() => fut.ToDictionary(pc => pc.checkboxname, pc => pc.@checked));
+        }
+
+        /// <summary>
+        /// The given person's saved number of the given name, read as a future.
+        /// </summary>
+        public static FuturePersonStructValue<int> PreparePersonInt(this CsbehereDbContext ctx, int? personid, string name) =>
+            new FuturePersonStructValue<int>(ctx.personints.Where(pi => pi.personid == personid && pi.intname == name).Select(pi => (int?)pi.intvalue).FutureValue());
     }
 }

@@ -9,5 +9,6 @@ namespace JalnoTro {
         Device = 3,
         // Names the admin client uses for the same values.
         None = NoControl,
+        OpenForWholeDay = NoControl,
     }
 }

@@ -4,5 +4,6 @@ namespace JalnoTro {
     /// </summary>
     public enum ControlAccessType : short {
         Allowed = 1,
+        inactive = 2,
     }
 }

@@ -15,5 +15,9 @@ namespace JalnoTro
         CanModifyRole = Editable,
         CanAddAuthenticationToPerson = AuthenticationEditing,
         CanSimulateVacationForPerson = VacationEditing,
+        CanSeeData = Visible,
+        CanEditDataExceptTarget = Editable,
+        CanChangePresence = AuthenticationEditing,
+        CanChangeVacationms = VacationEditing,
     }
 }

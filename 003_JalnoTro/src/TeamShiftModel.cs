@@ -9,10 +9,11 @@ namespace JalnoTro
         None =1,
         Simple=2,
         Advanced=3,
-        // Names the admin client uses for the same values.
-        No_model = None,
+        // Names the admin client uses for the same values: no model chosen yet, schedules by the
+        // persons' own weeks, one schedule for the whole team.
+        No_model = Reserved,
+        By_week = None,
         For_all = Simple,
-        By_week = Advanced,
     }
 
 }

@@ -47,7 +47,7 @@ namespace Z.EntityFramework.Plus
             return context.ExecuteStoreCommand(sql, parameters);
         }
 
-        private static ObjectQuery<T> ToObjectQuery<T>(IQueryable<T> query)
+        internal static ObjectQuery<T> ToObjectQuery<T>(IQueryable<T> query)
         {
             var oq = query as ObjectQuery<T>;
             if (oq != null)

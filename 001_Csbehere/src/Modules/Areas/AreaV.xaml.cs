@@ -44,7 +44,7 @@ namespace Csbehere.Modules.Areas
                     // link gets a new rolearea with access None, which is not yet in
                     // CurrentItem.roleareas; the second argument passes the links that already
                     // exist as the checked set.
-                    _areaRoles = new ItemsAndChecked<rolearea>(dbctx.roles.Where(r => r.accesscontroltype == AccessControlType.AreaAccess).AsEnumerable().Select(r =>
+                    _areaRoles = new ItemsAndChecked<rolearea>(dbctx.roles.Where(r => r.accesscontroltype == AccessControlLevel.Area).AsEnumerable().Select(r =>
                             {
                                 // SingleOrDefault throws if one area holds two links to the same
                                 // role.

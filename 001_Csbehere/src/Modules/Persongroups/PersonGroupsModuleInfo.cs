@@ -6,7 +6,7 @@ namespace Csbehere.Modules.Persongroups
         /// The module title comes from application resources, so Application.Current must exist
         /// before this attribute is constructed.
         /// </summary>
-        public PersonGroupsModuleInfo() : base("PersonGroups", TreePositions.BazovaData.Lide, (string)System.Windows.Application.Current.FindResource("Label_persongroups"), Modules.AccessLevelNames.FullAndReadOnly)
+        public PersonGroupsModuleInfo() : base("PersonGroups", TreePositions.BazovaData.Lide, (string)System.Windows.Application.Current.FindResource("Label_persongroups"), AccessLevelNames.FullAndReadOnly)
         {
             
         }
