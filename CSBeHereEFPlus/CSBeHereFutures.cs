@@ -1,5 +1,6 @@
 using System.Linq;
 using JalnoTro;
+using Z.EntityFramework.Plus;
 
 namespace CSBeHereEFPlus
 {
@@ -38,5 +39,20 @@ namespace CSBeHereEFPlus
             ctx.personsettingsauthentdevices.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.authentdevice);
         public static IQueryable<terminal> PersonSettingsTerminalList(this CsbehereDbContext ctx, int? personid, string settingsname) =>
             ctx.personsettingsterminals.Where(s => s.personsettingsset.personid == personid && s.personsettingsset.pssetname == settingsname).Select(s => s.terminal);
+
+        /// <summary>
+        /// The saved checkboxes of the given names of the given person.
+        /// </summary>
+        public static FuturePersonStructValues<bool> PreparePersonCheckboxes(this CsbehereDbContext ctx, int? personid, params string[] names)
+        {
+            var future = ctx.personcheckboxes.Where(pc => pc.personid == personid && names.Contains(pc.checkboxname)).Future();
+            return new FuturePersonStructValues<bool>(() => future.ToDictionary(pc => pc.checkboxname, pc => pc.@checked));
+        }
+
+        /// <summary>
+        /// The saved int of the given name of the given person.
+        /// </summary>
+        public static FuturePersonStructValue<int> PreparePersonInt(this CsbehereDbContext ctx, int? personid, string name) =>
+            new FuturePersonStructValue<int>(ctx.personints.Where(pi => pi.personid == personid && pi.intname == name).Select(pi => pi.intvalue));
     }
 }

@@ -192,7 +192,7 @@ namespace Csbehere.Modules.Authentications
                 // The end date gets one day added so passages from the whole last day are
                 // included; a null end date passes null.
                 Items = new ObservableCollection<authentication>(ctx.authentications
-                    .AuthenticationsFilterLudek(StartDate, EndDate?.AddDays(1))
+                    .AuthenticationsFilterElletra(StartDate, EndDate?.AddDays(1))
                     .Include(a => a.person)
                     .Include(a => a.deletedwtc)
                     .Include(a => a.personkey)
@@ -296,7 +296,7 @@ namespace Csbehere.Modules.Authentications
 
             foreach (var pers in lpers)
             {
-                var wgc = new worktimechange() { madeat = DateTime.Now, madeby = App.LoggedPersonId, changetype = WorkTimeChangeType.Třed, personid = pers.Key };
+                var wgc = new worktimechange() { madeat = DateTime.Now, madeby = App.LoggedPersonId, changetype = WorkTimeChangeType.DeleteAuthentication, personid = pers.Key };
 
                 // The change is authorised at once only for people whose presence the user may
                 // change; other changes are saved without authorisation.

@@ -21,6 +21,12 @@ namespace Csbehere.Modules.Controllers
             InitializeComponent();
         }
 
+        private void OK_Click(object sender, RoutedEventArgs e)
+        {
+            if (Data.Validate())
+                DialogResult = true;
+        }
+
         public RelayCommand SimulateAuthenticationCommand
         {
             get

@@ -306,6 +306,16 @@ namespace Csbehere.Modules.Controllers {
         }
 
         /// <summary>
+        /// Opens the detail of the controller for editing; false when there is none.
+        /// </summary>
+        bool TryOpenDetailForEdit(controller c)
+        {
+            if (c == null) return false;
+            OpenItem(c);
+            return true;
+        }
+
+        /// <summary>
         /// Never assigned, so it keeps its default of false; new controllers come only from the USB
         /// button.
         /// </summary>
@@ -342,5 +352,21 @@ namespace Csbehere.Modules.Controllers {
                 });
             }
         }
+    }
+
+    /// <summary>
+    /// Edits one controller: its name, notifications and the week schedule its door is open by;
+    /// the network data is edited through PubDataVM.
+    /// </summary>
+    public class ControllerVM : ItemVMBase<controller>
+    {
+        public override string TabTitle { get { return "Řídicí jednotka: " + CurrentItem.name; } }
+
+        public ControllerVM()
+        {
+            AllWeekSchedules = dbctx.weekschedules.OrderBy(w => w.name).ToList();
+        }
+
+        public List<weekschedule> AllWeekSchedules { get; }
     }
 }

@@ -39,5 +39,10 @@ namespace Csbehere.Modules.Controllers
         {
             InitializeComponent();
         }
+
+        private void OK_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
     }
 }

@@ -1,5 +1,13 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Controls;
+using JalnoTro;
+using Lantavex.Base;
+using Lantavex.UI.Desktop;
+using Lantavex.UI.Generic;
 using Csbehere.Modules;
+using Csbehere.Modules.DoorTesting;
+using Csbehere.Utils;
 
 namespace Csbehere.Modules.Maintenance
 {
@@ -13,5 +21,28 @@ namespace Csbehere.Modules.Maintenance
             // against it.
             DataContext = new MaintenanceVM();
         }
+    }
+
+    /// <summary>
+    /// Controller maintenance: lists the controllers and opens the door test on the checked ones.
+    /// </summary>
+    class MaintenanceVM : VMBase
+    {
+        public List<ItemAndChecked<controller>> Controllers { get; }
+
+        public MaintenanceVM()
+        {
+            using (CsbehereDbContext ctx = new CsbehereDbContext())
+            {
+                Controllers = ctx.controllers.OrderBy(c => c.name).ToList()
+                    .Select(c => new ItemAndChecked<controller> { Item = c }).ToList();
+            }
+        }
+
+        public RelayCommand TestDoorsCommand => new RelayCommand(() =>
+        {
+            var checkedcontrollers = Controllers.Where(c => c.Checked).Select(c => c.Item).ToList();
+            DocumentManager.FindOrCreateDocument_DDC<DoorTestingV>(v => v.DataContext = new DoorTestingVM(checkedcontrollers));
+        });
     }
 }
