@@ -9,5 +9,7 @@ namespace JalnoTro {
         Device = 3,
         // Names the admin client uses for the same values.
         None = NoControl,
+        ReadersOnly = Area,
+        DevicesAllowed = Device,
     }
 }

@@ -36,5 +36,6 @@ namespace JalnoTro
         AT_WORK = Working,
         Full = NotWorkingExcludedNoReportingStdRounding,
         Outside = 20,
+        Present = Working,
     }
 }

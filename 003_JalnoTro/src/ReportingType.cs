@@ -18,5 +18,10 @@ namespace JalnoTro
         // Names the admin client uses for the same values.
         OnlyAmountCalc = WageByHours,
         OnlyAmountFixed = FixedWage,
+        Error = 5,
+        Approved = 6,
+        ApprovedPartially = 7,
+        ApprovedByUserAdministrator = 8,
+        CardUnknownAndLogged = 9,
     }
 }

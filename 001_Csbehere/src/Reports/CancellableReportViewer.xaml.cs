@@ -20,7 +20,7 @@ namespace Csbehere.Reports
         {           
             // Rendering happens before the dialog opens, so the A4 layout is fixed and already
             // shown when the window appears.
-            dv.Document = report.RenderDocument(PageSizeHelper.FromName(PageSizeName.A4));
+            dv.Document = report.RenderDocument(PageSizeHelper.FromName(PageSizeName.A4Portrait));
 
             // ShowDialog returns a nullable bool; only an explicit true counts as confirmed, so
             // closing the window or cancelling yields false.

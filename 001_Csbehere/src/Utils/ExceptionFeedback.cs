@@ -16,7 +16,7 @@ namespace Csbehere.Utils
         {
             Application.Current.Dispatcher.InvokeAsync(() =>
             {
-                ExceptionLogging.LogHandledException(e, preferChainedShow: true);
+                ExceptionLogging.LogHandledException(e);
                 var ev = new ExceptionViewer(caption ?? "Neočekávaná výjimka", e);
                 ev.ShowDialog();
             }

@@ -19,7 +19,7 @@ namespace Csbehere.Main {
         /// Single throws; Union then drops repeats from the registered modules.
         /// </summary>
         public BeHereTreeViewModel() : base(ModuleOrder.BasicOrder().Select(t => (t, (ModuleInfoAttribute)t.GetCustomAttributes<ModuleInfoAttribute>().Single()))
-            .Union(Modules.Modules.Items.Select(mi => (mi.Value.view, mi.Value.ModuleInfo))).ToList()) {
+            .Union(Csbehere.Modules.Modules.Items.Select(mi => (mi.Value.view, mi.Value.ModuleInfo))).ToList()) {
             // Visibility is re-evaluated whenever access rights change, and once at start.
             ModuleAccess.AccessibleModulesChanged += (_, __) => UpdateVisibleModules();
             UpdateVisibleModules();
