@@ -15,6 +15,7 @@ namespace JalnoTro {
         VISEM = 6,
 
         wiegand26 = Wiegand26, em = FullEM, fullmifare = Mifare, mivezo = MIVEZO, mivezo_em = VISEM,
-        Mifare4bytes = Mifare, Mifare5bytes = 7, Mifare1K = Mifare, Hid = MIVEZO, DF = MIVEZO, MifareMIVEZO = VISEM
+        Mifare4bytes = Mifare, Mifare5bytes = 7, Mifare1K = Mifare, Hid = MIVEZO, DF = MIVEZO, MifareMIVEZO = VISEM,
+        MIVEZO_EM = VISEM, MIVEZO_generic = MIVEZO, MifareKey = Mifare
     }
 }
