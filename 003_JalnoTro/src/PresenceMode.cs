@@ -37,5 +37,6 @@ namespace JalnoTro
         Full = NotWorkingExcludedNoReportingStdRounding,
         Outside = 20,
         nerozhodne = NotDefined,
+        Present = Working,
     }
 }
