@@ -37,5 +37,32 @@ namespace Csbehere.Dialogs
             // Null or false from ShowDialog both mean cancel.
             return ShowDialog() == true;
         }
+
+        private void Add_click(object sender, RoutedEventArgs e)
+        {
+            if (AllList.SelectedItem is activity a && !SelectedActivities.Contains(a))
+                SelectedActivities.Add(a);
+        }
+
+        private void Remove_click(object sender, RoutedEventArgs e)
+        {
+            if (SelectedList.SelectedItem is activity a)
+                SelectedActivities.Remove(a);
+        }
+
+        /// <summary>
+        /// Moves the chosen activity one place up in the order.
+        /// </summary>
+        private void Up_click(object sender, RoutedEventArgs e)
+        {
+            int i = SelectedList.SelectedIndex;
+            if (i > 0)
+                SelectedActivities.Move(i, i - 1);
+        }
+
+        private void OK_click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
     }
 }

@@ -18,13 +18,17 @@ namespace Csbehere.Dialogs
             InitializeComponent();
         }
 
+        private void OK_click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+
         public bool Execute(Expression<Func<person, bool>> personfilter,
             bool acheckwithdutyonly, bool acheckpresentonly, bool acheckallitems,
             IEnumerable<GroupingDef> additionalgroupings, out int[] persons)
         {
-            PersonGroupByTreeVM pvm = new PersonGroupByTreeVM(personfilter: personfilter,
-                checkwithdutyonly: acheckwithdutyonly, checkpresentonly: acheckpresentonly,
-                acheckallitems: acheckallitems, additionalgroupings: additionalgroupings);
+            PersonGroupByTreeVM pvm = new PersonGroupByTreeVM(null, null, null, null, personfilter,
+                acheckwithdutyonly, acheckpresentonly, acheckallitems, additionalgroupings);
 
             // Set before ShowDialog, which blocks until the window closes, so bindings see the
             // view model.
