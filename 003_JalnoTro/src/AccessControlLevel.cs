@@ -10,5 +10,7 @@ namespace JalnoTro {
         // Names the admin client uses for the same values.
         None = NoControl,
         OpenForWholeDay = NoControl,
+        ReadersOnly = Area,
+        DevicesAllowed = Device,
     }
 }
