@@ -36,6 +36,8 @@ namespace JalnoTro
         AT_WORK = Working,
         Full = NotWorkingExcludedNoReportingStdRounding,
         Outside = 20,
+        nerozhodne = NotDefined,
+        Present = Working,
         worktime = Working,
     }
 }
