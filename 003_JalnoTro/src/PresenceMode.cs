@@ -38,5 +38,6 @@ namespace JalnoTro
         Outside = 20,
         nerozhodne = NotDefined,
         Present = Working,
+        worktime = Working,
     }
 }

@@ -23,5 +23,9 @@ namespace JalnoTro
         ApprovedPartially = 7,
         ApprovedByUserAdministrator = 8,
         CardUnknownAndLogged = 9,
+        DAY = Days,
+        HALFDAY = 10,
+        CP = Days,
+        PZ = HALFDAY,
     }
 }
