@@ -10,5 +10,6 @@ namespace JalnoTro {
         DAY = Days,
         HOUR = Hours,
         _BOTH = DaysAndHours,
+        DaysHours = DaysAndHours,
     }
 }

@@ -7,5 +7,6 @@ namespace JalnoTro {
         OnlyFavouriteControllers = 1,
         AllAccessible = AllAccessibleControllers,
         ManuallyDefinedFavourites = OnlyFavouriteControllers,
+        AllWithAUthority = AllAccessibleControllers, OnlySelected = OnlyFavouriteControllers,
     }
 }

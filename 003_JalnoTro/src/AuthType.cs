@@ -24,5 +24,9 @@ namespace JalnoTro {
         SW_d = SW_WWW,
         CONFIG = 13,
         opendoorclick = HWBySW,
+        DoorReader_ChipReader = HW, ManualManual = Manual, Software_SW = SW_Unknown, Software_SWDesktop = SW_Desktop,
+        Software_SWMobile = SW_Mobile, Software_SWWeb = SW_WWW, TerminalButton_TerminalButton = Terminal, Automatic = MidnightAuto,
+        Pass_LegacyReader = WeirdOldHWWithoutKey, DoorButton_ButtonInApp = HWBySW, InstructionForChange = RelocationRule,
+        BeginShift_Automatic = 14,
     }
 }

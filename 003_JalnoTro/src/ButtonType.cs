@@ -5,6 +5,7 @@ namespace JalnoTro {
     public enum ButtonType : short {
         Access = 1,
         UrlForPerson = 2,
-        Passthrough = Access, Weblink = UrlForPerson
+        Passthrough = Access, Weblink = UrlForPerson,
+        OpenUrlForUser = UrlForPerson,
     }
 }

@@ -32,5 +32,6 @@ namespace JalnoTro {
 
         None = No, InpuMagicTechReader = ClassicAllCOMPorts, MIVEZO = VISCOM, EmSubReader = MIVEZOKeyboard,
         EmSubReaderDecimal = DecimalKeyboard, MIVEZO_Mifare = VISCOMMifare, HidOmnikeyReader = VISCOM_S, SmartCardReader = SmartCard,
+        FullChipReader = ClassicAllCOMPorts, MIVEZO_EM = VISCOM, MIVEZO_Keys = MIVEZOKeyboard,
     }
 }

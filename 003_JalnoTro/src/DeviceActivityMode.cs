@@ -12,6 +12,7 @@ namespace JalnoTro {
         Custom = 2,
 
         ///<summary>None</summary>
-        None = 0
+        None = 0,
+        DeviceGroups = UseDeviceGroup, CustomDefinition = Custom,
     }
 }

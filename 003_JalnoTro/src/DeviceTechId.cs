@@ -12,5 +12,6 @@ namespace JalnoTro {
         LANTAVEX = Lantavex,
         RFID125 = Lantavex,
         Unknown = 5,
+        SOFTWARE = SW,
     }
 }

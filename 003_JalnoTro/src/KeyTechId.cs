@@ -16,6 +16,7 @@ namespace JalnoTro {
 
         wiegand26 = Wiegand26, em = FullEM, fullmifare = Mifare, mivezo = MIVEZO, mivezo_em = VISEM,
         Mifare4bytes = Mifare, Mifare5bytes = 7, Mifare1K = Mifare, Hid = MIVEZO, DF = MIVEZO, MifareMIVEZO = VISEM,
-        MIVEZO_EM = VISEM, MIVEZO_generic = MIVEZO, MifareKey = Mifare
+        MIVEZO_EM = VISEM, MIVEZO_generic = MIVEZO, MifareKey = Mifare,
+        EM = FullEM, MIFARE = Mifare, EMCSD1 = 8, EMOEM = 9,
     }
 }

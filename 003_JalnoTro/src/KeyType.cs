@@ -5,5 +5,6 @@ namespace JalnoTro {
     public enum KeyType : short {
         Normal = 0,
         Signalling = 1,
+        SignalizationOnly = Signalling,
     }
 }
