@@ -9,6 +9,7 @@ namespace JalnoTro {
         Device = 3,
         // Names the admin client uses for the same values.
         None = NoControl,
+        OpenForWholeDay = NoControl,
         ReadersOnly = Area,
         DevicesAllowed = Device,
     }

@@ -7,5 +7,6 @@ namespace JalnoTro {
         UrlForPerson = 2,
         Passthrough = Access, Weblink = UrlForPerson,
         OpenUrlForUser = UrlForPerson,
+        Activity = Access
     }
 }

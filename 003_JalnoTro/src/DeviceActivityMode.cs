@@ -14,5 +14,6 @@ namespace JalnoTro {
         ///<summary>None</summary>
         None = 0,
         DeviceGroups = UseDeviceGroup, CustomDefinition = Custom,
+        PassageRegistered = 3,
     }
 }

@@ -13,5 +13,6 @@ namespace JalnoTro {
         RFID125 = Lantavex,
         Unknown = 5,
         SOFTWARE = SW,
+        Integrated = 6,
     }
 }

@@ -16,7 +16,8 @@ namespace JalnoTro {
 
         wiegand26 = Wiegand26, em = FullEM, fullmifare = Mifare, mivezo = MIVEZO, mivezo_em = VISEM,
         Mifare4bytes = Mifare, Mifare5bytes = 7, Mifare1K = Mifare, Hid = MIVEZO, DF = MIVEZO, MifareMIVEZO = VISEM,
+        EM = FullEM, VISeM = VISEM, DPRAM = 8, MifareUltralight = 9,
         MIVEZO_EM = VISEM, MIVEZO_generic = MIVEZO, MifareKey = Mifare,
-        EM = FullEM, MIFARE = Mifare, EMCSD1 = 8, EMOEM = 9,
+        MIFARE = Mifare, EMCSD1 = 10, EMOEM = 11,
     }
 }

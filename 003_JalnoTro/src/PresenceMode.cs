@@ -36,6 +36,7 @@ namespace JalnoTro
         AT_WORK = Working,
         Full = NotWorkingExcludedNoReportingStdRounding,
         Outside = 20,
+        nerozhodne = NotDefined,
         Present = Working,
         NezapocitavanaNevykStd = NotWorkingExcludedNoReportingStdRounding,
         NezapocitavanaNevykNoZaokrBypracnd = NotWorkingExcludedNoReportingNoRounding,
