@@ -6,6 +6,7 @@ namespace JalnoTro {
         Access = 1,
         UrlForPerson = 2,
         Passthrough = Access, Weblink = UrlForPerson,
+        OpenUrlForUser = UrlForPerson,
         Activity = Access
     }
 }

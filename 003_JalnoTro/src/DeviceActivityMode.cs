@@ -13,6 +13,7 @@ namespace JalnoTro {
 
         ///<summary>None</summary>
         None = 0,
+        DeviceGroups = UseDeviceGroup, CustomDefinition = Custom,
         PassageRegistered = 3,
     }
 }

@@ -12,6 +12,7 @@ namespace JalnoTro {
         LANTAVEX = Lantavex,
         RFID125 = Lantavex,
         Unknown = 5,
+        SOFTWARE = SW,
         Integrated = 6,
     }
 }
