@@ -28,5 +28,6 @@ namespace JalnoTro {
         Software_SWMobile = SW_Mobile, Software_SWWeb = SW_WWW, TerminalButton_TerminalButton = Terminal, Automatic = MidnightAuto,
         Pass_LegacyReader = WeirdOldHWWithoutKey, DoorButton_ButtonInApp = HWBySW, InstructionForChange = RelocationRule,
         BeginShift_Automatic = 14,
+        PcAuth = SW_Desktop,
     }
 }

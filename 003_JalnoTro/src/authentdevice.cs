@@ -116,6 +116,11 @@ namespace JalnoTro
             get { return _keybinarydata2; }
             set { SetProperty(ref _keybinarydata2, value); }
         }
+        /// <summary>
+        /// The device kind of a PC where people pass by software (the admin client's dashboard).
+        /// </summary>
+        public const DeviceTechId DEVICETECH_PC = DeviceTechId.SW;
+
         public DeviceTechId devicetechid {
             get { return _devicetechid; }
             set { SetProperty(ref _devicetechid, value); }

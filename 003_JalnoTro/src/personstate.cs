@@ -122,6 +122,11 @@ namespace JalnoTro
         private authentdevice _authentdevice;
         private terminal_buttons _terminal_buttons;
 
+        /// <summary>
+        /// The reader or, for a terminal button, the terminal of the person's last passage.
+        /// </summary>
+        public string DeviceName => authentdevice?.name ?? terminal_buttons?.terminal?.name;
+
         public bool KeyEquals(personstate other)
         {
             return this.personid == other.personid;

@@ -66,6 +66,12 @@ namespace Csbehere.Modules
         public static Dictionary<short, string> AccessLevelNamesForView(Type view) =>
             AccessLevelNames.LevelsOf(InfoOf(view).Feature);
 
+        /// <summary>
+        /// The caption of a granted level of the module, or null for no access or an unknown module.
+        /// </summary>
+        public static string AccessLevelName(string module, short level) =>
+            level != AccessLevelNames.None && Items.TryGetValue(module, out View v) && AccessLevelNames.LevelsOf(v.ModuleInfo.Feature).TryGetValue(level, out var name) ? name : null;
+
         public static bool ModuleAccessible(Type view) => ModuleAccess.HasAccess(InfoOf(view).ModuleId);
 
         /// <summary>
