@@ -39,6 +39,12 @@ namespace Csbehere.Modules.Scheduling
         public List<QuartzJob> Jobs { get => _jobs; private set => SetProperty(ref _jobs, value); }
         public QuartzJob SelectedJob { get => _selectedJob; set => SetProperty(ref _selectedJob, value); }
         public RelayCommand Refresh => new RelayCommand(Load);
+        public RelayCommand NewJob => new RelayCommand(() => DocumentManager.FindOrCreateDocument_EDC<JobV, JobVM>(() => new JobVM()));
+        public RelayCommand OpenJob => new RelayCommand(() =>
+        {
+            var job = SelectedJob;
+            DocumentManager.FindOrCreateDocument_EDC<JobV, JobVM>(vm => job.Key.Equals(vm.CurrentItem.Key), null, () => new JobVM(job));
+        }, () => SelectedJob != null);
 
         public SchedulerVM()
         {
