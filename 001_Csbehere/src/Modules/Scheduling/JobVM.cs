@@ -25,6 +25,7 @@ namespace Csbehere.Modules.Scheduling
 
         public JobKey Key { get; set; }
         public JobDataMap StoredData { get; set; }
+        public Type StoredType { get; set; }
         public string FriendlyName { get => _friendlyName; set => SetProperty(ref _friendlyName, value); }
         public bool NotifyIfFailed { get => _notifyIfFailed; set => SetProperty(ref _notifyIfFailed, value); }
         public JobAction Action { get => _action; set => SetProperty(ref _action, value); }
@@ -38,7 +39,7 @@ namespace Csbehere.Modules.Scheduling
             get => _actionDCtx;
             set
             {
-                if (SetProperty(ref _actionDCtx, value) && StoredData != null)
+                if (SetProperty(ref _actionDCtx, value) && StoredData != null && Action?.JobType == StoredType)
                     (value as IPersistableModel)?.LoadFrom(StoredData);
             }
         }
@@ -63,7 +64,7 @@ namespace Csbehere.Modules.Scheduling
 
         public RelayCommand AddTrigger => new RelayCommand(() => CurrentItem.Triggers.Add(SelectedTrigger = new TriggerVM()));
         public RelayCommand RemoveTrigger => new RelayCommand(() => CurrentItem.Triggers.Remove(SelectedTrigger), () => SelectedTrigger != null);
-        public RelayCommand Save => new RelayCommand(DoSave);
+        public RelayCommand Save => new RelayCommand(DoSave, () => State != JobState.LoadingFailed);
 
         public JobVM()
         {
@@ -83,6 +84,7 @@ namespace Csbehere.Modules.Scheduling
                     CurrentItem.NotifyIfFailed = row?.notifyiffailed ?? false;
                 }
                 CurrentItem.StoredData = detail.JobDataMap;
+                CurrentItem.StoredType = detail.JobType;
                 CurrentItem.Action = JobActions.Actions.FirstOrDefault(a => a.JobType == detail.JobType);
                 foreach (var t in job.Triggers) CurrentItem.Triggers.Add(new TriggerVM(t.Key));
                 State = CurrentItem.Action == null ? JobState.LoadingFailed : job.NextFireTime == null ? JobState.Expired : JobState.OK;
@@ -124,11 +126,18 @@ namespace Csbehere.Modules.Scheduling
                 if (CurrentItem.Key != null) QuartzScheduler.Current.DeleteJob(CurrentItem.Key).Wait();
                 QuartzScheduler.Current.AddJob(detail, true).Wait();
                 // The trigger name is its number (AJobBase records it), the group the job's id.
+                var triggers = CurrentItem.Triggers.ToList();
+                CurrentItem.Triggers.Clear();
                 int no = 1;
-                foreach (var t in CurrentItem.Triggers)
-                    QuartzScheduler.Current.ScheduleJob(t.Builder.WithIdentity((no++).ToString(), key.Name).ForJob(key).Build()).Wait();
+                foreach (var t in triggers)
+                {
+                    var trigger = t.Builder.WithIdentity((no++).ToString(), key.Name).ForJob(key).Build();
+                    QuartzScheduler.Current.ScheduleJob(trigger).Wait();
+                    CurrentItem.Triggers.Add(new TriggerVM(trigger.Key));
+                }
                 CurrentItem.Key = key;
                 CurrentItem.StoredData = detail.JobDataMap;
+                CurrentItem.StoredType = detail.JobType;
             }
             State = JobState.OK;
             RaisePropertyChanged(nameof(TabTitle));
