@@ -10,7 +10,7 @@ namespace CalteTo
 {
   public class CSBehereSrvConnection_WCF : CSBehereSrvConnectionBase_WCF, ICSBehereSrvConnection
   {
-    readonly ServerConnections sconns = new ServerConnections();
+    readonly Dravira.ServerConnections sconns = new Dravira.ServerConnections();
     internal CSBehereSrvConnection_WCF() { }
 
     public event EventHandler<AuthenticationEventArgs> OnAuthentication { add { sconns.OnAuthentication += value; } remove { sconns.OnAuthentication -= value; } }

@@ -3,9 +3,9 @@ namespace CalteTo.DraviRaNotificationServiceReference {
     using System.ServiceModel;
     using System.Threading.Tasks;
 
-    // Client of the duplex notification service as Dravira.ServerConnections uses it: the same
-    // operations and callbacks on the wire as CSBeHereNotificationServiceReference, under the
-    // configuration name "DraviRaNotificationServiceReference.IDraviRaNotificationService".
+    // Client of csbeheresrv's duplex notification service (ICSBeHereNotificationService on the wire) as
+    // Dravira.ServerConnections uses it, under the configuration name
+    // "DraviRaNotificationServiceReference.IDraviRaNotificationService".
     [ServiceContract(Name="ICSBeHereNotificationService", ConfigurationName="DraviRaNotificationServiceReference.IDraviRaNotificationService", CallbackContract=typeof(IDraviRaNotificationServiceCallback))]
     public interface IDraviRaNotificationService {
         [OperationContract] void OpenSession(string name);
