@@ -3,9 +3,14 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.Entity.Validation;
 using System.IO;
+using System.Collections.ObjectModel;
 using System.Linq;
+using System.Reflection;
+using System.Windows;
+using System.Xml.Linq;
 using Csbehere;
 using Csbehere.AddInInterfaces;
+using Csbehere.Main;
 using Csbehere.Modules;
 using JalnoTro;
 using Lantavex.Entity;
@@ -97,6 +102,85 @@ namespace CSBeHere.Tests.Admin
             Assert.Empty(AddInAccess.Load(dir, new[] { "MivezoTheme" }));
             Assert.Single(AddInAccess.AddinStore.Addins, a => a.Name == "MivezoTheme");
             Assert.Empty(AddInAccess.AddinStore.ModuleOwners);
+
+            // A real add-in: its module owner brings its module views into the registry.
+            Assert.Single(AddInAccess.Load(dir, new[] { "BakalariAddin" }));
+            var modules = Modules.Build(Modules.ModuleTypes());
+            Assert.Equal(typeof(BakalariAddin.BakalariModules).Assembly, modules["BakalariIntegrationManagement"].view.Assembly);
+            Assert.Contains("Zones", modules.Keys);
+        }
+
+        // A zone list whose items and delete answer the test sets; the removal only records what it would remove.
+        class ZoneList : TableVMBaseNew<zone, SimpleEntityFactory<zone>, Csbehere.Modules.Zones.ZoneV, Csbehere.Modules.Zones.ZoneVM, CanDeleteResult>
+        {
+            public static zone[] Stored;
+            public CanDeleteResult Answer;
+            public readonly List<(List<zone>, CanDeleteResult)> Removed = new List<(List<zone>, CanDeleteResult)>();
+
+            protected override string GenericTitle => "Zóny";
+            protected override void FillItems() => Items = new ObservableCollection<zone>(Stored);
+            protected override CanDeleteResult DeleteWarning() => Answer;
+            protected override void RemoveItemsFromDB(CsbehereDbContext ctx, List<zone> items, CanDeleteResult candelete) => Removed.Add((items, candelete));
+        }
+
+        [Fact]
+        public void ListDeletesTheSelectionOnlyWhenItsCheckAllowsAndHandsTheAnswerToTheRemoval()
+        {
+            ZoneList.Stored = new[] { new zone { zoneid = 1, name = "Sklad" }, new zone { zoneid = 2, name = "Kanceláře" } };
+            var list = new ZoneList();
+            list.SelectedItems = new List<zone> { list.Items[0] };
+
+            list.Answer = new CanDeleteResult(false);
+            list.DeleteSelected();
+            Assert.Empty(list.Removed);
+            Assert.Equal(2, list.Items.Count);
+
+            list.Answer = new CanDeleteResult(true);
+            list.DeleteSelected();
+            var (items, answer) = Assert.Single(list.Removed);
+            Assert.Same(list.Answer, answer);
+            Assert.Equal("Sklad", Assert.Single(items).name);
+            Assert.Equal("Kanceláře", Assert.Single(list.Items).name);
+        }
+
+        // The client's own string resources, as its App merges them from Styles/Resources.xaml.
+        static void ClientResources()
+        {
+            var app = Application.Current ?? new Application();
+            XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+            var xaml = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Admin", "Resources.xaml"));
+            foreach (var s in xaml.Root.Elements().Where(e => e.Name.LocalName == "String"))
+                app.Resources[(string)s.Attribute(x + "Key")] = s.Value;
+        }
+
+        [Fact]
+        public void MenuShowsTheModulesTheRolesOfThePersonGrantAndTheirGroups()
+        {
+            ClientResources();
+            var cache = typeof(ModuleAccess).GetField("AccessCache", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                // The super user sees every module.
+                App.LoggedPerson = null;
+                var tree = new BeHereTreeViewModel();
+                Assert.All(tree.Modules, m => Assert.True(m.IsVisible));
+                Assert.Contains(tree.Modules, m => m.ModuleInfo.ModuleId == "Zones");
+
+                // A person sees what the rows of their roles grant, as ModuleAccess reads them from the database.
+                App.LoggedPerson = new person { personid = 7 };
+                typeof(ModuleAccess).GetField("lastpersonid", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, (int?)7);
+                cache.SetValue(null, new Dictionary<string, List<short>> { { "Zones", new List<short> { 1 } }, { "Holidays", new List<short> { 2, 1 } } });
+                tree = new BeHereTreeViewModel();
+                Assert.Equal(new[] { "Holidays", "Zones" }, tree.Modules.Where(m => m.IsVisible).Select(m => m.ModuleInfo.ModuleId).OrderBy(m => m));
+                Assert.Equal(new[] { "Bázová data" }, tree.Roots.Where(r => r.IsVisible).Select(r => r.Caption));
+                Assert.True(Modules.ModuleAccessible(typeof(Csbehere.Modules.Zones.ZonesV)));
+                Assert.False(Modules.ModuleAccessible(typeof(Csbehere.Modules.Areas.AreasV)));
+            }
+            finally
+            {
+                App.LoggedPerson = null;
+                cache.SetValue(null, null);
+            }
         }
     }
 }
