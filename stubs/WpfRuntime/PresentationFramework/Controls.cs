@@ -8,3 +8,23 @@ namespace System.Windows.Controls.Primitives
         public IList SelectedItems { get; } = new ArrayList();
     }
 }
+
+namespace System.Windows
+{
+    public partial class MessageBox
+    {
+        // Nobody is there to answer: no button is chosen.
+        public static MessageBoxResult Show(string messageBoxText) => MessageBoxResult.None;
+        public static MessageBoxResult Show(string messageBoxText, string caption) => MessageBoxResult.None;
+        public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button) => MessageBoxResult.None;
+        public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon) => MessageBoxResult.None;
+    }
+}
+
+namespace System.Windows.Controls
+{
+    public partial class ItemCollection
+    {
+        internal ItemCollection() : base(new System.Collections.ArrayList()) { }
+    }
+}

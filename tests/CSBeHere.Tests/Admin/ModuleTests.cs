@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+using System.Windows.Data;
+using System.Windows.Input;
+using Csbehere.Modules.WeekShedules;
+using Csbehere.Modules.WorkTimeRoundings;
+using JalnoTro;
+using Xunit;
+
+namespace CSBeHere.Tests.Admin
+{
+    // The module editors as the client opens them; the database write only records what would be written.
+    class ScheduleEditor : WeekScheduleVM
+    {
+        public readonly List<(object, EntityState)> Stored = new List<(object, EntityState)>();
+        public bool DoSave() => Save();
+        protected override bool InternalSave()
+        {
+            Stored.AddRange(dbctx.ChangeTracker.Entries().Select(e => (e.Entity, e.State)));
+            return true;
+        }
+    }
+
+    class RoundingEditor : WorkTimeRoundingVM
+    {
+        public readonly List<(object, EntityState)> Stored = new List<(object, EntityState)>();
+        public bool DoSave() => Save();
+        protected override bool InternalSave()
+        {
+            Stored.AddRange(dbctx.ChangeTracker.Entries().Select(e => (e.Entity, e.State)));
+            return true;
+        }
+    }
+
+    public class ModuleTests
+    {
+        static TimeSpan H(double hours) => TimeSpan.FromHours(hours);
+
+        [Fact]
+        public void WeekScheduleKeepsTheStandardStartInItsWindowSumsItsHoursAndPinsShiftsWhenNoLongerFloating()
+        {
+            using (var vm = new ScheduleEditor())
+            {
+                vm.InitInsert();
+                vm.CurrentItem.name = "Ranní";
+                var tuesday = new shift { weekday = EnumDay.Tuesday, minfromtime = H(7), maxfromtime = H(9), standardfromtime = H(6.5), mintotime = H(15), maxtotime = H(17), hours = 8 };
+                var monday = new shift { weekday = EnumDay.Monday, minfromtime = H(6), maxfromtime = H(6), standardfromtime = H(6), mintotime = H(14), maxtotime = H(14), hours = 8 };
+                vm.CurrentItem.shifts.Add(tuesday);
+                vm.CurrentItem.shifts.Add(monday);
+
+                Assert.True(vm.IsFloating);
+                Assert.Equal(18, vm.MaxWeekHours);
+                // The list shows the shifts by weekday.
+                Assert.Equal(new[] { monday, tuesday }, CollectionViewSource.GetDefaultView(vm.CurrentItem.shifts).Cast<shift>());
+
+                // 06:30 lies before the window 07:00–09:00.
+                Assert.False(vm.DoSave());
+                Assert.Empty(vm.Stored);
+                tuesday.standardfromtime = H(8);
+                Assert.True(vm.DoSave());
+                Assert.Contains((vm.CurrentItem, EntityState.Added), vm.Stored);
+
+                vm.IsFloating = false;
+                Assert.Equal(new[] { H(9), H(9), H(15) }, new[] { tuesday.minfromtime, tuesday.standardfromtime, tuesday.maxtotime });
+                Assert.Equal(14, vm.MaxWeekHours);
+                Assert.True(vm.DoSave());
+            }
+
+            // The shift dialog's start window may run past midnight.
+            Assert.True(new ShiftEditorVMFloating(EnumDay.Friday, H(22), H(2), H(6), H(8), 8, H(1)).isok);
+            Assert.False(new ShiftEditorVMFloating(EnumDay.Friday, H(22), H(2), H(6), H(8), 8, H(12)).isok);
+            Assert.False(new ShiftEditorVMFloating(EnumDay.Friday, H(7), H(9), H(15), H(17), 8, H(6.5)).isok);
+        }
+
+        [Fact]
+        public void RoundingPauseTakesItsDefaultsOrNothingAndARemovedTransformationIsNotSaved()
+        {
+            using (var vm = new RoundingEditor())
+            {
+                vm.InitInsert();
+                vm.CurrentItem.name = "Pauza";
+                Assert.False(vm.CreatePauseActive);
+                vm.CreatePauseActive = true;
+                Assert.Equal((H(6), H(0.5)), (vm.CurrentItem.createpause_after.Value, vm.CurrentItem.createpause_length.Value));
+                Assert.True(vm.CreatePauseActive);
+                vm.CurrentItem.createpause_length = null;
+                Assert.Throws<Exception>(() => vm.CreatePauseActive);
+                vm.CreatePauseActive = false;
+                Assert.Null(vm.CurrentItem.createpause_after);
+
+                var kept = new activityxform { condition = default(ActivityXFormCondition) };
+                var removed = new activityxform();
+                vm.CurrentItem.activityxforms.Add(kept);
+                vm.CurrentItem.activityxforms.Add(removed);
+                Assert.True(vm.HasChanges);
+                ((ICommand)vm.DeleteXForm).Execute(removed);
+                Assert.True(vm.DoSave());
+                Assert.Contains((kept, EntityState.Added), vm.Stored);
+                Assert.DoesNotContain(vm.Stored, s => s.Item1 == removed);
+            }
+        }
+    }
+}
