@@ -31,6 +31,8 @@ namespace Csbehere.Modules.PresentPeople
             // Checking or unchecking a person only changes the view filter, so the default view is
             // refreshed instead of requerying.
             CheckedPeople.CollectionChanged += (s,e) => { CollectionViewSource.GetDefaultView(Prehled).Refresh(); };
+            // Each computation gives a new list, so its default view gets the person filter again.
+            PropertyChanged += (s, e) => { if (e.PropertyName == nameof(Prehled) && Prehled != null) CollectionViewSource.GetDefaultView(Prehled).Filter = FilterPeople; };
             DoZobrazit();
         }
         protected override List<personstate> spocti()
