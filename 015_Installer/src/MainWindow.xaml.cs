@@ -120,6 +120,8 @@ namespace Installer
             // This must exist before the service installer is created, because that installer
             // receives a delegate bound to LicenceTabVM.
             LicenceTabVM = new ViewModel.LicenceTabVM(DatabaseVM);
+            // Set after DataContext, so the licence tab's binding is told of it.
+            RaisePropertyChanged(nameof(LicenceTabVM));
 
             _certificateInstaller = new CertificateInstaller(this);
             _clientInstaller = new ClientInstaller(this);
