@@ -1,20 +1,15 @@
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Csbehere.Utils
 {
     /// <summary>
-    /// The check box rows of one list; ItemChangedFlag tells whether any row changed.
+    /// The check box rows of one list (a list, so that a grid can edit its rows); ItemChangedFlag tells
+    /// whether any row changed.
     /// </summary>
-    public class ItemsAndChecked<T> : IEnumerable<ItemAndChecked<T>>
+    public class ItemsAndChecked<T> : List<ItemAndChecked<T>>
     {
-        private readonly List<ItemAndChecked<T>> items;
-
-        public ItemsAndChecked(IEnumerable<ItemAndChecked<T>> aitems)
-        {
-            items = aitems.ToList();
-        }
+        public ItemsAndChecked(IEnumerable<ItemAndChecked<T>> aitems) : base(aitems) { }
 
         /// <summary>
         /// One row per item, checked when the inner set holds it.
@@ -24,12 +19,8 @@ namespace Csbehere.Utils
 
         public bool ItemChangedFlag
         {
-            get { return items.Any(i => i.ChangedFlag); }
-            set { items.ForEach(i => i.ChangedFlag = value); }
+            get { return this.Any(i => i.ChangedFlag); }
+            set { ForEach(i => i.ChangedFlag = value); }
         }
-
-        public IEnumerator<ItemAndChecked<T>> GetEnumerator() => items.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
     }
 }
