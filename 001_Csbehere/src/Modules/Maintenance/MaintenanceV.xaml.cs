@@ -34,8 +34,10 @@ namespace Csbehere.Modules.Maintenance
         {
             using (CsbehereDbContext ctx = new CsbehereDbContext())
             {
+                // Checking puts a controller into this shared set; without a set, checking throws.
+                var chosen = new HashSet<controller>();
                 Controllers = ctx.controllers.OrderBy(c => c.name).ToList()
-                    .Select(c => new ItemAndChecked<controller> { Item = c }).ToList();
+                    .Select(c => new ItemAndChecked<controller>(c, chosen)).ToList();
             }
         }
 

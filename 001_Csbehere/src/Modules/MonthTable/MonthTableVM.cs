@@ -86,7 +86,8 @@ namespace Csbehere.Modules.MonthTable
 
         void Compute()
         {
-            var from = SelectedMonth;
+            // The date picker gives any day of the month; its first day is used.
+            var from = SelectedMonth.StartOfMonth();
             // Last day of the chosen month. For example, a SelectedMonth of 1 March gives 31
             // March.
             var to = from.AddMonths(1).AddDays(-1);

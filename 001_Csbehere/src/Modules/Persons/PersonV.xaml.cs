@@ -24,5 +24,14 @@ namespace Csbehere.Modules.Persons
         {
             ddAddKey.IsOpen = false;
         }
+
+        /// <summary>
+        /// Hands the typed-in box to the view model, which reads the password from it on save.
+        /// </summary>
+        private void PassPB_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            var vm = (PersonVM)DataContext;
+            (sender == PassPB1 ? vm.Password1Changed : vm.Password2Changed).Execute(sender);
+        }
     }
 }
