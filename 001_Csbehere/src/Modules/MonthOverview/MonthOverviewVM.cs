@@ -32,8 +32,10 @@ namespace Csbehere.Modules.MonthOverview
             get { return _selectedMonth; }
             set
             {
-                // The date picker gives any day of the month; its first day is kept.
-                value = value.StartOfMonth();
+                // Only the first day of a month is accepted; any other day throws, so callers pass
+                // StartOfMonth().
+                if (value.Day != 1)
+                    throw new InvalidOperationException("Not the first day of month");
                 if (_selectedMonth != value)
                 {
                     _selectedMonth = value;
@@ -134,7 +136,7 @@ namespace Csbehere.Modules.MonthOverview
         /// </summary>
         public IEnumerable<ButtonData> ContextButtons => _contextButtons ?? (_contextButtons = new[]
         {
-            new ButtonData { Command = RefreshCommand, Label = Labels.Aktualizovat, Drawing = (Drawing)Application.Current.FindResource("DG_Refresh"), Key = Key.F5 },
+            new ButtonData { Command = RefreshCommand, Label = Labels.Aktualizovat, Drawing = (DrawingGroup)Application.Current.FindResource("DG_Refresh"), Key = Key.F5 },
             new ButtonData { Command = SaveCheckboxesCommand, Label = Labels.UlozitFiltr, Drawing = (Drawing)Application.Current.FindResource("DG_Save"), HasFeedBack = true },
             new ButtonData { Command = AuthorizeAllCommand, Label = Labels.NeautorizovanePrezence, Drawing = (Drawing)Application.Current.FindResource("_274_checkmark2DrawingGroup") },
         });

@@ -42,9 +42,9 @@ namespace Csbehere.Modules.MonthSaldos
 
         /// <summary>
         /// Same guard as OrderByDuty; the grid stays empty until the next Compute for the new
-        /// month. The date picker gives any day of the month; its first day is kept.
+        /// month.
         /// </summary>
-        public DateTime SelectedMonth { get { return selectedMonth; } set { if (AskForSave()) { selectedMonth = value.StartOfMonth(); Clean(); } } }
+        public DateTime SelectedMonth { get { return selectedMonth; } set { if (AskForSave()) { selectedMonth = value; Clean(); } } }
 
         public SuppressableObservableCollection<person> CheckedPeople { get; }
 

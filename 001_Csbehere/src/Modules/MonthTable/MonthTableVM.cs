@@ -86,8 +86,7 @@ namespace Csbehere.Modules.MonthTable
 
         void Compute()
         {
-            // The date picker gives any day of the month; its first day is used.
-            var from = SelectedMonth.StartOfMonth();
+            var from = SelectedMonth;
             // Last day of the chosen month. For example, a SelectedMonth of 1 March gives 31
             // March.
             var to = from.AddMonths(1).AddDays(-1);
