@@ -83,5 +83,23 @@ namespace Csbehere.CommonControls
 
             InitializeComponent();
         }
+
+        /// <summary>
+        /// A double-clicked device of the left list joins the selected ones (once).
+        /// </summary>
+        private void DevicesList_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            if (((ListBox)sender).SelectedItem is authentdeviceorterminal d && !SelectedDevices.Contains(d))
+                SelectedDevices.Add(d);
+        }
+
+        /// <summary>
+        /// A double-clicked device of the right list leaves the selected ones.
+        /// </summary>
+        private void SelectedList_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            if (((ListBox)sender).SelectedItem is authentdeviceorterminal d)
+                SelectedDevices.Remove(d);
+        }
     }
 }

@@ -21,7 +21,7 @@ namespace Csbehere.Modules.WorkTimeChangesOverview
             using (CsbehereDbContext dbctx = new CsbehereDbContext())
             {
                 Items = new ObservableCollection<worktimechange>(dbctx.worktimechanges
-                    .Include(w => w.person1).Include(w => w.area).Include(w => w.activity).Include(w => w.presauth.person)
+                    .Include(w => w.person2).Include(w => w.area).Include(w => w.activity).Include(w => w.presauth.person)
                     .OrderByDescending(w => w.madeat));
             }
         }

@@ -122,6 +122,14 @@ namespace Csbehere.Modules.Maintenance
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Confirms the backup; the button is enabled only while IsValid holds.
+        /// </summary>
+        private void Ok_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
         private void RaisePropertyChanged([CallerMemberName] string property = null)
         {
