@@ -24,7 +24,7 @@ namespace Csbehere.Modules.Activities
         public ActivitiesV()
         {
             InitializeComponent();
-            DataContext = new ActivitiesVM();
+            DataContext = new ActivitiesVM(maingrid);
         }
     }
 }

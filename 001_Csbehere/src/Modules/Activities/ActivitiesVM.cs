@@ -23,6 +23,8 @@ namespace Csbehere.Modules.Activities
     {
         protected override string GenericTitle => null;
 
+        public ActivitiesVM(System.Windows.Controls.DataGrid maingrid) : base(maingrid) { }
+
         /// <summary>
         /// Runs before deletion; returns false to cancel it. Any activity bound to a terminal
         /// button blocks the whole batch, even if other selected activities are free.

@@ -65,6 +65,8 @@ namespace Csbehere.Modules.DoorOpenings
                     (from a in source.Include(o=>o.person).Include(o=>o.personkey)
                     orderby a.requesttime descending
                     select a).Future());
+                // Each load gives a new list, so its default view takes the people and device filter again.
+                CollectionViewSource.GetDefaultView(Items).Filter = FilterPeopleAndDevice;
                 foreach(var p in Items)
                 {
                     // Touching these navigations while the context is open loads them, so the grid
