@@ -1,3 +1,5 @@
+using System.Windows;
+
 namespace Csbehere.SpecificControls
 {
     public partial class PasswordChangeControl
@@ -6,6 +8,15 @@ namespace Csbehere.SpecificControls
         {
             // Loads the XAML, creating PwdChangeGroup; the field stays null until this runs.
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Hands each typed-in box to the view model, which reads the passwords from them on change.
+        /// </summary>
+        private void Password_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            var vm = (PasswordChangeVM)DataContext;
+            (sender == PasswordOld ? vm.PasswordOldChanged : sender == Password1 ? vm.Password1Changed : vm.Password2Changed).Execute(sender);
         }
     }
 }
