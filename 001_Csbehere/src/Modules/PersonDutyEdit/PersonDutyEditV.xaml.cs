@@ -15,6 +15,8 @@ namespace Csbehere.Modules.PersonDutyEdit
             InitializeComponent();
         }
 
+        private void Ok_Click(object sender, System.Windows.RoutedEventArgs e) => DialogResult = true;
+
         /// <summary>
         /// Blocks until the dialog closes and returns its DialogResult. The caller's pd instance is
         /// handed to the view model unchanged.
