@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
 using Csbehere.Utils;
+using Csbehere.Dialogs;
+using System.Windows;
 
 namespace Csbehere.Modules.DeviceGroups
 {
@@ -16,6 +18,20 @@ namespace Csbehere.Modules.DeviceGroups
         public DeviceGroupV()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The dialog edits a copy, so Cancel leaves the group's activities as they were.
+        /// </summary>
+        private void EditActivities_Click(object sender, RoutedEventArgs e)
+        {
+            var vm = (DeviceGroupVM)DataContext;
+            var selected = new ObservableCollection<activity>(vm.DevActivities);
+            if (new SelectAndOrderActivities { Owner = Window.GetWindow(this) }.Execute(vm.AllActivities, selected))
+            {
+                vm.DevActivities.Clear();
+                foreach (var a in selected) vm.DevActivities.Add(a);
+            }
         }
     }
 

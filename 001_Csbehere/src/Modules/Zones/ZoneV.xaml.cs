@@ -2,6 +2,8 @@ using Lantavex.UI.Desktop;
 using JalnoTro;
 using CSBeHereEFPlus;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;
@@ -17,6 +19,16 @@ namespace Csbehere.Modules.Zones
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// An area belongs to exactly one zone, so adding it here moves it out of its former zone.
+        /// </summary>
+        private void MoveHere_Click(object sender, RoutedEventArgs e)
+        {
+            var zone = ((ZoneVM)DataContext).CurrentItem;
+            if (OtherAreas.SelectedItem is area a && !zone.areas.Contains(a))
+                zone.areas.Add(a);
+        }
     }
     public class ZoneVM : ItemVMBaseNew<zone, SimpleEntityFactory<zone>>
     {
@@ -31,5 +43,7 @@ namespace Csbehere.Modules.Zones
         /// asked for.
         /// </summary>
         public override string TabTitle => Properties.Labels.Zóna + ": " + CurrentItem.name;
+
+        public ICollection<area> AllAreas => dbctx.areas.Local.OrderBy(a => a.name).ToList();
     }
 }
