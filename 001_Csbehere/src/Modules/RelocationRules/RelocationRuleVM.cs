@@ -1,6 +1,7 @@
 using Lantavex.UI.Desktop;
 using Lantavex.UI.Generic;
 using JalnoTro;
+using Csbehere.Utils;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -66,6 +67,26 @@ namespace Csbehere.Modules.RelocationRules
     public IEnumerable<area> AllAreas { get; }
 
     public IEnumerable<ProxyForActivity> SelectableActivityProxies { get; }
+
+    // The check box rows over the rule's own teams, source areas and source activities; a checked
+    // row is added to the rule's set and an unchecked one removed from it.
+    private ItemsAndChecked<team> _teamsChecked;
+    public ItemsAndChecked<team> TeamsChecked
+    {
+      get { return _teamsChecked ?? (_teamsChecked = new ItemsAndChecked<team>(AllTeams, CurrentItem.teams)); }
+    }
+
+    private ItemsAndChecked<area> _areasChecked;
+    public ItemsAndChecked<area> AreasChecked
+    {
+      get { return _areasChecked ?? (_areasChecked = new ItemsAndChecked<area>(AllAreas, CurrentItem.areas)); }
+    }
+
+    private ItemsAndChecked<activity> _activitiesChecked;
+    public ItemsAndChecked<activity> ActivitiesChecked
+    {
+      get { return _activitiesChecked ?? (_activitiesChecked = new ItemsAndChecked<activity>(SelectableActivities, CurrentItem.activities)); }
+    }
 
     public IEnumerable<ProxyForArea> AllAreaProxies { get; }
 
