@@ -102,6 +102,11 @@ namespace Csbehere.Modules.UnauthorizedPresence
             // Checking or unchecking people in the tree re-runs FilterWtc and FilterVacations on
             // both grids.
             PersonTree.CheckedPeople.CollectionChanged += checkedPeople_CollectionChanged;
+            // The grids show the default views, so the filters go there: only checked people's
+            // pending rows are listed.
+            if (WorkTimeChanges != null)
+                CollectionViewSource.GetDefaultView(WorkTimeChanges).Filter = FilterWtc;
+            CollectionViewSource.GetDefaultView(Vacations).Filter = FilterVacations;
         }
 
         public UnauthorizedPresenceVM(DateTime from, DateTime to, IEnumerable<int> people)
