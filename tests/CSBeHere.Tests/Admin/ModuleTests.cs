@@ -4,9 +4,12 @@ using System.Data.Entity;
 using System.Linq;
 using System.Windows.Data;
 using System.Windows.Input;
+using Csbehere.Data.Other;
 using Csbehere.Modules.WeekShedules;
 using Csbehere.Modules.WorkTimeRoundings;
 using JalnoTro;
+using MilaLio.Data;
+using MilaLio.Utils;
 using Xunit;
 
 namespace CSBeHere.Tests.Admin
@@ -100,6 +103,29 @@ namespace CSBeHere.Tests.Admin
                 Assert.Contains((kept, EntityState.Added), vm.Stored);
                 Assert.DoesNotContain(vm.Stored, s => s.Item1 == removed);
             }
+        }
+
+        [Fact]
+        public void MonthGridPutsEachPresenceIntoTheDaysItTouchesAndCountsTheIncludedTime()
+        {
+            DateTime D(int day, int hour = 0) => new DateTime(2026, 3, day, hour, 0, 0);
+            var work = new activity { name = "Práce", presencemode = PresenceMode.Working };
+            var night = new PersonPresence(null, null) { Activity = work, Interval = new Interval(D(1, 22), D(2, 6)), RoundedInterval = new Interval(D(1, 22), D(2, 6)), Pauses = new List<simplefromtoactivity>() };
+            var leave = new PersonPresence(new vacation { note = "Dovolená" }) { Interval = new Interval(D(10), D(11)), RoundedInterval = new Interval(D(10), D(11)) };
+            var shift = new computepersonshifts_Result { mindatetimefrom = D(2, 6), maxdatetimefrom = D(2, 7), mindatetimeto = D(2, 14), maxdatetimeto = D(2, 15) };
+
+            var month = new PersonMonth(new person { personid = 3 }, new Interval(D(1), new DateTime(2026, 4, 1)), new[] { night }, new[] { leave },
+                null, null, null, null, new List<computepersonshifts_Result> { shift });
+
+            Assert.Equal(31, month.PersonDays.Count);
+            Assert.Equal(new[] { H(2), H(6) }, month.PersonDays.Take(2).Select(d => Assert.Single(d.Presence).NetIncludedLength));
+            Assert.All(month.PersonDays.Skip(2), d => Assert.Empty(d.Presence));
+            Assert.Equal("8:00", month.TotalTimeRounded);
+            Assert.Equal(new Interval(D(2, 6), D(2, 15)).Length, Assert.Single(month.PersonDays[1].ShiftTime).Length);
+            Assert.Empty(month.PersonDays[0].Shifts);
+            // The unconfirmed leave of the 10th still waits for authorization.
+            Assert.Same(leave, Assert.Single(month.PersonDays[9].Holidays).PersonPresence);
+            Assert.True(month.ContainsNonAuthorized());
         }
     }
 }
