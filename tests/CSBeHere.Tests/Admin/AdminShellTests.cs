@@ -175,6 +175,12 @@ namespace CSBeHere.Tests.Admin
                 Assert.Equal(new[] { "Bázová data" }, tree.Roots.Where(r => r.IsVisible).Select(r => r.Caption));
                 Assert.True(Modules.ModuleAccessible(typeof(Csbehere.Modules.Zones.ZonesV)));
                 Assert.False(Modules.ModuleAccessible(typeof(Csbehere.Modules.Areas.AreasV)));
+                // A module whose view model does not tell levels apart needs the full level (1); level 2 alone is refused.
+                Modules.EnsureNoSpecialAccessControl(typeof(Csbehere.Modules.Zones.ZonesV));
+                cache.SetValue(null, new Dictionary<string, List<short>> { { "Holidays", new List<short> { 2 } }, { "Areas", new List<short> { 0 } } });
+                Assert.Throws<ApplicationException>(() => Modules.EnsureNoSpecialAccessControl(typeof(Csbehere.Modules.Holidays.HolidaysV)));
+                // A row with no level above none is inconsistent data, not a missing grant.
+                Assert.Throws<InvalidOperationException>(() => Modules.ModuleAccessible(typeof(Csbehere.Modules.Areas.AreasV)));
             }
             finally
             {
