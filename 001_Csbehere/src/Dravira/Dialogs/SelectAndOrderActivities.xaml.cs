@@ -38,6 +38,17 @@ namespace Csbehere.Dialogs
             return ShowDialog() == true;
         }
 
+        /// <summary>
+        /// Edits the chosen activities on a copy and writes them back only on OK, so Cancel leaves them as they were.
+        /// </summary>
+        public static void EditInPlace(DependencyObject owner, IEnumerable<activity> allactivities, ObservableCollection<activity> chosen)
+        {
+            var selected = new ObservableCollection<activity>(chosen);
+            if (!new SelectAndOrderActivities { Owner = GetWindow(owner) }.Execute(allactivities, selected)) return;
+            chosen.Clear();
+            foreach (var a in selected) chosen.Add(a);
+        }
+
         private void Add_click(object sender, RoutedEventArgs e)
         {
             if (AllList.SelectedItem is activity a && !SelectedActivities.Contains(a))

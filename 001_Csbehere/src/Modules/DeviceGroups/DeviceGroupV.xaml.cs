@@ -20,18 +20,10 @@ namespace Csbehere.Modules.DeviceGroups
             InitializeComponent();
         }
 
-        /// <summary>
-        /// The dialog edits a copy, so Cancel leaves the group's activities as they were.
-        /// </summary>
         private void EditActivities_Click(object sender, RoutedEventArgs e)
         {
             var vm = (DeviceGroupVM)DataContext;
-            var selected = new ObservableCollection<activity>(vm.DevActivities);
-            if (new SelectAndOrderActivities { Owner = Window.GetWindow(this) }.Execute(vm.AllActivities, selected))
-            {
-                vm.DevActivities.Clear();
-                foreach (var a in selected) vm.DevActivities.Add(a);
-            }
+            SelectAndOrderActivities.EditInPlace(this, vm.AllActivities, vm.DevActivities);
         }
     }
 
