@@ -32,7 +32,7 @@ namespace System.Windows
             Resources.Find(resourceKey, out var value) ? value : throw new ResourceReferenceKeyNotFoundException("'" + resourceKey + "' resource not found.", resourceKey);
     }
 
-    public partial class ResourceDictionary : IEnumerable
+    public partial class ResourceDictionary
     {
         private readonly Hashtable entries = new Hashtable();
 
@@ -43,14 +43,6 @@ namespace System.Windows
             get => Find(key, out var value) ? value : null;
             set => entries[key] = value;
         }
-
-        public void Add(object key, object value) => entries.Add(key, value);
-
-        public bool Contains(object key) => Find(key, out _);
-
-        public int Count => entries.Count;
-
-        public ICollection Keys => entries.Keys;
 
         /// <summary>
         /// Its own entries first, then the merged dictionaries, the last merged first.
@@ -63,10 +55,6 @@ namespace System.Windows
             value = null;
             return false;
         }
-
-        public IDictionaryEnumerator GetEnumerator() => entries.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public partial class ResourceReferenceKeyNotFoundException : InvalidOperationException
