@@ -63,11 +63,9 @@ namespace System.Windows.Data
             foreach (var sd in SortDescriptions)
             {
                 Func<object, object> key = i => i?.GetType().GetProperty(sd.PropertyName)?.GetValue(i);
-                var comparer = Comparer.Default;
-                var typed = Collections.Generic.Comparer<object>.Create((a, b) => comparer.Compare(a, b));
                 sorted = sorted == null
-                    ? (sd.Direction == ListSortDirection.Ascending ? items.OrderBy(key, typed) : items.OrderByDescending(key, typed))
-                    : (sd.Direction == ListSortDirection.Ascending ? sorted.ThenBy(key, typed) : sorted.ThenByDescending(key, typed));
+                    ? (sd.Direction == ListSortDirection.Ascending ? items.OrderBy(key) : items.OrderByDescending(key))
+                    : (sd.Direction == ListSortDirection.Ascending ? sorted.ThenBy(key) : sorted.ThenByDescending(key));
             }
             return (sorted ?? items).ToArray();
         }
