@@ -26,7 +26,6 @@ namespace Csbehere
                 Shutdown();
                 return;
             }
-            NotifyIcon.Instance.ShowIcon();
             new Dialogs.Login.LoginDialog().Show();
         }
 

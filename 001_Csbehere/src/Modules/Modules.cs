@@ -72,12 +72,19 @@ namespace Csbehere.Modules
         public static string AccessLevelName(string module, short level) =>
             level != AccessLevelNames.None && Items.TryGetValue(module, out View v) && AccessLevelNames.LevelsOf(v.ModuleInfo.Feature).TryGetValue(level, out var name) ? name : null;
 
-        public static bool ModuleAccessible(Type view) => ModuleAccess.HasAccess(InfoOf(view).ModuleId);
+        /// <summary>
+        /// A document that is no module (an item editor, a report) is opened from a module the person has
+        /// already passed, so it has no check of its own.
+        /// </summary>
+        public static bool ModuleAccessible(Type view) => !IsModule(view) || ModuleAccess.HasAccess(InfoOf(view).ModuleId);
 
         /// <summary>
-        /// The levels the logged-in person holds for the module (the super user holds full access).
+        /// The levels the logged-in person holds for the module (the super user holds full access);
+        /// a document that is no module opens with full access.
         /// </summary>
-        public static IEnumerable<short> AccessLevelsFor(Type view) => ModuleAccess.AccessList(InfoOf(view).ModuleId);
+        public static IEnumerable<short> AccessLevelsFor(Type view) => IsModule(view) ? ModuleAccess.AccessList(InfoOf(view).ModuleId) : new[] { AccessLevelNames.Full };
+
+        private static bool IsModule(Type view) => view.IsDefined(typeof(ModuleInfoAttribute), true);
 
         /// <summary>
         /// A module whose view model does not tell levels apart opens with full rights, so the

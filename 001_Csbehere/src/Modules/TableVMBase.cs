@@ -21,6 +21,8 @@ namespace Csbehere.Modules
 
         
 
+        internal override bool HasItemEditor => true;
+
         protected override IItemVM<ItemClass> CreateVM()
         {
             // Each call returns a fresh view model through the new() constraint.

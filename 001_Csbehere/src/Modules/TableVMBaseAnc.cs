@@ -16,18 +16,16 @@ namespace Csbehere.Modules
 {
     /// <summary>
     /// A list module: the items of one kind in a grid, with new, edit, clone, delete and refresh.
-    /// Each item opens in its own editor document.
+    /// Each item opens in its own editor document. A person who holds the module read-only
+    /// ("Jen čtení", no full level) gets no insert, delete or edit.
     /// </summary>
-    public abstract class TableVMBaseAnc<ItemClass> : VMBase, IHasContextButtons, IRefreshable where ItemClass : class, new()
+    public abstract class TableVMBaseAnc<ItemClass> : VMBase, IHasContextButtons, IRefreshable, IModuleWithAccessControl where ItemClass : class, new()
     {
         // Held as object so that the class loads where no WPF is present (the non-visual tests).
         private readonly object grid;
         protected DataGrid maingrid => (DataGrid)grid;
 
-        protected TableVMBaseAnc()
-        {
-            RefreshData();
-        }
+        protected TableVMBaseAnc() { }
 
         protected TableVMBaseAnc(DataGrid amaingrid) : this()
         {
@@ -35,7 +33,7 @@ namespace Csbehere.Modules
             if (maingrid != null)
             {
                 maingrid.SelectionChanged += (s, e) => { RaisePropertyChanged(nameof(SelectedItems)); CommandManager.InvalidateRequerySuggested(); };
-                maingrid.MouseDoubleClick += (s, e) => { if (maingrid.SelectedItem is ItemClass i) OpenItem(i); };
+                maingrid.MouseDoubleClick += (s, e) => { if (HasItemEditor && maingrid.SelectedItem is ItemClass i) OpenItem(i); };
             }
         }
 
@@ -43,9 +41,12 @@ namespace Csbehere.Modules
         public string TabTitle => GenericTitle;
 
         private ObservableCollection<ItemClass> _items;
+        /// <summary>
+        /// Loaded on first use, once the list's own constructor has set what its FillItems reads (e.g. a date range).
+        /// </summary>
         public ObservableCollection<ItemClass> Items
         {
-            get { return _items; }
+            get { if (_items == null) RefreshData(); return _items; }
             set { SetProperty(ref _items, value); }
         }
 
@@ -74,16 +75,23 @@ namespace Csbehere.Modules
         protected void OnPropertyChanged(string propertyName) => RaisePropertyChanged(propertyName);
 
         /// <summary>
-        /// The editor of an item; a list without editors (CanInsert and CanEditSpecific false) has none.
+        /// The editor of an item; a list without editors (HasItemEditor false) has none.
         /// </summary>
         protected virtual IItemVM<ItemClass> CreateVM() => throw new NotSupportedException("This list has no item editor.");
 
         protected virtual void FindOrCreateView(Func<IItemVM<ItemClass>, bool> finder, Action<IItemVM<ItemClass>> foundinitializer, Func<IItemVM<ItemClass>> notfoundcreator) =>
             throw new NotSupportedException("This list has no item editor.");
 
-        internal virtual bool CanInsert => true;
-        internal virtual bool CanDelete => SelectedItemsTyped.Count > 0;
-        internal virtual bool CanEditSpecific(ItemClass item) => true;
+        public IEnumerable<short> AccessLevels { set { ReadOnly = !value.Contains(AccessLevelNames.Full); } }
+        protected bool ReadOnly { get; private set; }
+
+        /// <summary>
+        /// A list whose base opens no item editor (TableVMBase and TableVMBaseNew do) offers no Open.
+        /// </summary>
+        internal virtual bool HasItemEditor => false;
+        internal virtual bool CanInsert => !ReadOnly;
+        internal virtual bool CanDelete => !ReadOnly && SelectedItemsTyped.Count > 0;
+        internal virtual bool CanEditSpecific(ItemClass item) => !ReadOnly;
 
         /// <summary>
         /// A saved editor refreshes the list.
@@ -178,7 +186,7 @@ namespace Csbehere.Modules
         protected virtual void CreateContextButtons(List<ButtonData> list)
         {
             list.Add(new ButtonData { Label = "Nový", Command = new RelayCommand(OpenNew, () => CanInsert), Drawing = (System.Windows.Media.Drawing)Application.Current.FindResource("DG_New"), Key = Key.Insert });
-            list.Add(new ButtonData { Label = "Otevřít", Command = new RelayCommand(() => OpenItem(SelectedItemsTyped.First()), () => SelectedItemsTyped.Count == 1), Key = Key.Enter });
+            list.Add(new ButtonData { Label = "Otevřít", Command = new RelayCommand(() => OpenItem(SelectedItemsTyped.First()), () => HasItemEditor && SelectedItemsTyped.Count == 1), Key = Key.Enter });
             list.Add(new ButtonData { Label = "Kopírovat", Command = new RelayCommand(() => OpenClone(SelectedItemsTyped.First()), () => CanInsert && SelectedItemsTyped.Count == 1) });
             list.Add(new ButtonData { Label = "Odstranit", Command = new RelayCommand(DeleteSelected, () => CanDelete), Key = Key.Delete });
             list.Add(new ButtonData { Label = "Aktualizovat", Command = new RelayCommand(RefreshData), Drawing = (System.Windows.Media.Drawing)Application.Current.FindResource("DG_Refresh"), Key = Key.F5 });

@@ -44,24 +44,26 @@ namespace Csbehere.Modules
         protected override void FindOrCreateView(Func<IItemVM<T>, bool> finder, Action<IItemVM<T>> foundinitializer, Func<IItemVM<T>> notfoundcreator) =>
             throw new NotSupportedException("Editors of this list are opened by their factory.");
 
-        private ItemVMPreBaseNew<T, F> Watch(ItemVMPreBaseNew<T, F> vm)
+        internal override bool HasItemEditor => true;
+
+        /// <summary>
+        /// A saved editor refreshes the list; a new or copied item is editable, an existing one as CanEditSpecific says.
+        /// </summary>
+        private ItemVMPreBaseNew<T, F> Watch(ItemVMPreBaseNew<T, F> vm, bool editable)
         {
+            vm.Editable = editable;
             vm.ContextSaved += (s, e) => RefreshData();
             return vm;
         }
 
         protected internal override void OpenNew() =>
-            DocumentManager.FindOrCreateDocument_EDC<V, ItemVMPreBaseNew<T, F>>(() => Watch(ItemVMPreBaseNew<T, F>.CreateForCreate(typeof(VM))));
+            DocumentManager.FindOrCreateDocument_EDC<V, ItemVMPreBaseNew<T, F>>(() => Watch(ItemVMPreBaseNew<T, F>.CreateForCreate(typeof(VM)), true));
 
         protected internal override void OpenItem(T item) =>
-            DocumentManager.FindOrCreateDocument_EDC<V, ItemVMPreBaseNew<T, F>>(vm => !vm.IsNew && vm.CurrentItem.KeyEquals(item), null, () =>
-            {
-                var vm = Watch(ItemVMPreBaseNew<T, F>.CreateForEdit(typeof(VM), item));
-                vm.Editable = CanEditSpecific(item);
-                return vm;
-            });
+            DocumentManager.FindOrCreateDocument_EDC<V, ItemVMPreBaseNew<T, F>>(vm => !vm.IsNew && vm.CurrentItem.KeyEquals(item), null,
+                () => Watch(ItemVMPreBaseNew<T, F>.CreateForEdit(typeof(VM), item), CanEditSpecific(item)));
 
         protected internal override void OpenClone(T item) =>
-            DocumentManager.FindOrCreateDocument_EDC<V, ItemVMPreBaseNew<T, F>>(() => Watch(ItemVMPreBaseNew<T, F>.CreateForDuplicate(typeof(VM), item)));
+            DocumentManager.FindOrCreateDocument_EDC<V, ItemVMPreBaseNew<T, F>>(() => Watch(ItemVMPreBaseNew<T, F>.CreateForDuplicate(typeof(VM), item), true));
     }
 }

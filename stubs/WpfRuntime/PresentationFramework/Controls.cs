@@ -1,4 +1,4 @@
-// Stand-in for WPF's list controls where no WPF exists (Mono): the selection they hold, no display.
+// Stand-in for WPF's controls where no WPF exists (Mono): the selection a list holds and the view model a view shows, no display.
 using System.Collections;
 
 namespace System.Windows.Controls.Primitives
@@ -11,6 +11,12 @@ namespace System.Windows.Controls.Primitives
 
 namespace System.Windows
 {
+    public partial class FrameworkElement
+    {
+        // The view model a view shows; nothing binds to it.
+        public object DataContext { get; set; }
+    }
+
     public partial class MessageBox
     {
         // Nobody is there to answer: no button is chosen.

@@ -110,8 +110,26 @@ namespace CSBeHere.Tests.Admin
             Assert.Contains("Zones", modules.Keys);
         }
 
+        // The zone editor without ZoneVM's load of every area from the database, in a view that loads no XAML.
+        class ZoneEditor : ItemVMBaseNew<zone, SimpleEntityFactory<zone>>
+        {
+            public ZoneEditor(Func<CsbehereDbContext, (zone item, bool wasNew)> itemgetter) : base(itemgetter) { }
+        }
+        class ZoneDocument : UserControlBase { }
+
+        // The shell: no document is open yet; each one made is kept.
+        class Shell : IDocumentManager
+        {
+            public readonly List<FrameworkElement> Opened = new List<FrameworkElement>();
+            public T TrySelectDocument<T>(Func<T, bool> f, Action<T> doBeforeGoTo) where T : FrameworkElement => null;
+            public T CreateDocument<T>(Type righttype, Func<T> c) where T : FrameworkElement { var d = c(); Opened.Add(d); return d; }
+            public IEnumerable<IDocumentInfo> GetDocuments() => Enumerable.Empty<IDocumentInfo>();
+            public void CloseDocument(IDocumentInfo di) { }
+            public void ForceCloseDocument(IDocumentInfo di) { }
+        }
+
         // A zone list whose items and delete answer the test sets; the removal only records what it would remove.
-        class ZoneList : TableVMBaseNew<zone, SimpleEntityFactory<zone>, Csbehere.Modules.Zones.ZoneV, Csbehere.Modules.Zones.ZoneVM, CanDeleteResult>
+        class ZoneList : TableVMBaseNew<zone, SimpleEntityFactory<zone>, ZoneDocument, ZoneEditor, CanDeleteResult>
         {
             public static zone[] Stored;
             public CanDeleteResult Answer;
@@ -143,6 +161,18 @@ namespace CSBeHere.Tests.Admin
             Assert.Equal("Kanceláře", Assert.Single(list.Items).name);
         }
 
+        [Fact]
+        public void NewItemOpensInAnEditorThatCanSave()
+        {
+            var shell = new Shell();
+            DocumentManager.Init(shell);
+            ZoneList.Stored = new zone[0];
+            new ZoneList().OpenNew();
+            var editor = (ZoneEditor)Assert.Single(shell.Opened).DataContext;
+            Assert.True(editor.IsNew);
+            Assert.True(editor.SaveCommand.CanExecute(null));
+        }
+
         // The client's own string resources, as its App merges them from Styles/Resources.xaml.
         static void ClientResources()
         {
@@ -153,11 +183,47 @@ namespace CSBeHere.Tests.Admin
                 app.Resources[(string)s.Attribute(x + "Key")] = s.Value;
         }
 
+        static readonly FieldInfo AccessCache = typeof(ModuleAccess).GetField("AccessCache", BindingFlags.NonPublic | BindingFlags.Static);
+
+        // Person 7 logs in with the levels the rows of their roles grant, as ModuleAccess reads them from the database.
+        static void LogIn(Dictionary<string, List<short>> grants)
+        {
+            App.LoggedPerson = new person { personid = 7 };
+            typeof(ModuleAccess).GetField("lastpersonid", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, (int?)7);
+            AccessCache.SetValue(null, grants);
+        }
+
+        [Fact]
+        public void ReadOnlyLevelOpensAListWithoutInsertDeleteOrEdit()
+        {
+            ZoneList.Stored = new[] { new zone { zoneid = 1, name = "Sklad" } };
+            try
+            {
+                LogIn(new Dictionary<string, List<short>> { { "Zones", new List<short> { 2 } } });
+                var list = new ZoneList { SelectedItems = new List<zone>(ZoneList.Stored), Answer = new CanDeleteResult(true) };
+                Assert.True(Modules.ModuleAccessible(typeof(Csbehere.Modules.Zones.ZonesV)));
+                // As the shell hands the levels to the module's view model.
+                ((IModuleWithAccessControl)list).AccessLevels = Modules.AccessLevelsFor(typeof(Csbehere.Modules.Zones.ZonesV));
+                Assert.False(list.CanInsert || list.CanDelete || list.CanEditSpecific(list.Items[0]));
+                list.DeleteSelected();
+                Assert.Empty(list.Removed);
+
+                // A full level from another role opens it fully.
+                LogIn(new Dictionary<string, List<short>> { { "Zones", new List<short> { 2, 1 } } });
+                ((IModuleWithAccessControl)list).AccessLevels = Modules.AccessLevelsFor(typeof(Csbehere.Modules.Zones.ZonesV));
+                Assert.True(list.CanInsert && list.CanDelete && list.CanEditSpecific(list.Items[0]));
+            }
+            finally
+            {
+                App.LoggedPerson = null;
+                AccessCache.SetValue(null, null);
+            }
+        }
+
         [Fact]
         public void MenuShowsTheModulesTheRolesOfThePersonGrantAndTheirGroups()
         {
             ClientResources();
-            var cache = typeof(ModuleAccess).GetField("AccessCache", BindingFlags.NonPublic | BindingFlags.Static);
             try
             {
                 // The super user sees every module.
@@ -167,25 +233,26 @@ namespace CSBeHere.Tests.Admin
                 Assert.Contains(tree.Modules, m => m.ModuleInfo.ModuleId == "Zones");
 
                 // A person sees what the rows of their roles grant, as ModuleAccess reads them from the database.
-                App.LoggedPerson = new person { personid = 7 };
-                typeof(ModuleAccess).GetField("lastpersonid", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, (int?)7);
-                cache.SetValue(null, new Dictionary<string, List<short>> { { "Zones", new List<short> { 1 } }, { "Holidays", new List<short> { 2, 1 } } });
+                LogIn(new Dictionary<string, List<short>> { { "Zones", new List<short> { 1 } }, { "Holidays", new List<short> { 2, 1 } } });
                 tree = new BeHereTreeViewModel();
                 Assert.Equal(new[] { "Holidays", "Zones" }, tree.Modules.Where(m => m.IsVisible).Select(m => m.ModuleInfo.ModuleId).OrderBy(m => m));
                 Assert.Equal(new[] { "Bázová data" }, tree.Roots.Where(r => r.IsVisible).Select(r => r.Caption));
                 Assert.True(Modules.ModuleAccessible(typeof(Csbehere.Modules.Zones.ZonesV)));
                 Assert.False(Modules.ModuleAccessible(typeof(Csbehere.Modules.Areas.AreasV)));
-                // A module whose view model does not tell levels apart needs the full level (1); level 2 alone is refused.
+                // Where the view model takes no levels (MainWindow.CreateDocument), a module needs the full level (1); level 2 alone is refused.
                 Modules.EnsureNoSpecialAccessControl(typeof(Csbehere.Modules.Zones.ZonesV));
-                cache.SetValue(null, new Dictionary<string, List<short>> { { "Holidays", new List<short> { 2 } }, { "Areas", new List<short> { 0 } } });
+                AccessCache.SetValue(null, new Dictionary<string, List<short>> { { "Holidays", new List<short> { 2 } }, { "Areas", new List<short> { 0 } } });
                 Assert.Throws<ApplicationException>(() => Modules.EnsureNoSpecialAccessControl(typeof(Csbehere.Modules.Holidays.HolidaysV)));
                 // A row with no level above none is inconsistent data, not a missing grant.
                 Assert.Throws<InvalidOperationException>(() => Modules.ModuleAccessible(typeof(Csbehere.Modules.Areas.AreasV)));
+                // An item editor is no module: opened from a module the person passed, it has no check of its own.
+                Assert.True(Modules.ModuleAccessible(typeof(Csbehere.Modules.Zones.ZoneV)));
+                Modules.EnsureNoSpecialAccessControl(typeof(Csbehere.Modules.Zones.ZoneV));
             }
             finally
             {
                 App.LoggedPerson = null;
-                cache.SetValue(null, null);
+                AccessCache.SetValue(null, null);
             }
         }
     }

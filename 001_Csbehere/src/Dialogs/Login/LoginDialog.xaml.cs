@@ -96,6 +96,8 @@ namespace Csbehere.Dialogs.Login
             AppBusyManager.SetBusyState();
             Application.Current.MainWindow = new Main.MainWindow();
             Application.Current.MainWindow.Show();
+            // The tray icon goes with the main window, which hides it when it closes (logout).
+            NotifyIcon.Instance.ShowIcon();
             Close();
         }
     }

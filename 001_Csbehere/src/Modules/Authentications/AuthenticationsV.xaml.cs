@@ -200,6 +200,8 @@ namespace Csbehere.Modules.Authentications
                     .Include(a => a.authenticationexport)
                     .OrderByDescending(a => a.requesttime)
                     .Future());
+                // Each load gives a new list, so its default view takes the people, device and state filter again.
+                CollectionViewSource.GetDefaultView(Items).Filter = FilterPeopleAndDevice;
 
                 // Touches each navigation while the context is still open; after disposal the grid
                 // could not load them.

@@ -32,8 +32,14 @@ namespace Csbehere.Modules.Maintenance
         }
     }
 
-    class DatabaseMaintenanceVM : Lantavex.Base.VMBase, IHasContextButtons
+    class DatabaseMaintenanceVM : Lantavex.Base.VMBase, IHasContextButtons, IModuleWithAccessControl
     {
+        /// <summary>
+        /// Restricted access ("Omezený přístup") lists and backs up the database; only full access restores it.
+        /// </summary>
+        public IEnumerable<short> AccessLevels { set { fullAccess = value.Contains(AccessLevelNames.Full); } }
+        bool fullAccess;
+
         bool _backUpExecuting = false;
         public bool BackUpExecuting
         {
@@ -136,7 +142,7 @@ namespace Csbehere.Modules.Maintenance
             // excluded by the CanExecute predicate below.
             if (!ServerAccess.InvokeNoThrow(cbha => cbha.RestoreDB(b.FullPath, b.Position.Value)))
                 App.RestartAfterBadDBState = false;
-        }, b => b?.IsFaulted != true));
+        }, b => fullAccess && b?.IsFaulted != true));
 
         ObservableCollection<BackupInfoVM> _dbBackups;
         public ObservableCollection<BackupInfoVM> Backups

@@ -10,6 +10,8 @@ namespace Csbehere.Modules.Persons
         public PersonsDG()
         {
             InitializeComponent();
+            // Merge and mass change act on the selection that SelectItemsCommand hands to the view model.
+            DGAndStats.InnerGrid.SelectionChanged += (s, e) => (DataContext as PersonsVM)?.SelectItemsCommand.Execute(DGAndStats.InnerGrid.SelectedItems);
         }
     }
 }

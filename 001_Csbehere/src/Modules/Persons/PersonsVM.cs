@@ -320,14 +320,14 @@ namespace Csbehere.Modules.Persons
                 {
                     Command = new RelayCommand(
                         () => MergePeople(), 
-                        ()=>this._selectedPeople?.Count()==2),
+                        ()=>!ReadOnly && this._selectedPeople?.Count()==2),
                     Label = Properties.Labels.Sloucit,
                     Drawing = (Drawing)Application.Current.FindResource("_360_sigmaDrawingGroup"),
                     Key=System.Windows.Input.Key.F8
                 },
                 new ButtonData()
                 {
-                    Command = new RelayCommand(()=>MassChange(), ()=>this._selectedPeople?.Any()==true),
+                    Command = new RelayCommand(()=>MassChange(), ()=>!ReadOnly && this._selectedPeople?.Any()==true),
                     Label=Properties.Labels.HromadnaZmena,
                     Drawing=(Drawing)Application.Current.FindResource("_465_stackoverflowDrawingGroup")
                 }
