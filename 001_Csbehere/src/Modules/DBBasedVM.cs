@@ -16,7 +16,7 @@ namespace Csbehere.Modules
     /// A view model that works in its own database context, for as long as its document is open,
     /// and saves that context as a whole: validate, then write.
     /// </summary>
-    public abstract class DBBasedVM : VMBase, IHasContextButtons, IDisposable
+    public abstract class DBBasedVM : VMBase, IHasContextButtons, IDisposable, IModuleWithAccessControl
     {
         protected internal readonly CsbehereDbContext dbctx = new CsbehereDbContext();
 
@@ -69,7 +69,13 @@ namespace Csbehere.Modules
             }
         }
 
-        protected virtual bool CanSave() => true;
+        /// <summary>
+        /// A module held read-only ("Jen čtení", no full level) saves nothing.
+        /// </summary>
+        public IEnumerable<short> AccessLevels { set { readOnly = !value.Contains(AccessLevelNames.Full); } }
+        private bool readOnly;
+
+        protected virtual bool CanSave() => !readOnly;
 
         /// <summary>
         /// Validates, then writes; false when validation refused or nothing could be written.

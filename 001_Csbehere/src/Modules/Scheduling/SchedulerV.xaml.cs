@@ -31,20 +31,26 @@ namespace Csbehere.Modules.Scheduling
     /// Lists the jobs stored in the Quartz job store with their triggers. The client's scheduler
     /// is built over the database on first use and never started, so it only reads the store.
     /// </summary>
-    public class SchedulerVM : VMBase
+    public class SchedulerVM : VMBase, IModuleWithAccessControl
     {
+        /// <summary>
+        /// A person holding the scheduler read-only ("Jen čtení") sees the jobs and their triggers, and makes or opens none.
+        /// </summary>
+        public IEnumerable<short> AccessLevels { set { readOnly = !value.Contains(AccessLevelNames.Full); } }
+        private bool readOnly;
+
         private List<QuartzJob> _jobs;
         private QuartzJob _selectedJob;
 
         public List<QuartzJob> Jobs { get => _jobs; private set => SetProperty(ref _jobs, value); }
         public QuartzJob SelectedJob { get => _selectedJob; set => SetProperty(ref _selectedJob, value); }
         public RelayCommand Refresh => new RelayCommand(Load);
-        public RelayCommand NewJob => new RelayCommand(() => DocumentManager.FindOrCreateDocument_EDC<JobV, JobVM>(() => new JobVM()));
+        public RelayCommand NewJob => new RelayCommand(() => DocumentManager.FindOrCreateDocument_EDC<JobV, JobVM>(() => new JobVM()), () => !readOnly);
         public RelayCommand OpenJob => new RelayCommand(() =>
         {
             var job = SelectedJob;
             DocumentManager.FindOrCreateDocument_EDC<JobV, JobVM>(vm => job.Key.Equals(vm.CurrentItem.Key), null, () => new JobVM(job));
-        }, () => SelectedJob != null);
+        }, () => !readOnly && SelectedJob != null);
 
         public SchedulerVM()
         {
