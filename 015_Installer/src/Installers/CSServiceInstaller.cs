@@ -7,6 +7,7 @@ using System.IO;
 using System.ServiceModel.Configuration;
 using System.ServiceProcess;
 using System.Threading.Tasks;
+using System.Xml;
 using Library;
 
 namespace Installer.Installers
@@ -77,13 +78,22 @@ namespace Installer.Installers
             config.ConnectionStrings.ConnectionStrings.Remove(name);
             config.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings(name, EntityConnectionString(SQLServer, Database, SQLUser, SQLPasswd), "System.Data.EntityClient"));
             SetAppSetting(config, "Clients", ClientFilePath);
-            SetAppSetting(config, "CertificateName", CertificateName);
             var client = ServiceModelSectionGroup.GetSectionGroup(config)?.Client;
             if (client != null && !string.IsNullOrEmpty(licenseurl))
                 foreach (ChannelEndpointElement endpoint in client.Endpoints)
                     if (endpoint.Contract.EndsWith("ILicensing"))
                         endpoint.Address = new Uri(licenseurl);
             config.Save();
+            // The notification host finds its TLS certificate by the name the certificate step gave it (CN=<name>). Written
+            // as XML: reading the behaviors section would load the service's own behavior extensions, which live beside it.
+            if (!string.IsNullOrEmpty(CertificateName))
+            {
+                var doc = new XmlDocument();
+                doc.Load(config.FilePath);
+                foreach (XmlElement certificate in doc.SelectNodes("/configuration/system.serviceModel/behaviors/serviceBehaviors/behavior/serviceCredentials/serviceCertificate"))
+                    certificate.SetAttribute("findValue", CertificateName);
+                doc.Save(config.FilePath);
+            }
             _main.EndAction("ok");
 
             if (CSService.ServiceIsInstalled(ServiceName))

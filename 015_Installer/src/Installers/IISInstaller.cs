@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.IO;
 using System.Linq;
 
 namespace Installer.Installers
@@ -61,8 +62,7 @@ namespace Installer.Installers
             _main.EndAction("ok");
 
             _main.StartAction("Configuring web application...");
-            CSIIS.AddConnectionString(VirtualAppPath, Properties.Resources.ServiceAppConfConnectStringName,
-                CSServiceInstaller.EntityConnectionString(ServerName, DatabaseName, UserName, UserPasswd), "System.Data.EntityClient");
+            SetConnectionString(PhysicalAppPath, CSServiceInstaller.EntityConnectionString(ServerName, DatabaseName, UserName, UserPasswd));
             if (!string.IsNullOrEmpty(ReportServerUrl))
                 CSIIS.AddAppSettings(VirtualAppPath, "ReportServerUrl", ReportServerUrl);
             _main.EndAction("ok");
@@ -82,6 +82,19 @@ namespace Installer.Installers
 
             Installed = true;
             return true;
+        }
+
+        /// <summary>
+        /// Puts the database's connection string in place of the one the web app ships with: PelriDor holds it in
+        /// Conns.config (Web.config's configSource), so adding a second one would be a duplicate.
+        /// </summary>
+        internal static void SetConnectionString(string physicalAppPath, string connectionString)
+        {
+            var config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = Path.Combine(physicalAppPath, "Web.config") }, ConfigurationUserLevel.None);
+            var name = Properties.Resources.ServiceAppConfConnectStringName;
+            config.ConnectionStrings.ConnectionStrings.Remove(name);
+            config.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings(name, connectionString, "System.Data.EntityClient"));
+            config.Save();
         }
     }
 }

@@ -60,7 +60,10 @@ namespace Installer.Installers
                 }
 
                 _main.StartAction("Updating database...");
-                var version = csbehereupd.DBUpdater.UpdateDB(DatabaseConnectionString);
+                int version;
+                // UpdateDB's own lock (state 2) needs the database held in state 1, as the updater and DbRestorer do.
+                using (new csbehereupd.DBLock(DatabaseConnectionString, 1))
+                    version = csbehereupd.DBUpdater.UpdateDB(DatabaseConnectionString);
                 _main.EndAction("version " + version);
 
                 srv.Databases.Refresh();

@@ -2,6 +2,7 @@ using System;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Installer;
 using Installer.Installers;
 using Installer.Resources;
@@ -41,6 +42,29 @@ namespace CSBeHere.Tests.Tools
             Assert.False(csb.IntegratedSecurity);
             Assert.Equal("csbeheresrv", csb.UserID);
             Assert.Equal("p;w'd", csb.Password);
+        }
+
+        [Fact]
+        public void WebStep_ReplacesTheConnectionStringTheWebAppShipsWith()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (var file in new[] { "Web.config", "Conns.config" })
+                File.Copy(Path.Combine(Web.HostTests.AppDir(), file), Path.Combine(dir, file));
+            try
+            {
+                var cs = CSServiceInstaller.EntityConnectionString(@".\SQL2017", "csbh_test", "csbeheresrv", "pwd");
+                IISInstaller.SetConnectionString(dir, cs);
+
+                var add = Assert.Single(XDocument.Load(Path.Combine(dir, "Conns.config")).Root.Elements("add"));
+                Assert.Equal("CsbehereDbContext", (string)add.Attribute("name"));
+                Assert.Equal(cs, (string)add.Attribute("connectionString"));
+                Assert.Equal("Conns.config", (string)XDocument.Load(Path.Combine(dir, "Web.config")).Root.Element("connectionStrings").Attribute("configSource"));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]

@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using AlteRio;
 using CsbehereUpdater;
 using Xunit;
 
@@ -65,6 +67,26 @@ namespace CSBeHere.Tests.Tools
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void WebApp_BuiltPelriDorIsKnownAtTheClientsVersion()
+        {
+            // As the updater's window takes the version from the package's client.
+            var client = FileVersionInfo.GetVersionInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Csbehere.exe"));
+            CsBeHereClientInfo.ClientVersion = client.ProductVersion;
+            try
+            {
+                var web = new WebAttendanceAppInfo("Default Web Site", "/csbehere") { ExecutablePath = Web.HostTests.AppDir() };
+
+                Assert.Equal(client.ProductVersion + " (aktuální)", web.State);
+                Assert.True(web.IsPathValid);
+                Assert.False(web.ToBeUpdated);
+            }
+            finally
+            {
+                CsBeHereClientInfo.ClientVersion = "";
             }
         }
 

@@ -13,7 +13,7 @@ namespace CSBeHere.Tests.Web
     /// </summary>
     public class HostTests
     {
-        static string AppDir()
+        internal static string AppDir()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (dir != null && !File.Exists(Path.Combine(dir.FullName, "011_PelriDor", "Web.config")))
