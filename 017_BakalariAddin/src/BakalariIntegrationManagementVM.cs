@@ -71,7 +71,7 @@ namespace BakalariAddin
 		public List<persongroup> AllPersonGroups { get; }
 		public static KeyValueList<ChipImportFormat, string> ChipImportFormats { get; } = new KeyValueList<ChipImportFormat, string>()
 		{
-			{ChipImportFormat.MIVEZO,"MIVEZO EM"},
+			{ChipImportFormat.MIVEZO_EM,"MIVEZO EM"},
 			{ChipImportFormat.MIVEZO_general,"MIVEZO obecný"},
 			{ChipImportFormat.Hex,"Hex Mifare"}
 		};

@@ -176,7 +176,7 @@ namespace SolAddin
         public static KeyValueList<ChipImportFormat, String> ChipImportFormats
         { get; } = new KeyValueList<ChipImportFormat, string>()
         {
-            {ChipImportFormat.MIVEZO,"MIVEZO EM" }, {ChipImportFormat.MIVEZO2,"MIVEZO obecný" }
+            {ChipImportFormat.MIVEZO_EM,"MIVEZO EM" }, {ChipImportFormat.MIVEZO2,"MIVEZO obecný" }
         };
 
     }

@@ -41,7 +41,11 @@ namespace SocialExplorer.IO.FastDBF
                     n = decimal.Truncate(n * Pow10(c.DecimalCount)) / Pow10(c.DecimalCount);
                     text = n.ToString("F" + c.DecimalCount, CultureInfo.InvariantCulture);
                 }
+                // A date column holds yyyyMMdd; a character column takes as much of the text as fits.
+                if (c.ColumnType == 'D' && text.Trim().Length > 0)
+                    text = DateTime.Parse(text, CultureInfo.CurrentCulture).ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                 var bytes = _header.Encoding.GetBytes(text);
+                if (c.ColumnType == 'C' && bytes.Length > c.Length) Array.Resize(ref bytes, c.Length);
                 if (bytes.Length > c.Length)
                     throw new ArgumentException("Value " + text + " is longer than column " + columnName + " (" + c.Length + ").");
                 int pad = c.Length - bytes.Length;

@@ -62,7 +62,9 @@ namespace CSBeHere.Tests.ImportExport
             using (var server = new SchoolServer(path => path.StartsWith("common/students") ? Students : Staff))
             using (var bakalari = new BakalariContext(server.Url, "skola", "heslo"))
             {
-                var people = bakalari.LoadPeople(new team { teamid = 1 }, new team { teamid = 2 }, ChipImportFormat.MIVEZO_EM, "MIVEZO_KARTA", new team { teamid = 9 }).ToList();
+                // The chip format the settings list offers as "MIVEZO EM".
+                var format = BakalariAddin.BakalariIntegrationManagementVM.ChipImportFormats.Single(f => f.Value == "MIVEZO EM").Key;
+                var people = bakalari.LoadPeople(new team { teamid = 1 }, new team { teamid = 2 }, format, "MIVEZO_KARTA", new team { teamid = 9 }).ToList();
 
                 Assert.Equal(new[] { "common/students?Fields=MIVEZO_KARTA", "common/staff?Fields=MIVEZO_KARTA" }, server.Requests.Select(r => r.path));
                 Assert.All(server.Requests, r => Assert.Equal("Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("skola:heslo")), r.auth));

@@ -15,10 +15,11 @@ namespace CSBeHere.Tests.ImportExport
     {
         static readonly string[] Cols = { "ID_C", "JMENO", "PRIJMENI", "TRIDA", "KAT_VRA", "KARTA", "KARTA2", "KARTA3", "KARTA_D", "KARTA2_D", "KARTA3_D", "VYRAZEN", "DAT_IMPV" };
 
-        /// <summary>Writes a dBase III file with character columns (width 1 for VYRAZEN, 20 else).</summary>
-        static string MakeDbf(params string[][] rows)
+        /// <summary>Writes a dBase III file with character columns (width 1 for VYRAZEN, 20 else), DAT_IMPV as a date column D(8) if asked.</summary>
+        static string MakeDbf(bool dateMark, params string[][] rows)
         {
-            int W(string c) => c == "VYRAZEN" ? 1 : 20;
+            bool D(string c) => dateMark && c == "DAT_IMPV";
+            int W(string c) => c == "VYRAZEN" ? 1 : D(c) ? 8 : 20;
             var ms = new MemoryStream();
             var w = new BinaryWriter(ms);
             w.Write((byte)3); w.Write(new byte[] { 124, 12, 18 }); w.Write(rows.Length);
@@ -26,7 +27,7 @@ namespace CSBeHere.Tests.ImportExport
             foreach (var c in Cols)
             {
                 var name = new byte[11]; Encoding.ASCII.GetBytes(c).CopyTo(name, 0);
-                w.Write(name); w.Write((byte)'C'); w.Write(new byte[4]); w.Write((byte)W(c)); w.Write(new byte[15]);
+                w.Write(name); w.Write((byte)(D(c) ? 'D' : 'C')); w.Write(new byte[4]); w.Write((byte)W(c)); w.Write(new byte[15]);
             }
             w.Write((byte)0x0D);
             foreach (var r in rows)
@@ -56,7 +57,8 @@ namespace CSBeHere.Tests.ImportExport
             import = import ?? typeof(Stravne5Import);
             var txType = import.GetNestedType("DbfTransaction", BindingFlags.NonPublic);
             var proc = import.GetMethod("ImportProc", BindingFlags.NonPublic | BindingFlags.Static);
-            var formats = import == typeof(Stravne5Import) ? Formats.Cast<object>() : new object[] { ChipImportFormat.MIVEZO_EM };
+            // The older layout runs with the format its settings give when none was chosen.
+            var formats = import == typeof(Stravne5Import) ? Formats.Cast<object>() : new object[] { ChipImportFormat.Format3 };
             using (var tx = (IDisposable)Activator.CreateInstance(txType, path))
             {
                 var people = ((IEnumerable<Import.IPerson>)proc.Invoke(null, new object[] { tx }.Concat(formats).ToArray())).ToList();
@@ -68,7 +70,7 @@ namespace CSBeHere.Tests.ImportExport
         [Fact]
         public void NewChangedAndDiscardedRowsAreReadWithChipsAndMarkedImported()
         {
-            var path = MakeDbf(
+            var path = MakeDbf(false,
                 Row("1001", "Jan", "Novák", "1.A", karta: "258", kartaD: "E0A0B0C0D0E"),
                 Row("1002", "Eva", "Malá", "2.B", karta: "xyz"),
                 Row("1003", "Petr", "Starý", "3.C", imported: "01.01.2020"),
@@ -91,17 +93,20 @@ namespace CSBeHere.Tests.ImportExport
             Assert.Empty(ReadPass(path, commit: false));
         }
 
+        // No chip format chosen, and DAT_IMPV a dBase date column D(8).
         [Fact]
         public void OlderLayoutLeavesDiscardedRowsOutAndImportsBrokenCardsWithoutKeys()
         {
-            var path = MakeDbf(Row("1001", "Jan", "Novák", "1.A", karta: "258"), Row("1002", "Eva", "Malá", "2.B", karta: "xyz"), Row("1004", "Ota", "Pryč", "4.D", vyrazen: "T"));
+            var path = MakeDbf(true, Row("1001", "Jan", "Novák", "1.A", karta: "258"), Row("1002", "Eva", "Malá", "2.B", karta: "xyz"), Row("1004", "Ota", "Pryč", "4.D", vyrazen: "T"));
 
             var people = ReadPass(path, commit: true, import: typeof(StravneImport));
 
             Assert.Equal(new[] { "1001", "1002" }, people.Select(p => p.ID));
             Assert.Equal(new byte[] { 0, 0, 1, 2 }, people[0].Keys.Single().bytes);
+            Assert.Equal(KeyTechId.VISEM, people[0].Keys.Single().keytechid);
             Assert.Empty(people[1].Keys);
             Assert.Empty(ReadPass(path, commit: false, import: typeof(StravneImport)));
+            Assert.Contains(DateTime.Today.ToString("yyyyMMdd"), File.ReadAllText(path, Encoding.Default)); // the mark as a dBase date
         }
     }
 }
