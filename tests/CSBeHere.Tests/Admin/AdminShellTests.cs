@@ -104,6 +104,7 @@ namespace CSBeHere.Tests.Admin
             Assert.Empty(AddInAccess.AddinStore.ModuleOwners);
 
             // A real add-in: its module owner brings its module views into the registry.
+            ClientResources();
             Assert.Single(AddInAccess.Load(dir, new[] { "BakalariAddin" }));
             var modules = Modules.Build(Modules.ModuleTypes());
             Assert.Equal(typeof(BakalariAddin.BakalariModules).Assembly, modules["BakalariIntegrationManagement"].view.Assembly);
