@@ -18,13 +18,13 @@
         }
     }
 
-    // Posts data to url; HTML answers open in the dialog, 202 shows an alert there, JSON answers reload the partials.
-    function post(url, data, $alert) {
+    // Posts data to url; HTML answers open in the dialog (close: a saved form's answer closes it), 202 shows an alert there, JSON answers reload the partials.
+    function post(url, data, $alert, close) {
         return $.ajax({ url: url, type: "POST", data: data, traditional: true }).done(function (res, status, xhr) {
             var type = xhr.getResponseHeader("Content-Type") || "";
             if (xhr.status === 202) { ($alert && $alert.length ? $alert : $("#dialog-content")).html(res); if (!$alert) dialog().show(); }
             else if (type.indexOf("json") >= 0) { dialog().hide(); reloadAll(); }
-            else if (res) { $("#dialog-content").html(res).data("url", url).data("data", data); dialog().show(); }
+            else if (res && !close) { $("#dialog-content").html(res).data("url", url).data("data", data); dialog().show(); }
             else { dialog().hide(); reloadAll(); }
         }).fail(function (xhr) {
             var text = xhr.responseJSON || xhr.statusText;
@@ -45,11 +45,12 @@
             post($(this).data("post"), values);
         });
 
-        // A form with data-ajax posts itself; the answer replaces the dialog or shows its alert.
+        // A form with data-ajax posts itself; the answer replaces the dialog (closes it with data-close) or shows its alert.
         $(document).on("submit", "form[data-ajax]", function (e) {
             e.preventDefault();
-            var $f = $(this);
-            post($f.attr("action"), $f.serializeArray(), $f.find(".form-alert"));
+            var $f = $(this), data = $f.serializeArray(), button = e.originalEvent && e.originalEvent.submitter;
+            if (button && button.name) data.push({ name: button.name, value: button.value }); // serializeArray leaves the pressed button out
+            post($f.attr("action"), data, $f.find(".form-alert"), $f.is("[data-close]"));
         });
 
         // Confirm buttons of the message boxes repeat the request with messageBoxShowen=true.

@@ -59,5 +59,25 @@ namespace CSBeHere.Tests.Web
             Assert.Equal(new[] { "8.333", "8.333" }, vis.Days.Select(d => d.Presences.Single().Rounded.SvgTo));
             Assert.Equal(new[] { "+1:00", "-0:30" }, vis.Days.Select(d => d.Balance));
         }
+
+        [Fact]
+        public void BlockPresenceIsDrawnAsAVacation()
+        {
+            var day = new DateTime(2024, 3, 5);
+            var block = new PersonPresence(new vacation { vacationid = 4, createdby = 7 })
+            {
+                Activity = Work,
+                Interval = new Interval(day.AddHours(8), day.AddHours(16)),
+                RoundedInterval = new Interval(day.AddHours(8), day.AddHours(16)),
+            };
+
+            var vis = new PresenceVisualizer(null, Of(block), null, day, day, day, day.AddDays(1), 7, false);
+
+            var bar = Assert.Single(Assert.Single(vis.Days).Presences);
+            Assert.Equal(PresenceType.Vacation, bar.Type);
+            Assert.Equal(4, bar.Vacationid);
+            Assert.Equal(8, bar.Duration, 6);
+            Assert.Empty(bar.Pauses);
+        }
     }
 }

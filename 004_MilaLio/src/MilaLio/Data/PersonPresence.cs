@@ -22,7 +22,7 @@ namespace MilaLio.Data
         public Interval RoundedInterval { get; set; }
         public bool IsOpen { get; set; }
         public roundedpresence Presence { get; set; }
-        public IEnumerable<simplefromtoactivity> Pauses { get; set; }
+        public IEnumerable<simplefromtoactivity> Pauses { get; set; } = Enumerable.Empty<simplefromtoactivity>();
         public vacation Vacation { get; set; }
         public PresenceType Type { get; }
         public bool IsHighlighted { get; set; }

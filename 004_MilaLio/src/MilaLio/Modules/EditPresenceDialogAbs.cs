@@ -147,9 +147,9 @@ namespace MilaLio.Modules
                     {
                         var p = _original.Presence;
                         dbc.editpresence(_loggedpersonid, _personid, PersonDuty?.persondutyid, Area?.areaid, Activity?.activityid,
-                            PresenceBegining == ValueType.Original ? p.startauthentication?.authenticationid : null, PresenceBegining == ValueType.Current,
+                            p.startauthentication?.authenticationid, PresenceBegining == ValueType.Current,
                             PresenceBegining == ValueType.Other ? OtherBeginning : (DateTime?)null,
-                            PresenceEnd == ValueType.Original ? p.endauthentication?.authenticationid : null, PresenceEnd == ValueType.Current,
+                            p.endauthentication?.authenticationid, PresenceEnd == ValueType.Current,
                             PresenceEnd == ValueType.Other ? OtherEnd : (DateTime?)null,
                             (short)WorkTimeChangeType.EditPresence, null, string.Join(",", p.innerauthenticationids ?? new int[0]), Note);
                     }

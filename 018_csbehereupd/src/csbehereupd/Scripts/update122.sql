@@ -2177,10 +2177,11 @@ BEGIN
 END
 GO
 -- Changes one presence, the stay from passage @fromauthenticationid to passage @toauthenticationid.
--- With @fromcurrent the start keeps its time, else it moves to @fromtime; with @tocurrent the end
--- stays, else a closing leave is replaced by a leave at @totime (none when @totime is null). The
--- passages listed in @innerauths (comma separated ids) are deleted. @prevauthid, the passage before
--- the presence, must still count (error 50005 when it was deleted meanwhile).
+-- The start passage is written anew: now with @fromcurrent, else at @fromtime, else at its stored
+-- time. The end moves to now with @tocurrent or to @totime: a closing leave is replaced by a leave
+-- there; with neither the end stays. The passages listed in @innerauths (comma separated ids) are
+-- deleted. @prevauthid, the passage before the presence, must still count (error 50005 when it was
+-- deleted meanwhile).
 CREATE PROCEDURE [dbo].[editpresence]
     @createdbypersonid int, @personid int, @persondutyid int, @areaid int, @activityid int,
     @fromauthenticationid int, @fromcurrent bit, @fromtime datetime,
@@ -2189,14 +2190,15 @@ CREATE PROCEDURE [dbo].[editpresence]
 AS
 BEGIN
     SET XACT_ABORT ON;
-    DECLARE @wtcid int, @authid int, @oldfrom datetime, @starttime datetime, @oldtoarea int, @oldto datetime;
+    DECLARE @wtcid int, @authid int, @oldfrom datetime, @starttime datetime, @oldtoarea int, @oldto datetime, @endtime datetime, @now datetime = GETDATE();
     IF @prevauthid IS NOT NULL AND NOT EXISTS (SELECT 1 FROM [dbo].[effauthentications] WHERE [authenticationid] = @prevauthid)
     BEGIN
         THROW 50005, N'editpresence: the presence was changed meanwhile', 1;
     END
     SELECT @oldfrom = [requesttime] FROM [dbo].[authentications] WHERE [authenticationid] = @fromauthenticationid AND [personid] = @personid;
     SELECT @oldto = [requesttime], @oldtoarea = [toareaid] FROM [dbo].[authentications] WHERE [authenticationid] = @toauthenticationid AND [personid] = @personid;
-    SET @starttime = CASE WHEN ISNULL(@fromcurrent, 0) = 1 AND @oldfrom IS NOT NULL THEN @oldfrom ELSE @fromtime END;
+    SET @starttime = CASE WHEN ISNULL(@fromcurrent, 0) = 1 THEN @now ELSE ISNULL(@fromtime, @oldfrom) END;
+    SET @endtime = CASE WHEN ISNULL(@tocurrent, 0) = 1 THEN @now ELSE @totime END;
     IF @starttime IS NULL
     BEGIN
         RAISERROR (N'editpresence: no start time', 16, 1);
@@ -2205,17 +2207,17 @@ BEGIN
     BEGIN TRANSACTION;
     INSERT INTO [dbo].[worktimechanges] ([madeby], [madeat], [personid], [areaid], [activityid], [startdatetime], [enddatetime], [changetype], [note])
     VALUES (@createdbypersonid, GETDATE(), @personid, @areaid, @activityid, @starttime,
-            CASE WHEN ISNULL(@tocurrent, 0) = 1 THEN @oldto ELSE @totime END, ISNULL(@changetype, 2), @note);
+            ISNULL(@endtime, @oldto), ISNULL(@changetype, 2), @note);
     SET @wtcid = SCOPE_IDENTITY();
     UPDATE [dbo].[authentications] SET [deletedwtcid] = @wtcid
     WHERE [personid] = @personid AND [deletedwtcid] IS NULL
       AND ([authenticationid] = @fromauthenticationid
            OR [authenticationid] IN (SELECT [value] FROM [dbo].[splitints](@innerauths))
-           OR ([authenticationid] = @toauthenticationid AND ISNULL(@tocurrent, 0) = 0 AND @oldtoarea IS NULL));
+           OR ([authenticationid] = @toauthenticationid AND @endtime IS NOT NULL AND @oldtoarea IS NULL));
     EXEC [dbo].[writeauthentication] NULL, NULL, NULL, @personid, 1, @starttime, NULL, @areaid, @activityid, 2, NULL, NULL, NULL, @wtcid, @note,
          @persondutyid, @authid OUTPUT;
-    IF ISNULL(@tocurrent, 0) = 0 AND @totime IS NOT NULL
-        EXEC [dbo].[writeauthentication] NULL, NULL, NULL, @personid, 1, @totime, NULL, NULL, NULL, 2, NULL, NULL, NULL, @wtcid, @note,
+    IF @endtime IS NOT NULL
+        EXEC [dbo].[writeauthentication] NULL, NULL, NULL, @personid, 1, @endtime, NULL, NULL, NULL, 2, NULL, NULL, NULL, @wtcid, @note,
              @persondutyid, @authid OUTPUT;
     COMMIT TRANSACTION;
 END
