@@ -74,9 +74,7 @@ namespace Installer.Installers
 
             _main.StartAction("Configuring service...");
             var config = ConfigurationManager.OpenExeConfiguration(ServiceFilePath);
-            var name = Properties.Resources.ServiceAppConfConnectStringName;
-            config.ConnectionStrings.ConnectionStrings.Remove(name);
-            config.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings(name, EntityConnectionString(SQLServer, Database, SQLUser, SQLPasswd), "System.Data.EntityClient"));
+            SetConnectionString(config, EntityConnectionString(SQLServer, Database, SQLUser, SQLPasswd));
             SetAppSetting(config, "Clients", ClientFilePath);
             var client = ServiceModelSectionGroup.GetSectionGroup(config)?.Client;
             if (client != null && !string.IsNullOrEmpty(licenseurl))
@@ -122,6 +120,16 @@ namespace Installer.Installers
 
             Installed = true;
             return true;
+        }
+
+        /// <summary>
+        /// Puts the database's connection string in place of the one the config holds (service and web app alike).
+        /// </summary>
+        internal static void SetConnectionString(Configuration config, string connectionString)
+        {
+            var name = Properties.Resources.ServiceAppConfConnectStringName;
+            config.ConnectionStrings.ConnectionStrings.Remove(name);
+            config.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings(name, connectionString, "System.Data.EntityClient"));
         }
 
         static void SetAppSetting(Configuration config, string key, string value)

@@ -91,9 +91,7 @@ namespace Installer.Installers
         internal static void SetConnectionString(string physicalAppPath, string connectionString)
         {
             var config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = Path.Combine(physicalAppPath, "Web.config") }, ConfigurationUserLevel.None);
-            var name = Properties.Resources.ServiceAppConfConnectStringName;
-            config.ConnectionStrings.ConnectionStrings.Remove(name);
-            config.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings(name, connectionString, "System.Data.EntityClient"));
+            CSServiceInstaller.SetConnectionString(config, connectionString);
             config.Save();
         }
     }
