@@ -154,6 +154,8 @@ namespace Csbehere.Modules
         protected override void CreateContextButtons(List<ButtonData> list)
         {
             base.CreateContextButtons(list);
+            // Right after Save-and-close, which the base adds last; offered for a new item only.
+            list.Add(new ButtonData() { Command = SaveAddAnotherItem, Key = Key.N, Label = Csbehere.Properties.Labels.UlozitANovy, Drawing = (System.Windows.Media.Drawing)Application.Current.FindResource("DG_New"), Modifiers = ModifierKeys.Control, IsVisible = IsNew });
             list.Add(new ButtonData()
             {
                 Command = new RelayCommand<Object>(o => {
