@@ -58,8 +58,15 @@ namespace Csbehere.SpecificControls
                 return _persons;
             } }
 
+        public person SelectedPerson
+        {
+            get => _selectedPerson;
+            set => SetProperty(ref _selectedPerson, value, nameof(SelectedPerson));
+        }
+
         private team _selectedTeam;
         private persongroup _selectedPersonGroup;
+        private person _selectedPerson;
         
         private IEnumerable<person> _persons;
     }
