@@ -17,13 +17,28 @@ namespace Microsoft.Reporting.WinForms
 
         public Collection<ReportDataSource> DataSources { get; } = new Collection<ReportDataSource>();
 
+        internal Dictionary<string, string> Parameters { get; } = new Dictionary<string, string>();
+
         public event SubreportProcessingEventHandler SubreportProcessing;
+
+        public void SetParameters(IEnumerable<ReportParameter> parameters)
+        {
+            foreach (var p in parameters) Parameters[p.Name] = p.Value;
+        }
 
         public void LoadReportDefinition(Stream report) => ReportDefinition = Load(report);
 
         public void LoadSubreportDefinition(string reportName, Stream report) => _subreports[reportName] = Load(report);
 
         private static XDocument Load(Stream report) => XDocument.Load(report ?? throw new ArgumentNullException(nameof(report)));
+    }
+
+    public class ReportParameter
+    {
+        public ReportParameter(string name, string value) { Name = name; Value = value; }
+
+        public string Name { get; set; }
+        public string Value { get; set; }
     }
 
     public delegate void SubreportProcessingEventHandler(object sender, SubreportProcessingEventArgs e);

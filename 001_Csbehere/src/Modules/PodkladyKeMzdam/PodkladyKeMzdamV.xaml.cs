@@ -9,6 +9,7 @@ using Lantavex.UI.Desktop;
 using Lantavex.Base;
 using Csbehere.Properties;
 using Csbehere.Utils;
+using Csbehere.SpecificControls;
 using JalnoTro;
 
 namespace Csbehere.Modules.PodkladyKeMzdam
@@ -27,6 +28,12 @@ namespace Csbehere.Modules.PodkladyKeMzdam
 
             _reportViewer.LocalReport.DisplayName = Labels.PodkladyKeMzdam;
             _reportViewer.LocalReport.LoadReportDefinition(new MemoryStream(Properties.Resources.PodkladyKeMzdam));
+            DataContext = new MonthReportVM();
+        }
+
+        private void Show_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ((MonthReportVM)DataContext).Show(_reportViewer, false, PodkladyKeMzdamReport.Items);
         }
     }
 

@@ -1,5 +1,7 @@
 using System.IO;
+using System.Windows;
 using System.Windows.Controls;
+using Csbehere.SpecificControls;
 
 namespace Csbehere.Modules.VykazPrace
 {
@@ -25,6 +27,12 @@ namespace Csbehere.Modules.VykazPrace
             // The report definition is loaded from an embedded resource stream rather than a file
             // path, so the viewer needs no report file on disk.
             _reportViewer.LocalReport.LoadReportDefinition(new MemoryStream(Properties.Resources.VykazPrace));
+            DataContext = new MonthReportVM();
+        }
+
+        private void Show_Click(object sender, RoutedEventArgs e)
+        {
+            ((MonthReportVM)DataContext).Show(_reportViewer, true, VykazPraceReport.Rows);
         }
     }
 }

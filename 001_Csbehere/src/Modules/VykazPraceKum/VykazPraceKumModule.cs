@@ -3,6 +3,8 @@ using Lantavex.UI.Generic;
 using Csbehere.Modules;
 using Csbehere.Modules.WeekShedules;
 using Csbehere.Properties;
+using Csbehere.SpecificControls;
+using Csbehere.Modules.VykazPrace;
 
 namespace Csbehere.Modules.VykazPraceKum
 {
@@ -29,6 +31,12 @@ namespace Csbehere.Modules.VykazPraceKum
             // The report definition is loaded from an embedded resource held in memory, not from a
             // file.
             _reportViewer.LocalReport.LoadReportDefinition(new System.IO.MemoryStream(Properties.Resources.VykazPraceKum));
+            DataContext = new MonthReportVM();
+        }
+
+        private void Show_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ((MonthReportVM)DataContext).Show(_reportViewer, true, VykazPraceReport.SumPerActivity);
         }
     }
 }
