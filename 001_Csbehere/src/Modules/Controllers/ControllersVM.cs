@@ -368,5 +368,32 @@ namespace Csbehere.Modules.Controllers {
         }
 
         public List<weekschedule> AllWeekSchedules { get; }
+
+        /// <summary>
+        /// The controller's network and door settings, read from it through the service (Načíst).
+        /// </summary>
+        public PubDataVM PubData { get; private set; }
+
+        protected override void DoSetCurrentItem(controller value)
+        {
+            PubData = new PubDataVM(value.serialnr);
+            base.DoSetCurrentItem(value);
+        }
+
+        /// <summary>
+        /// Only settings that were read and then changed are written to the controller.
+        /// </summary>
+        bool PubDataChanged => !PubData.FirstRead && PubData.IsModified;
+
+        public override bool HasChanges => base.HasChanges || PubDataChanged;
+
+        protected override bool Validate() => base.Validate() && PubData.Validate();
+
+        protected override bool InternalSave()
+        {
+            if (!base.InternalSave()) return false;
+            if (PubDataChanged) PubData.BurnData();
+            return true;
+        }
     }
 }
