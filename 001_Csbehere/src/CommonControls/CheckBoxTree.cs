@@ -155,8 +155,9 @@ namespace Csbehere.CommonControls
 			set
 			{
 				PropertyChanged += (s, e) => {
-					// Every property change of the leaf is treated as a check change and adds or
-					// removes its data; duplicates or missing entries throw.
+					// Every property change of the leaf, outside a sync from the list, is treated as
+					// a check change and adds or removes its data; duplicates or missing entries throw.
+					if (value.syncingLeaves) return;
 					if (IsChecked.Value)
 					{
 						if (value.CheckedItems.Count(r => r.KeyEquals(data)) != 0)
@@ -203,6 +204,8 @@ namespace Csbehere.CommonControls
 
 		protected IEnumerable<LeafNode<T>> leaves;
 
+		internal bool syncingLeaves;
+
 		protected abstract void CreateTree();
 
 		internal void Init(IEnumerable<TreeNode> rootnodes, IEnumerable<LeafNode<T>> leaves, TreeView tree)
@@ -234,8 +237,8 @@ namespace Csbehere.CommonControls
 		#endregion
 
 		/// <summary>
-		/// Sets leaf fields directly, without notifications, so the CheckedItems handlers do not
-		/// run while it syncs from the list.
+		/// Sets leaf fields directly and notifies them while the CheckedItems handlers are
+		/// skipped, so they do not run while it syncs from the list.
 		/// </summary>
 		private void UpdateTreeCheckboxes()
 		{
@@ -255,6 +258,18 @@ namespace Csbehere.CommonControls
 							// Each item may appear at most once in CheckedItems.
 							throw new Exception("CheckedItems contain one item more times?!");
 					}
+				}
+				syncingLeaves = true;
+				try
+				{
+					foreach (LeafNode<T> l in leaves)
+					{
+						l.NotifyIsCheckedChanged();
+					}
+				}
+				finally
+				{
+					syncingLeaves = false;
 				}
 				foreach (TreeNode k in leaves.Select(l => l.parent).Distinct())
 				{
