@@ -43,7 +43,14 @@ namespace Csbehere.CommonControls
         public void FireChangedEvents()
         {
             _isSuppressed = false;
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(_action, _changed));
+            if (_action == NotifyCollectionChangedAction.Add || _action == NotifyCollectionChangedAction.Remove)
+            {
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(_action, _changed));
+            }
+            else
+            {
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            }
         }
 
         public void ForceReload()
@@ -63,7 +70,7 @@ namespace Csbehere.CommonControls
                 }
                 else
                 {
-                    foreach (var oldItem in e.OldItems)
+                    foreach (var oldItem in e.OldItems ?? new List<object>())
                     {
                         _changed.Add(oldItem);
                     }
