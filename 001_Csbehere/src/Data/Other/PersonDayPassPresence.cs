@@ -34,6 +34,7 @@ namespace Csbehere.Data.Other
 			EditPresenceDialog window1 = new EditPresenceDialog();
 			// An open presence gets the current time as its end before the dialog model is built,
 			// so the dialog shows a closed interval.
+			var originalTo = PersonPresence.Interval.To;
 			if (PersonPresence.IsOpen)
 				PersonPresence.Interval.To = DateTime.Now;
 			EditPresenceDialogVM vm = new EditPresenceDialogVM(PersonPresence, fillEnd);
@@ -50,14 +51,20 @@ namespace Csbehere.Data.Other
 					{
 						// A save that would alter an already authorized presence is refused here,
 						// and listeners are not notified.
+						PersonPresence.Interval.To = originalTo;
 						MessageBox.Show("Požadovaná úprava by pozměnila už autorizovanou prezenci.", "Úprava zamítnuta");
 						return;
 					}
 					PassPresenceAddedOrChanged?.Invoke();
 				}
+				else
+					PersonPresence.Interval.To = originalTo;
 			}
 			else
+			{
+				PersonPresence.Interval.To = originalTo;
 				MessageBox.Show("Chybí oprávnění k úpravě prezence.");
+			}
 		}
 
 		public override void showEditDialog()
