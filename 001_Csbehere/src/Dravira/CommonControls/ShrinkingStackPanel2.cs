@@ -31,6 +31,7 @@ namespace Csbehere.CommonControls
 		{
 			//The maximum height we can have
 			double maxHeight = 0;
+			double desiredWidth = 0;
 
 			//Add up the minimum height of all our children, measuring those without CanShrinkTo
 			foreach (UIElement child in InternalChildren.Cast<object>())
@@ -48,6 +49,7 @@ namespace Csbehere.CommonControls
 				// A child with CanShrinkTo is never measured here, so its DesiredSize comes from
 				// an earlier pass or stays zero.
 				maxHeight += shrink.Value;
+				desiredWidth = Math.Max(desiredWidth, child.DesiredSize.Width);
 			}
 
 			
@@ -55,8 +57,8 @@ namespace Csbehere.CommonControls
 			if (PreferredMaxHeight != null && PreferredMaxHeight.Value > maxHeight)
 				maxHeight = PreferredMaxHeight.Value;
 
-			// Width is always the full available width, whatever the children want.
-			return new Size(availableSize.Width, maxHeight);
+			// Width is the full available width when bounded, otherwise the widest child.
+			return new Size(double.IsInfinity(availableSize.Width) ? desiredWidth : availableSize.Width, maxHeight);
 		}
 
 		protected override Size ArrangeOverride(Size finalSize)
