@@ -38,7 +38,7 @@ namespace Csbehere.Modules.VykazPrace
             if (this.days.HasValue)
                 return this.days;
             // A zero, negative or missing day length yields null instead of dividing by zero.
-            if (dayhours.HasValue && dayhours.Value>0)
+            if (dayhours.HasValue && dayhours.Value>0 && this.length.HasValue)
                 return (decimal)this.length.Value.TotalHours / dayhours.Value;
             return null;
         }
