@@ -128,10 +128,11 @@ namespace Csbehere.Modules.AuthentDevices
         {
             // Links are rebuilt from scratch so priority always matches list position, starting at
             // 0.
+            var devActivities = DevActivities;
             CurrentItem.authentdevactivities.Clear();
-            for (short m = 0; m < DevActivities.Count; m++)
+            for (short m = 0; m < devActivities.Count; m++)
             {
-                CurrentItem.authentdevactivities.Add(new authentdevactivity { activity = DevActivities[m], priority = m });
+                CurrentItem.authentdevactivities.Add(new authentdevactivity { activity = devActivities[m], priority = m });
             }
             // Roles depend on device settings, so the list is refreshed before saving.
             RaisePropertyChanged(nameof(AllRoles));
