@@ -287,12 +287,16 @@ namespace Csbehere.Modules.Controllers {
                                 serialnr = serial
                             };
                             ctx.controllers.Add(controller);
-                            // If saving fails the fallback assumes a row with this serial already
-                            // exists; Single throws if none or more than one matches.
+                            // If saving fails the fallback looks for a row with this serial; if none
+                            // matches, the save error is shown.
                             ctx.SaveChanges();
-                        } catch (Exception) {
+                        } catch (Exception e) {
                             // asi už ho nějaký jiný klient taky za tuhle dobu přidal
-                            controller = ctx.controllers.Single(co => co.serialnr == serial);
+                            controller = ctx.controllers.SingleOrDefault(co => co.serialnr == serial);
+                            if (controller == null) {
+                                MessageBox.Show("Uložení řídicí jednotky selhalo!" + Environment.NewLine + e.Message);
+                                return;
+                            }
                         }
                         // Opens the detail of the new or existing row so the placeholder name can
                         // be changed right away.
@@ -334,9 +338,9 @@ namespace Csbehere.Modules.Controllers {
                     }
                 },
                 c => {
-                    // Executable only for a selected controller whose id was allowed when the view
-                    // model was built.
-                    return c != null && allowedcontrollers.Contains(c.controllerid);
+                    // Executable for any selected controller when no person is logged in, otherwise
+                    // only for one whose id was allowed when the view model was built.
+                    return c != null && (!App.LoggedPersonId.HasValue || allowedcontrollers.Contains(c.controllerid));
                 });
             }
         }
