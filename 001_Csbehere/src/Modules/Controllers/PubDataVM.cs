@@ -222,7 +222,7 @@ namespace Csbehere.Modules.Controllers
             get => (PublicData as PubDataV11)?.activitytimeout;
             set
             {
-                if (PublicData is PubDataV11 v11)
+                if (PublicData is PubDataV11 v11 && value.HasValue)
                 {
                     v11.activitytimeout = value.Value;
                     RaisePropertyChanged("activitytimeout");
