@@ -27,6 +27,7 @@ namespace Csbehere.Modules.Controllers
             if (timer != null)
             {
                 timer.Elapsed -= Timer_Elapsed;
+                timer.Dispose();
             }
             timer = new Timer(ms / progress.Maximum);
             timer.Elapsed += Timer_Elapsed;
