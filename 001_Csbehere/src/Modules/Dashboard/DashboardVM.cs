@@ -63,6 +63,8 @@ namespace Csbehere.Modules.Dashboard
     /// </summary>
     public void Refresh()
     {
+      _absentPeople?.Dispose();
+      _dbctx?.Dispose();
       _dbctx = new CsbehereDbContext();
 
 
@@ -410,7 +412,10 @@ namespace Csbehere.Modules.Dashboard
           // removed.
           if (authinfo.toareaid != null)
           {
-            var newperson = _dbctx.visiblepersons.Include(vp => vp.relatedperson.personstate.person).Include(vp => vp.relatedperson.personstate.area)
+            // With no signed-in person everybody is visible, as in the list that Refresh loads.
+            var newperson = CurrentItem == null
+              ? _dbctx.personstates.Include(ps => ps.person).Include(ps => ps.area).SingleOrDefault(ps => ps.personid == authinfo.personid)
+              : _dbctx.visiblepersons.Include(vp => vp.relatedperson.personstate.person).Include(vp => vp.relatedperson.personstate.area)
               .SingleOrDefault(vp => vp.masterpersonid == CurrentItem.personid && vp.relatedpersonid == authinfo.personid)?.relatedperson?.personstate;
 
             if (newperson != null)
@@ -479,6 +484,8 @@ namespace Csbehere.Modules.Dashboard
       if (!isIdisposed)
       {
         CSBehereSrvConnection.Instance.OnAuthentication -= ServerConnections_OnAuthentication;
+        _absentPeople?.Dispose();
+        _dbctx?.Dispose();
 
         isIdisposed = true;
       }
