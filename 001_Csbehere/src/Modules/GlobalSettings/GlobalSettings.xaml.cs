@@ -173,7 +173,8 @@ namespace Csbehere.Modules.GlobalSettings
         protected override bool Save() {
             if (_signalsDirsty)
             {
-                ((IObjectContextAdapter)dbctx).ObjectContext.Refresh(RefreshMode.StoreWins, dbctx.controllers);
+                var unchangedControllers = dbctx.controllers.Local.Where(c => dbctx.Entry(c).State == System.Data.Entity.EntityState.Unchanged).ToList();
+                ((IObjectContextAdapter)dbctx).ObjectContext.Refresh(RefreshMode.StoreWins, unchangedControllers);
                 foreach (var ctrl in dbctx.controllers.ToList())
                     ctrl.signalsdirty = true;
             }
