@@ -27,7 +27,7 @@ namespace Csbehere.Modules.GlobalSettings
             if (this.smtpsetting == null)
             {
                 // With no stored row a detached default is used, so the entity state reads as
-                // Added until Validate decides whether to add it.
+                // Detached until Validate decides whether to add it.
                 this.smtpsetting = new JalnoTro.smtpsetting
                 {
                     id = 1,
@@ -80,13 +80,17 @@ namespace Csbehere.Modules.GlobalSettings
                     Body = "Gratulujeme k úspěšnému nastavení SMTP serveru"
                 };
 
-                c.Send(msg);
+                using (msg) c.Send(msg);
             }
             catch (Exception ex)
             {
                 MessageBox.Show("Odeslání pošty se nezdařilo:" + Environment.NewLine + ex.Message);
                 // Return early so the success message is not also shown after a failure.
                 return;
+            }
+            finally
+            {
+                c.Dispose();
             }
             MessageBox.Show("Zpráva úspěšně odeslána.");
         }
@@ -97,9 +101,9 @@ namespace Csbehere.Modules.GlobalSettings
         /// </summary>
         public bool Validate()
         {
-            // An untracked entity also reports Added, which is how the default from the
+            // An untracked entity reports Detached, which is how the default from the
             // constructor reaches this branch.
-            if (this.dbctx.Entry(this.smtpsetting).State == System.Data.Entity.EntityState.Added)
+            if (this.dbctx.Entry(this.smtpsetting).State == System.Data.Entity.EntityState.Detached)
             {
                 if (this.smtpsetting.IsSomeFieldSet())
                 {
