@@ -168,9 +168,19 @@ namespace Csbehere.Modules.Maintenance
         private async void Refresh()
         {
             _isRefreshing = true;
-            await LoadDbBackups();
-            _isRefreshing = false;
-            CommandManager.InvalidateRequerySuggested();
+            try
+            {
+                await LoadDbBackups();
+            }
+            catch (Exception ex)
+            {
+                ExceptionViewerPrompt.PromptUser(ex, ex.Message, "Načtení záloh databáze selhalo", ExceptionPropagation.Log);
+            }
+            finally
+            {
+                _isRefreshing = false;
+                CommandManager.InvalidateRequerySuggested();
+            }
         }
 
         private async Task LoadDbBackups()
