@@ -277,6 +277,13 @@ namespace Csbehere.Modules.MonthOverview
         }
         private void Render(Size? rowDim = null)
         {
+            if (_visualDctxMap != null)
+                foreach (var kv in _visualDctxMap)
+                {
+                    List<DrawingVisual> oldVisuals;
+                    if (_dctxVisualMap.TryGetValue(kv.Value.PersonPresence, out oldVisuals))
+                        oldVisuals.Remove(kv.Key);
+                }
             children.Clear();
             _visualDctxMap = new Dictionary<DrawingVisual, PersonDayPresence>();
 
