@@ -124,7 +124,7 @@ namespace Csbehere.Modules.MonthOverview
 
                 // Loaded can fire more than once. The Parent check keeps the adorner from being
                 // added to the layer a second time.
-                if (_adorner.Parent == null)
+                if (VisualTreeHelper.GetParent(_adorner) == null)
                 {
                     AdornerLayer.GetAdornerLayer(this).Add(_adorner);
                 }
@@ -203,7 +203,7 @@ namespace Csbehere.Modules.MonthOverview
 
             HorizontalMouseOver = (int)(position.X / colwidth);
 
-            if (IsHorizonalAdornerEnabled)
+            if (IsHorizonalAdornerEnabled && _adorner != null)
             {
                 // The adorner follows the mouse X inside the content, shifted right by the
                 // vertical ruler's width and 21 px above the control. It never goes left of the
@@ -218,7 +218,7 @@ namespace Csbehere.Modules.MonthOverview
                 if (HorizontalMouseOver < HorizontalItemsSource.Count - 1)
                     duration = new TimeSpan((long)(listHor.ElementAt(HorizontalMouseOver).Ticks * (1 - U) + listHor.ElementAt(HorizontalMouseOver + 1).Ticks * U));
                 else if (HorizontalMouseOver == HorizontalItemsSource.Count - 1)
-                    duration = new TimeSpan((long)(listHor.Last().Ticks * (1 - U) + (listHor.Last().Ticks + (listHor.Last().Ticks - listHor.ElementAt(HorizontalItemsSource.Count - 2).Ticks)) * U));
+                    duration = new TimeSpan((long)(listHor.Last().Ticks * (1 - U) + (listHor.Last().Ticks + (listHor.Last().Ticks - listHor.ElementAt(Math.Max(0, HorizontalItemsSource.Count - 2)).Ticks)) * U));
                 else
                     duration = new TimeSpan();
                 _adornertextblock.Text = duration.ToString(@"hh\:mm\:ss");
