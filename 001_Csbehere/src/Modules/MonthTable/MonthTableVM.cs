@@ -247,6 +247,7 @@ namespace Csbehere.Modules.MonthTable
                 {
                     Action = () =>
                     {
+                        Compute();
                         OnPropertyChanged("Persons");
                     },
                     Label=Labels.Aktualizovat,
