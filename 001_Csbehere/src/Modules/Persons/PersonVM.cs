@@ -347,9 +347,9 @@ namespace Csbehere.Modules.Persons
 				CurrentItem.mainexternalnr = pan.AlternateID;
 				AlternateIDs.Remove(pan);
 				// The promoted ID is removed from the alternate-number table as well, so it is not
-				// saved as both the main and an alternate number. SingleOrDefault throws if more
-				// than one row has that number.
-				var dban = dbctx.personalternatenrs.SingleOrDefault(dban0 => dban0.alternatenr == pan.AlternateID);
+				// saved as both the main and an alternate number. Only this person's own rows are
+				// searched.
+				var dban = CurrentItem.personalternatenrs.FirstOrDefault(dban0 => dban0.alternatenr == pan.AlternateID);
 				if (dban != null)
 				{
 					dbctx.personalternatenrs.Remove(dban);
