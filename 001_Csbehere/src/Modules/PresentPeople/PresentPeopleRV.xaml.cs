@@ -37,6 +37,7 @@ namespace Csbehere.Modules.PresentPeople
             var pgs = items.Select(p => p.person.persongroup).Distinct()
                 .OrderBy(pg => pg?.name)
                 .Select(pg => pg ?? new persongroup() { persongroupid = -1, name = "bez třídy" }).ToList();
+            _reportViewer.LocalReport.DataSources.Clear();
             _reportViewer.LocalReport.DataSources.Add(new Microsoft.Reporting.WinForms.ReportDataSource("DSPersongroup", pgs));
             _reportViewer.RefreshReport();
         }
