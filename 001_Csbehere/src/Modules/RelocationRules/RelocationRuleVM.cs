@@ -120,9 +120,9 @@ namespace Csbehere.Modules.RelocationRules
     {
       get
       {
-        // Single throws if the current activity is not in the list, for example one without
+        // Returns null if the current activity is not in the list, for example one without
         // passpresence; matching is by reference, so it must come from the same context.
-        return Enumerable.Single<ProxyForActivity>(this.SelectableActivityProxies, (Func<ProxyForActivity, bool>) (sap => object.ReferenceEquals((object) sap.Item, (object) this.CurrentItem.activity)));
+        return Enumerable.SingleOrDefault<ProxyForActivity>(this.SelectableActivityProxies, (Func<ProxyForActivity, bool>) (sap => object.ReferenceEquals((object) sap.Item, (object) this.CurrentItem.activity)));
       }
       set
       {
