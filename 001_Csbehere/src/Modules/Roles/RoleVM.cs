@@ -721,6 +721,8 @@ namespace Csbehere.Modules.Roles
 				// so rows created for unchecked entries are fetched again against the saved role.
 				_roleareas = null;
 				RaisePropertyChanged("RoleAreas");
+				_rolearearoles = null;
+				RaisePropertyChanged("RoleAreaRoles");
 				_roledevices = null;
 				RaisePropertyChanged("RoleDevices");
 				_roleterminalbuttons = null;
