@@ -70,6 +70,7 @@ namespace Csbehere.Modules.Scheduling.Jobs
                 RaisePropertyChanged(nameof(PriorityRules));
                 RaisePropertyChanged(nameof(Priority));
                 RaisePropertyChanged(nameof(OneRule));
+                RaisePropertyChanged(nameof(RuleId));
 
             }
         }
