@@ -45,6 +45,8 @@ namespace Csbehere.Modules.Scheduling
         // Only a changed key reloads the fields; setting the same key again keeps any edits.
         if (SetProperty(ref _key, value))
         {
+          _nextExecutionLoaded = false;
+          RaisePropertyChanged(nameof(NextExecution));
           var quartzTrigger = new QuartzTrigger(_key);
           StartDateTime = quartzTrigger.StartTime;
           // A simple trigger is only written for a one-off run, so it maps back to a non-repeated
