@@ -67,9 +67,9 @@ namespace Csbehere.Modules.Terminals
         {
             terminal_buttons tb = (terminal_buttons)e.NewItem;
             tb.place = ButtonPlace;
-            // New button goes after the last one in this place, e.g. orders 1,2,5 give 6. Max
-            // throws when the place has no buttons yet, and the short cast wraps past 32767.
-            tb.ordernr = (short)(Terminal.terminal_buttons.Where(t => t.place == this.ButtonPlace).Select(t => t.ordernr).Max() + 1);
+            // New button goes after the last one in this place, e.g. orders 1,2,5 give 6. The
+            // first button of a place gets 1, and the short cast wraps past 32767.
+            tb.ordernr = (short)(Terminal.terminal_buttons.Where(t => t.place == this.ButtonPlace).Select(t => t.ordernr).DefaultIfEmpty().Max() + 1);
             // New buttons default to white text on blue, stored as ARGB integers.
             tb.backgroundcolor = System.Drawing.Color.Blue.ToArgb();
             tb.fontcolor = System.Drawing.Color.White.ToArgb();
