@@ -157,7 +157,7 @@ namespace Csbehere.Modules.Vacations
             }
             set
             {
-                if ((dayfrom != value || dayfrom != value))
+                if ((dayfrom != value || dayto != value))
                 {
                     // Both fields are written directly, bypassing the DateFrom/DateTo setters and
                     // their notifications, so the range stays a single day.
