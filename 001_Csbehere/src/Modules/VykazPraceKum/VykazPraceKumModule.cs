@@ -27,7 +27,7 @@ namespace Csbehere.Modules.VykazPraceKum
         {
             InitializeComponent();
 
-            _reportViewer.LocalReport.DisplayName = Labels.VykazPrace;
+            _reportViewer.LocalReport.DisplayName = Labels.VykazPraceKumulativni;
             // The report definition is loaded from an embedded resource held in memory, not from a
             // file.
             _reportViewer.LocalReport.LoadReportDefinition(new System.IO.MemoryStream(Properties.Resources.VykazPraceKum));
