@@ -162,6 +162,7 @@ namespace Csbehere.Modules.WeekShedules
             }
 
             base.DoSetCurrentItem(value);
+            _isFloating = null;
 
             foreach (var s in CurrentItem.shifts)
             {
@@ -210,9 +211,9 @@ namespace Csbehere.Modules.WeekShedules
                     }
                     else
                     {
-                        // When the window is empty or reversed, a standard start fails only if it
-                        // is both before the min and after the max.
-                        if (s.standardfromtime < s.minfromtime && s.standardfromtime > s.maxfromtime)
+                        // When the window is a single instant, the standard start must equal it;
+                        // when reversed, it fails only if it is both before the min and after the max.
+                        if ((s.standardfromtime < s.minfromtime && s.standardfromtime > s.maxfromtime) || (s.maxfromtime == s.minfromtime && s.standardfromtime != s.minfromtime))
                         {
                             MessageBox.Show("Standardní začátek směny nesmí ležet před nejčasnějším začátkem směny!");
                             return false;
