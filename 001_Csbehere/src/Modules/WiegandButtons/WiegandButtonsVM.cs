@@ -170,16 +170,16 @@ namespace Csbehere.Modules.WiegandButtons
                 get { return _area; }
                 set
                 {
-                    // This tests the helper itself rather than its item, so picking the "no area"
-                    // entry still creates a row with a null area.
-                    if (value != null)
+                    // Choosing the null entry on a button that has no row only updates the
+                    // displayed choice.
+                    if (value?.item != null)
                     {
                         ValidateButton();
                         button.area = value.item;
                     }
                     else if (button != null)
                     {
-                        button.area = value.item;
+                        button.area = value?.item;
                     }
                     _area = value;
                 }
