@@ -69,7 +69,7 @@ namespace Skola
         static TargetColumn_Setter TCSkupina = new TargetColumn_Setter()
         {
             Caption = ((string)Application.Current.FindResource("Label_persongroup")),
-            Setter = (c, p, o, d) => p.persongroup = FindOrCreatePersonGroup(c, (string)o),
+            Setter = (c, p, o, d) => p.persongroup = FindOrCreatePersonGroup(c, SafeToString(o)),
         };
         static TargetColumn_Setter TCTym = new TargetColumn_Setter()
         {
@@ -236,7 +236,7 @@ namespace Skola
         static TargetColumn_Filter TCNeimportovat = new TargetColumn_Filter()
         {
             Caption = ("Neimportovat řádek"),
-            ImportIt = (o) => !(bool)o,
+            ImportIt = (o) => o == null || !(bool)o,
         };
 
         public static TargetColumn[] TargetColumns_Bool = { TCNeimportovat };
@@ -308,7 +308,8 @@ namespace Skola
             var dialog = new OpenFileDialog();
             dialog.CheckFileExists = true;
             dialog.FileName = Path.GetFileName(FilePath.Text);
-            dialog.InitialDirectory = Path.GetDirectoryName(FilePath.Text);
+            if (!string.IsNullOrEmpty(FilePath.Text))
+                dialog.InitialDirectory = Path.GetDirectoryName(FilePath.Text);
             dialog.Filter = "Soubory DBF (*.dbf)|*.dbf|Soubory CSV (*.csv)|*.csv|Všechny soubory (*.*)|*.*";
             if (dialog.ShowDialog() == true)
             {
@@ -373,6 +374,11 @@ namespace Skola
             {
                 MessageBox.Show(ex.Message);
                 return;
+            }
+            finally
+            {
+                jetAdapter.Dispose();
+                jetConnection.Dispose();
             }
             DGPreview.Columns.Clear();
             columninfos = new List<ColumnInfo>();
@@ -472,8 +478,8 @@ namespace Skola
             }
             var filters = columninfos.Where(ci => ci.SelectedTarget != null && ci.SelectedTarget is TargetColumn_Filter);
             // Rows pass only if every bool column mapped to a filter lets them through. With no
-            // filter mapped, every row is imported. ImportIt casts the cell to bool, so a DBNull
-            // cell throws here.
+            // filter mapped, every row is imported. An empty cell counts as unchecked, so its row
+            // is imported.
             var relevantrows = dt.AsEnumerable().Where(r => filters.All(fi => ((TargetColumn_Filter)fi.SelectedTarget).ImportIt(r.Field<object>(fi.OriginalName)))).ToList();
             // All testers run on the filtered rows before any database work starts. The first
             // failing tester ends the import with nothing saved.
@@ -550,8 +556,8 @@ namespace Skola
         /// </summary>
         public void Dispose()
         {
-            // Only the loaded table is released. The OLE DB connection opened while loading is not
-            // disposed here.
+            // Only the loaded table is released. The OLE DB connection is already disposed when
+            // loading ends.
             dt?.Dispose();
         }
     }
