@@ -85,6 +85,8 @@ namespace Csbehere.SpecificControls
         {
             PersonGroupByTree pgbt = (PersonGroupByTree)d;
             PersonGroupByTreeVM vm = (PersonGroupByTreeVM)e.NewValue;
+            if (vm == null)
+                return;
             // The selectable list is loaded before PeopleListCreated, because checking all
             // selectables needs that list to exist.
             pgbt.FillSelectablePersons(vm.SelectablePeopleFilter);
