@@ -31,7 +31,7 @@ namespace Csbehere.SpecificControls
 			writedirectlytodb = awritedirectlytodb;
 			// Any add or remove in the list marks the model as changed and refreshes
 			// HasCheckedItems.
-			AllVacations.CollectionChanged += AllVacations_CollectionChanged;
+			_ = AllVacations;
 			if (person != null)
 			{
 				// Only a real person is watched; with a null person the list stays empty and no
@@ -59,10 +59,9 @@ namespace Csbehere.SpecificControls
 
 		public person Person { get; private set; }
         /// <summary>
-        /// Reads the backing field directly, so this throws if AllVacations has not been read yet
-        /// or was just dropped by a change notification.
+        /// Reads through AllVacations, so a list dropped by a change notification is rebuilt first.
         /// </summary>
-        public bool HasCheckedItems =>  _allVacations.Count > 0;
+        public bool HasCheckedItems =>  AllVacations.Count > 0;
 
         bool _modelChanged;
 		public bool ItemChangedFlag
@@ -116,14 +115,20 @@ namespace Csbehere.SpecificControls
 		/// Built lazily and cached. Each vacation is joined with its vacationinfo row for the day
 		/// count and ordered by start date, then start time.
 		/// </summary>
-		public ObservableCollection<vacationex> AllVacations => _allVacations ?? (_allVacations =
+		public ObservableCollection<vacationex> AllVacations => _allVacations ?? (_allVacations = watched(
             Person == null ? new ObservableCollection<vacationex>() :
 				new ObservableCollection<vacationex>
                 (dbctx.vacations.Where(v => v.personduty.personid == Person.personid)
 				.Join(dbctx.vacationinfoes, v => v.vacationid, vi => vi.vacationid, (v, vi) => new { v, vi })
 				.OrderBy(v => v.v.datefrom)
 				.ThenBy(v => v.v.timefrom)
-				.Select(v => new vacationex() { vacation = v.v, daycount = (double)v.vi.daycount, __activity = v.v.activity })));
+				.Select(v => new vacationex() { vacation = v.v, daycount = (double)v.vi.daycount, __activity = v.v.activity }))));
+
+		private ObservableCollection<vacationex> watched(ObservableCollection<vacationex> c)
+		{
+			c.CollectionChanged += AllVacations_CollectionChanged;
+			return c;
+		}
 
 		private void DoAddVacation()
 		{
