@@ -50,6 +50,7 @@ namespace Csbehere.Utils.AttachableCommands
                 if (command != null)
                 {
                     command.CanExecuteChanged += command_CanExecuteChanged;
+                    element.PreviewMouseUp -= PreviewMouseUp;
                     element.PreviewMouseUp += PreviewMouseUp;
                 }
                 else
