@@ -40,6 +40,8 @@ namespace Csbehere.Utils.Behaviours
                 }
                 else
                 {
+                    target.Loaded -= targetLoaded;
+                    target.Unloaded -= targetUnloaded;
                     targetUnloaded(target, new RoutedEventArgs());
                 }
             }
