@@ -161,10 +161,10 @@ namespace Csbehere.Utils.ChipReaders
                 {
                     await s.BaseStream.ReadAsync(buffer, 0, 1);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    if (disposing) break;
-                    else throw;
+                    if (!disposing) ErrorOccured?.Invoke(ex.Message);
+                    break;
                 }
                 // 0x02 starts a text message that runs to 0x03. This read has no timeout, and both
                 // markers are left out of the text.
@@ -172,7 +172,15 @@ namespace Csbehere.Utils.ChipReaders
                 {
                     while (true)
                     {
-                        await s.BaseStream.ReadAsync(buffer, 0, 1);
+                        try
+                        {
+                            await s.BaseStream.ReadAsync(buffer, 0, 1);
+                        }
+                        catch (Exception ex)
+                        {
+                            if (!disposing) ErrorOccured?.Invoke(ex.Message);
+                            return;
+                        }
                         if (buffer[0] == 0x03) break;
                         total.Add(buffer[0]);
                     }
@@ -230,7 +238,15 @@ namespace Csbehere.Utils.ChipReaders
                         // A port closed by the timeout is reopened before reading goes on.
                         if (!s.IsOpen)
                         {
-                            await OpenPortIfNotDisposing(s, 30);
+                            try
+                            {
+                                await OpenPortIfNotDisposing(s, 30);
+                            }
+                            catch (Exception ex)
+                            {
+                                ErrorOccured?.Invoke(ex.Message);
+                                break;
+                            }
                         }
                     }
                 }
