@@ -35,9 +35,9 @@ namespace Csbehere.Utils.Converters
             if (count > takeCount)
             {
                 r += $" a {count - takeCount} další";
-                // Above three remaining, the suffix becomes "dalších": 4 remaining gives "a 4
+                // Above four remaining, the suffix becomes "dalších": 5 remaining gives "a 5
                 // dalších".
-                if (count - takeCount > 3)
+                if (count - takeCount > 4)
                     r += "ch";
             }
             return r;
