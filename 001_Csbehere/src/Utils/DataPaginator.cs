@@ -106,9 +106,9 @@ namespace Csbehere.Utils
             g.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
             int i = from;
             // g.ActualHeight is only updated by the Arrange call at the end of each pass, so each
-            // check uses the height so far. A row taller than the whole page is never placed, so
-            // it returns 'from' unchanged.
-            for (; i < _data.Count && g.ActualHeight + row_sizes[i] < _safePageSize.Height ; i++)
+            // check uses the height so far. The first row is always placed, so a row taller than
+            // the whole page gets a page of its own.
+            for (; i < _data.Count && (i == from || g.ActualHeight + row_sizes[i] < _safePageSize.Height) ; i++)
             {
                 g.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
                 var t11 = new TextBlock { Text = _data[i].Item1, TextWrapping = TextWrapping.Wrap };
@@ -146,6 +146,9 @@ namespace Csbehere.Utils
                 RenderTransform = tg,
                 Background = System.Windows.Media.Brushes.LightGray,
             };
+                var oldParent = gridPages[pageNumber].Parent as Panel;
+                if (oldParent != null)
+                    oldParent.Children.Remove(gridPages[pageNumber]);
                 grid.Children.Add(gridPages[pageNumber]);
                 grid.Measure(_safePageSize);
                 grid.Arrange(new Rect(new System.Windows.Point(0, 0), _safePageSize));
