@@ -17,9 +17,9 @@ namespace Csbehere.Utils.Validators
                 return new ValidationResult(false, "Počáteční čas směny nesmí být větší než čas koncový.");
 
             TimeSpan ts = EndTime - StartTime;
-            // Only the Hours and Minutes parts count, so days and seconds are dropped: 25h30m
-            // counts as 1.5.
-            if (ts.Hours + ts.Minutes / 60M < Hours)
+            // The Days, Hours and Minutes parts count and seconds are dropped: 25h30m
+            // counts as 25.5.
+            if (ts.Days * 24 + ts.Hours + ts.Minutes / 60M < Hours)
                 return new ValidationResult(false, "Nejvyšší možný časový interval směny je příliš krátký.");
             
             return new ValidationResult(true, null);
