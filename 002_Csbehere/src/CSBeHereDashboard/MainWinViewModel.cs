@@ -518,7 +518,7 @@ namespace CSBeHereDashboard
 		private void ShowPeople(List<JalnoTro.person> persons, string title)
 		{
 			// The people are sorted by last name and then first name before the list opens.
-			SelectedPeople = persons.OrderBy(p => p.lastnamefirstname).ToList();
+			SelectedPeople = (persons ?? new List<JalnoTro.person>()).OrderBy(p => p.lastnamefirstname).ToList();
 			PeopleListTitle = title;
 			OpenPeopleList = true;
 		}
