@@ -17,6 +17,8 @@ namespace CSBeHereDashboard
             // This constructor starts the timer; ticking every 100 ms shows a new minute almost at
             // once.
             var timer = new DispatcherTimer(TimeSpan.FromMilliseconds(100), DispatcherPriority.Normal, TimerTicker, this.Dispatcher);
+            Loaded += (s, e) => { UpdateValues(); timer.Start(); };
+            Unloaded += (s, e) => timer.Stop();
         }
 
         private void TimerTicker(object sender, EventArgs e)
