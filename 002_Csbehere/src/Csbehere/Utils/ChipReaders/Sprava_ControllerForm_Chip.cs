@@ -73,6 +73,12 @@ namespace Csbehere.Utils.ChipReaders
       ActiveSerialPorts.Clear();
       foreach (var currport in AllSerialPorts)
       {
+        if (currport.IsOpen)
+        {
+          // Already opened and read by an earlier call; kept listed so Dispose closes it.
+          ActiveSerialPorts.Add(currport);
+          continue;
+        }
         currport.BaudRate = 9600;
         try
         {
@@ -168,15 +174,16 @@ namespace Csbehere.Utils.ChipReaders
         byte[] buffer = new byte[1];
         try
         {
-          // A read failing after Dispose ends the loop; any other failure is rethrown from this
-          // async void method and is not caught here.
+          // A read failing after Dispose ends the loop; any other failure is reported through
+          // ErrorOccured and also ends the loop.
           await s.BaseStream.ReadAsync(buffer, 0, 1);
         }
-        catch (Exception)
+        catch (Exception ex)
         {
           if (disposing)
             break;
-          throw;
+          ErrorOccured?.Invoke(ex.Message);
+          break;
         }
         // A frame starting with 0x02 is read byte by byte up to 0x03 with no timeout, so a missing
         // 0x03 keeps this read waiting.
@@ -184,7 +191,16 @@ namespace Csbehere.Utils.ChipReaders
         {
           while (true)
           {
-            await s.BaseStream.ReadAsync(buffer, 0, 1);
+            try
+            {
+              await s.BaseStream.ReadAsync(buffer, 0, 1);
+            }
+            catch (Exception ex)
+            {
+              if (!disposing)
+                ErrorOccured?.Invoke(ex.Message);
+              return;
+            }
             if (buffer[0] == 0x03) //WinTouch
               break;
             total.Add(buffer[0]);
@@ -242,7 +258,17 @@ namespace Csbehere.Utils.ChipReaders
             }
             // Reopens the port that the timeout closed before the next frame is read.
             if (!s.IsOpen)
-              await OpenPortIfNotDisposing(s);
+            {
+              try
+              {
+                await OpenPortIfNotDisposing(s);
+              }
+              catch (Exception ex)
+              {
+                ErrorOccured?.Invoke(ex.Message);
+                break;
+              }
+            }
           }
         }
       }
