@@ -24,7 +24,7 @@ namespace Csbehere.commoncs
         public static Dictionary<KeyTechId, string> KeyTechIdNames = new Dictionary<KeyTechId, string>() {
             {    KeyTechId.CipRFID,               Csbehere.Properties.Labels.CipRFID_Neznamy},
             {    KeyTechId.CipEM,                 Csbehere.Properties.Labels.CipEM},
-            {    KeyTechId.CipWiegand,            Csbehere.Properties.Labels.CipEM},
+            {    KeyTechId.CipWiegand,            "Wiegand"},
             {    KeyTechId.CipMifare,             Csbehere.Properties.Labels.CipMifare},
             {    KeyTechId.CipMIVEZO,                 Csbehere.Properties.Labels.CipMIVEZO_Neznamy}
         };
