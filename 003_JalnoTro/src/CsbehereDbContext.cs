@@ -1663,7 +1663,7 @@ namespace JalnoTro
         {
             var param = new System.Data.Entity.Core.Objects.ObjectParameter("worktimechangeid", typeof(int));
             this.deletelastworktimechange(personid, param);
-            return (int?)param.Value;
+            return IntFromParam(param);
         }
     
         /// <summary>
@@ -1993,12 +1993,12 @@ namespace JalnoTro
             // otherwise). The person context is set and reset on the same transaction as the save.
             if (NeedLoggedPerson())
             {
-                using (var xactIfNoneExisting = Database.BeginTransaction())
+                using (var xactIfNoneExisting = Database.CurrentTransaction == null ? Database.BeginTransaction() : null)
                 {
                     setupcontext_person(LoggedPersonId);
                     res = base.SaveChanges();
                     setupcontext_unknown();
-                    xactIfNoneExisting.Commit();
+                    xactIfNoneExisting?.Commit();
                 }
             }
             else
@@ -2054,7 +2054,7 @@ namespace JalnoTro
             // the still-unaccepted entries.
             foreach (var e in ChangeTracker.Entries().Where(e => e.State == EntityState.Added ||
                 e.State == EntityState.Modified || e.State == EntityState.Deleted))
-                _currentTransaction.TrackObject(e.Entity.GetType(), e.Entity, new Lantavex.Entity.DbChangeValue()
+                _currentTransaction.TrackObject(ObjectContext.GetObjectType(e.Entity.GetType()), e.Entity, new Lantavex.Entity.DbChangeValue()
                 {
                     State = e.State,
                     OldObject = (e.State == EntityState.Added ? null : e.OriginalValues.ToObject()),
