@@ -225,8 +225,8 @@ namespace Csbehere.Utils
                     dur += (end - start);
                     // Example with a 6-hour threshold: stays of 4 h and then 9 h on the same day
                     // give 0 and then 2 vouchers (13 h total, 1 h left over). A zero threshold
-                    // makes this loop never end.
-                    while (dur >= requiredduration)
+                    // gives no vouchers.
+                    while (requiredduration > TimeSpan.Zero && dur >= requiredduration)
                     {
                         p.mealtickets = (p.mealtickets ?? 0) + 1;
                         dur = dur.Subtract(requiredduration);
