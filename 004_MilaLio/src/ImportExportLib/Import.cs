@@ -674,6 +674,7 @@ namespace ImportExportLib
                         }
                     }
                     bool coursechanged = false;
+                    JalnoTro.persongroup oldpersongroup = null;
                     if (Options.ImportCourse.Value)
                     {
                         // Groups are compared by id, so a null group on either side also counts.
@@ -682,6 +683,7 @@ namespace ImportExportLib
                         if (curperson.persongroup?.persongroupid != rr.Item6?.persongroupid)
                         {
                             coursechanged = true;
+                            oldpersongroup = curperson.persongroup;
                             curperson.persongroup = rr.Item6;
                         }
                     }
@@ -751,7 +753,7 @@ namespace ImportExportLib
                         if (curperson.persongroup != null)
                             logBuilder.Append($", zařazen/a do třídy {curperson.persongroup.name}");
                         else
-                            logBuilder.Append($", vyřazen/a ze třídy {db.persongroups.Find(curperson.persongroupid).name}");
+                            logBuilder.Append($", vyřazen/a ze třídy {oldpersongroup.name}");
                     }
 
                     foreach (var k in newresult)
