@@ -41,6 +41,7 @@ namespace MilaLio
                 // the path is parameterised.
                 cmd = new SqlCommand($"backup database [{conn.Database}] to disk=@fullbackuppath", conn);
                 cmd.Parameters.Add("@fullbackuppath", SqlDbType.NVarChar).Value = fullbackuppath;
+                cmd.CommandTimeout = 0;
                 cmd.ExecuteNonQuery();
 
             }
@@ -85,6 +86,7 @@ namespace MilaLio
                     // is appended.
                     SqlCommand backupCommand = new SqlCommand($"backup database [{conn.Database}] to disk=@backupname with stats, description=@desc" + (overwrite ? ", init" : ""), conn)
                     {
+                        CommandTimeout = 0,
                         Parameters = { { "@backupname", SqlDbType.NVarChar }, { "@desc", SqlDbType.NVarChar } }
                     };
                     backupCommand.Parameters["@backupname"].Value = Path.Combine(globalbackuppath, filename);
