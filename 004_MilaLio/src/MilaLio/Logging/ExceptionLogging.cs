@@ -46,7 +46,7 @@ namespace MilaLio.Logging
 				{"short_desc", (handled ? "handled: " : "FATAL: ") + e.Message.Replace('\r', ' ').Replace('\n', ' ')},
 				{"comment", sb.ToString()},
 				{"projectid", "3"}
-			})).Result.Content.ReadAsStringAsync();
+			})).Result.Content.ReadAsStringAsync().ConfigureAwait(false);
 		}
 
         public static Assembly EntryAssembly { private get; set; } = Assembly.GetEntryAssembly();
@@ -78,7 +78,14 @@ namespace MilaLio.Logging
                 {
                     // Nothing is sent to the tracker while a debugger is attached.
                     if (!Debugger.IsAttached)
-                        SendToBT(e, false).Wait();
+                    {
+                        try
+                        {
+                            SendToBT(e, false).Wait();
+                        }
+                        catch
+                        { }
+                    }
                     SaveToDb(e);
                 }
                 catch
@@ -95,7 +102,14 @@ namespace MilaLio.Logging
                 try
                 {
                     if (sendtobt && !Debugger.IsAttached)
-                        SendToBT(e, true).Wait();
+                    {
+                        try
+                        {
+                            SendToBT(e, true).Wait();
+                        }
+                        catch
+                        { }
+                    }
                     SaveToDb(e);
                 }
                 catch
