@@ -204,8 +204,8 @@ namespace MilaLio.Modules
             var PersonDuty = _ctx.personduties.Single(p => p.persondutyid == this.PersonDuty.persondutyid);
             
             // Date ranges intersect when each starts on or before the other ends; the edited
-            // vacation itself is excluded by id.
-            var overlaps = PersonDuty.vacations.Where(v => v.datefrom <= DateTo && DateFrom <= v.dateto && v.vacationid != originalVacation.vacationid);
+            // vacation itself is excluded by reference, or by id once it has been saved.
+            var overlaps = PersonDuty.vacations.Where(v => v.datefrom <= DateTo && DateFrom <= v.dateto && v != originalVacation && (v.vacationid == 0 || v.vacationid != originalVacation.vacationid));
 
             // Any overlap at all is a clash for full or multi-day absences.
             if (this.vtype != VacationType.DayPart)
