@@ -119,17 +119,21 @@ namespace MilaLio.Scheduling
             var smtp = ctx.smtpsettings.SingleOrDefault();
             if (smtp != null)
             {
-                var client = smtp.CreateClient();
-                List<Task> sendtasks = new List<Task>();
-                foreach (var gm in ctx.globalemails.Where(ge => ge.notifyfailedjobs))
+                using (var client = smtp.CreateClient())
                 {
-                    var msg = smtp.GetMessage(gm.email);
-                    msg.Subject = subj;
-                    msg.Body = body;
-                    sendtasks.Add(client.SendMailAsync(msg));
-                }
+                    List<Task> sendtasks = new List<Task>();
+                    foreach (var gm in ctx.globalemails.Where(ge => ge.notifyfailedjobs))
+                    {
+                        var msg = smtp.GetMessage(gm.email);
+                        msg.Subject = subj;
+                        msg.Body = body;
+                        var sendtask = client.SendMailAsync(msg);
+                        sendtasks.Add(sendtask);
+                        Task.WaitAny(sendtask);
+                    }
 
-                Task.WaitAll(sendtasks.ToArray());
+                    Task.WaitAll(sendtasks.ToArray());
+                }
             }
             else
             {
