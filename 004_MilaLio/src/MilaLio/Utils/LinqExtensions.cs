@@ -141,16 +141,18 @@ namespace MilaLio.Utils
         /// </summary>
         public static T DefaultIfNotSingle<T>(this IEnumerable<T> items)
         {
-            var enumerator = items.GetEnumerator();
-            if (enumerator.MoveNext())
+            using (var enumerator = items.GetEnumerator())
             {
-                T firstItem = enumerator.Current;
-                if (!enumerator.MoveNext()) // No more items, so there is just one - and thats what we want
-                    return firstItem;
-                else // There are more items
-                    return default(T);
+                if (enumerator.MoveNext())
+                {
+                    T firstItem = enumerator.Current;
+                    if (!enumerator.MoveNext()) // No more items, so there is just one - and thats what we want
+                        return firstItem;
+                    else // There are more items
+                        return default(T);
+                }
+                return default(T);
             }
-            return default(T);
         }
     }
 }
