@@ -866,7 +866,7 @@ namespace MilaLio.Utils
                 // Duties with a closed month sum continue from their last stored end balance plus
                 // the computed balance since then. The rest are computed together from start up to
                 // yesterday.
-                foreach (var duty in dbctx.personduties.Where(pd => pd.personid == userID && pd.fromdate <= DateTime.Today && (pd.todate == null || pd.todate <= DateTime.Today)))
+                foreach (var duty in dbctx.personduties.Where(pd => pd.personid == userID && pd.fromdate <= DateTime.Today && (pd.todate == null || pd.todate >= DateTime.Today)))
                 {
                     var lastinst = dbctx.persondutymonthworksums.Where(pdms=>pdms.persondutyid == duty.persondutyid && pdms.monthendminutes != null).OrderByDescending(pdms=>pdms.month).FirstOrDefault();
                     if (lastinst == null)
