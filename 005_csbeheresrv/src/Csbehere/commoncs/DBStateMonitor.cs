@@ -67,7 +67,8 @@ namespace Csbehere.commoncs
 
             // Running the command is what subscribes the dependency. Without the execution no
             // notification is ever delivered.
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
         public static void RegisterPresenceChanged(Action<SqlNotificationEventArgs> action, Int32 person_id)
@@ -99,7 +100,8 @@ namespace Csbehere.commoncs
                     action.Invoke(e);
             });
 
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
         public static bool TryStart(Action statechanged)
@@ -130,7 +132,8 @@ namespace Csbehere.commoncs
 
             // ExecuteScalar returns null when the query yields no rows, which means every dbstate
             // is 0.
-            return command.ExecuteScalar() == null;
+            lock (_conn)
+                return command.ExecuteScalar() == null;
         }
 
         public static void MonitorShiftStartChanges(Action shiftschanged)
@@ -157,7 +160,8 @@ namespace Csbehere.commoncs
                 }
             });
 
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
         private static void MonitorModuleAccessChanged1(Int32 personid, WeakAction _moduleaccesschanged)
@@ -182,7 +186,8 @@ namespace Csbehere.commoncs
                 }
             });
 
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
         private static void MonitorModuleAccessChanged2(Int32 personid, WeakAction _moduleaccesschanged)
@@ -208,7 +213,8 @@ namespace Csbehere.commoncs
                 }
             });
 
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
         /// <summary>
@@ -236,7 +242,8 @@ namespace Csbehere.commoncs
                 }
             });
 
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
         /// <summary>
@@ -269,7 +276,8 @@ namespace Csbehere.commoncs
                 }
             });
 
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
         public static void MonitorReportNotRespondingOrNotifyIfOffline(WeakAction reportNotRespondingChanged)
@@ -289,7 +297,8 @@ namespace Csbehere.commoncs
                 }
             });
 
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
 
@@ -327,7 +336,8 @@ namespace Csbehere.commoncs
                 }                    
             });
 
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
         public static void monitorTerminalDetailChanges(Int32 terminalid, WeakAction terminalchanged)
@@ -349,7 +359,8 @@ namespace Csbehere.commoncs
                 }
             });
 
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
         public static void MonitorSomeGlobalFields(WeakAction reportGlobals)
@@ -369,7 +380,8 @@ namespace Csbehere.commoncs
                 }
             });
 
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
         /// <summary>
@@ -392,7 +404,8 @@ namespace Csbehere.commoncs
                 }
             });
 
-            command.ExecuteScalar();
+            lock (_conn)
+                command.ExecuteScalar();
         }
 
         public static void RegisterAllVacationChanged(Action<SqlNotificationEventArgs> action)
