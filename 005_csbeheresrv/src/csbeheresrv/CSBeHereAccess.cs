@@ -351,14 +351,17 @@ namespace csbeheresrv
                     }
                 };
 
-                if (!process.Start())
-                    throw new Exception("could not start cmd.exe!");
+                using (process)
+                {
+                    if (!process.Start())
+                        throw new Exception("could not start cmd.exe!");
 
-                if (!process.WaitForExit(int.MaxValue))
-                    throw new Exception("cmd.exe did not exit!");
+                    if (!process.WaitForExit(int.MaxValue))
+                        throw new Exception("cmd.exe did not exit!");
 
-                if (process.ExitCode != 0)
-                    throw new Exception("cmd.exe could not launch DbRestorer!");
+                    if (process.ExitCode != 0)
+                        throw new Exception("cmd.exe could not launch DbRestorer!");
+                }
             }
         }
 
@@ -848,7 +851,8 @@ namespace csbeheresrv
         {
             using (var dbctx = new CsbehereDbContext())
             {
-                var vac = dbctx.vacations.Single(v => v.vacationid == vacationid);
+                if (!TryGetMyVacation(dbctx, vacationid, out vacation vac))
+                    throw new ArgumentException(string.Format("Vacation {0} is not your vacation!", vacationid));
                 return new VacationInfo()
                 {
                     datefrom = vac.datefrom,
