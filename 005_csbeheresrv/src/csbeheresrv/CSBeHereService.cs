@@ -62,7 +62,7 @@ namespace csbeheresrv {
                     {
                     if (level >= LogLevel.Info && func != null)
                         {
-                        Trace.WriteLine("[" + DateTime.Now.ToLongTimeString() + "] [" + level + "] " + func() + string.Join("\n", parameters.Select(o => o.ToString())));
+                        Trace.WriteLine("[" + DateTime.Now.ToLongTimeString() + "] [" + level + "] " + func() + string.Join("\n", parameters.Select(o => o.ToString())) + (exception != null ? "\n" + exception : ""));
                         }
                     return true;
                     };
