@@ -131,7 +131,7 @@ namespace csbeheresrv.Diagnostics
                 var settings = db.smtpsettings.SingleOrDefault();
                 if (settings == null)
                     throw new Exception("no smtp settings defined!");
-                var client = settings.CreateClient();
+                using (var client = settings.CreateClient())
                 // With no flagged recipients nothing is sent, but the controller still counts as
                 // reported.
                 foreach (var em in db.globalemails.Where(ge => ge.notifyofflinecontrollers))
@@ -142,16 +142,17 @@ namespace csbeheresrv.Diagnostics
                     message.Body = $"Controller {ci.name}@{db.GetDataSource()}/{db.GetDatabase()} not responding for {Math.Truncate(notrespondingtime.TotalSeconds)} seconds";
                     try
                     {
-                        // The send is not awaited. Send failures reach only the continuation, and
-                        // the catch sees only errors thrown while starting it.
-                        client.SendMailAsync(message).ContinueWith(t =>
-                        {
-                            EventLogWriter.WriteError($"Reporting not responding arduino to {em.email} failed:\n{t.Exception}");
-                        }, TaskContinuationOptions.OnlyOnFaulted);
+                        // The send completes before the next recipient, so send failures reach
+                        // the catch below.
+                        client.Send(message);
                     }
                     catch (Exception ex)
                     {
                         EventLogWriter.WriteError($"Reporting not responding arduino {ci.name} to {em.email} failed:\n{ex}");
+                    }
+                    finally
+                    {
+                        message.Dispose();
                     }
                 }
             }
