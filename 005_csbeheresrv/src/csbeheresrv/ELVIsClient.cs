@@ -73,14 +73,27 @@ namespace csbeheresrv
     async Task<byte> ReadEncodedByte(Socket s)
     {
       byte[] bb = new byte[1];
-      // A read that returns zero bytes leaves the buffer unchanged and is not detected.
-      await this.networkStream.ReadAsync(bb, 0, 1);
+      // A read that returns zero bytes ends with EndOfStreamException.
+      await ReadExactly(bb, 0, 1);
       if (IsEncodingByte(bb[0]))
       {
-        await this.networkStream.ReadAsync(bb, 0, 1);
+        await ReadExactly(bb, 0, 1);
         return DecodeByte(bb[0]);
       }
       return bb[0];
+    }
+
+    // čtení přesného počtu bytů; konec spojení hlásí EndOfStreamException
+    private async Task ReadExactly(byte[] buffer, int offset, int count)
+    {
+      while (count > 0)
+      {
+        int n = await this.networkStream.ReadAsync(buffer, offset, count);
+        if (n == 0)
+          throw new EndOfStreamException();
+        offset += n;
+        count -= n;
+      }
     }
 
     // dekódování celé posloupnosti bytů
@@ -138,16 +151,16 @@ namespace csbeheresrv
         try
         {
           byte[] b1 = new byte[1];
-          // Skips one byte, then scans to a start byte 1. Repeated 1s are consumed until the
+          // Scans to a start byte 1. Repeated 1s are consumed until the
           // length byte appears.
-          await this.networkStream.ReadAsync(b1, 0, 1);
+          await ReadExactly(b1, 0, 1);
+          while (b1[0] != 1)
+          {
+            await ReadExactly(b1, 0, 1);
+          }
           do
           {
-            await this.networkStream.ReadAsync(b1, 0, 1);
-          } while (b1[0] != 1);
-          do
-          {
-            await this.networkStream.ReadAsync(b1, 0, 1);
+            await ReadExactly(b1, 0, 1);
           } while (b1[0] == 1);
           byte length = b1[0];
           // Anything shorter than 6 cannot hold a header, so resync starts over.
@@ -155,9 +168,9 @@ namespace csbeheresrv
             continue; // neplatná délka zprávy => začít znovu
           byte[] alldata = new byte[length];
           alldata[0] = length;
-          // The length byte counts itself, so length-1 more bytes follow. A short read leaves
-          // zeros in the tail.
-          await this.networkStream.ReadAsync(alldata, 1, length - 1);
+          // The length byte counts itself, so length-1 more bytes follow. Reads repeat until
+          // all of them arrive.
+          await ReadExactly(alldata, 1, length - 1);
           byte[] decodeddata;
           try
           {
@@ -180,7 +193,7 @@ namespace csbeheresrv
           {
             continue;
           }
-          await this.networkStream.ReadAsync(b1, 0, 1);
+          await ReadExactly(b1, 0, 1);
           if (b1[0] != 2)
             continue;
           // The CRC is sent high byte first, hence crc2 and crc1 are swapped for BitConverter.
@@ -195,6 +208,10 @@ namespace csbeheresrv
           {
           }
         }
+        catch (EndOfStreamException)
+        {
+          break;
+        }
         catch 
         { }
       }
@@ -208,8 +225,8 @@ namespace csbeheresrv
         bool closed;
         try
         {
-          // A readable socket with no available data means the peer closed it.
-          closed = socket.Poll(1, SelectMode.SelectRead) && socket.Available == 0;
+          // A readable socket whose peek returns no data means the peer closed it.
+          closed = socket.Poll(1, SelectMode.SelectRead) && socket.Receive(new byte[1], SocketFlags.Peek) == 0;
         }
         catch (SocketException)
         {
