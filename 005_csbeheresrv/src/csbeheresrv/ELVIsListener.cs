@@ -26,7 +26,10 @@ namespace csbeheresrv
     public void Dispose()
     {
       // Disposes the clients but leaves the listener running.
-      foreach (var client in this.clients)
+      ELVIsClient[] snapshot;
+      lock (this.clients)
+        snapshot = this.clients.ToArray();
+      foreach (var client in snapshot)
         client.Dispose();
     }
 
@@ -48,7 +51,8 @@ namespace csbeheresrv
           continue;
         }
 
-        this.clients.Add(client);
+        lock (this.clients)
+          this.clients.Add(client);
         // Awaiting the task only waits for Do to start, because Do is async void, so accepting
         // continues.
         await Task.Factory.StartNew(client.Do);
@@ -61,8 +65,9 @@ namespace csbeheresrv
       if (client == null)
         return;
       client.Dispose();
-      // Called from a client's polling thread, so it can race with Add in the accept loop.
-      this.clients.Remove(client);
+      // Called from a client's polling thread, concurrently with the accept loop.
+      lock (this.clients)
+        this.clients.Remove(client);
     }
   }
 }
