@@ -13,6 +13,7 @@ namespace csbeheresrv
 		/// Answers HTTP OPTIONS on any path, so browser preflight requests reach the JSON
 		/// endpoints.
 		/// </summary>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "*", Method = "OPTIONS")]
 		bool HandleHttpOptionsRequest();
 	}
