@@ -24,7 +24,14 @@ namespace csbeheresrv
 
             // Loads controller data from the database so datagrams received right after start can
             // be matched to known controllers.
-            UpdateControllerInfos();
+            try
+            {
+                UpdateControllerInfos();
+            }
+            catch (Exception ex)
+            {
+                EventLogWriter.WriteError(ex.ToString());
+            }
 
             while (!terminaterequested)
             {
