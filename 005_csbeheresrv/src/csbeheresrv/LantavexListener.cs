@@ -371,8 +371,8 @@ namespace csbeheresrv
                                                 infostr.AppendLine($"severity: {fault.type}");
                                                 infostr.AppendLine($"message: {fault.message}");
 
-                                                HttpClient httpClient = new HttpClient();
-                                                httpClient.PostAsync("http://bugtracker.example/btnet/insert_bug.aspx",
+                                                using (HttpClient httpClient = new HttpClient())
+                                                using (var response = httpClient.PostAsync("http://bugtracker.example/btnet/insert_bug.aspx",
                                                     new FormUrlEncodedContent(new Dictionary<string, string>()
                                                     {
                                         { "username","csbehere" },
@@ -380,7 +380,8 @@ namespace csbeheresrv
                                         { "short_desc", fault.message.Replace('\r',' ').Replace('\n',' ') },
                                         { "comment", infostr.ToString() },
                                         { "projectid", "3" }
-                                                    })).Result.Content.ReadAsStringAsync();
+                                                    })).Result)
+                                                    response.Content.ReadAsStringAsync().Wait();
                                             }));
                                 }
                                 break;
