@@ -100,7 +100,7 @@ namespace csbeheresrv.Licensing
                                     noti.mailstart = DateTime.Now;
                                     db.SaveChanges();
                                     var s = db.smtpsettings.Single();
-                                    var client = s.CreateClient();
+                                    using (var client = s.CreateClient())
                                     foreach (var pm in personmails)
                                     {
                                         var msg = s.GetMessage(pm.mail);
@@ -117,6 +117,10 @@ namespace csbeheresrv.Licensing
                                             // with the other recipients.
                                             error = e.Message;
                                             EventLogWriter.WriteError(e.Message);
+                                        }
+                                        finally
+                                        {
+                                            msg.Dispose();
                                         }
 
                                         // Each mail is logged through a separate context so the
