@@ -64,7 +64,7 @@ namespace csbeheresrv
                                 // Single throws unless exactly one SMTP settings row exists; the
                                 // outer catch then retries in a minute.
                                 var smtpconn = conn.smtpsettings.Single();
-                                var smtpClient = smtpconn.CreateClient();
+                                using (var smtpClient = smtpconn.CreateClient())
                                 foreach (var pm in lm)
                                     {
                                     string error = null;
@@ -163,7 +163,7 @@ namespace csbeheresrv
                         var device = conn.authentdevices.Single(ad => ad.authentdeviceid == deviceid);
                         var p = conn.persons.Single(pe => pe.personid == personid);
                         var m = p.firstname + " " + p.lastname + " prošel v čase " + passtime.ToShortTimeString() + " zařízením " + device.name;
-                        var smtpClient = smtpconn.CreateClient();
+                        using (var smtpClient = smtpconn.CreateClient())
                         foreach (var pm in pms)
                             {
                             string sndError = null;
