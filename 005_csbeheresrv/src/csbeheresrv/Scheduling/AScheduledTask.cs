@@ -92,11 +92,11 @@ namespace csbeheresrv.Scheduling {
 
 			//if the task has no deadline set, start from yesterday
 			if(!nextExecution.HasValue){
-				// Stepping stops at most one period behind now, so a slot that was missed by less
+				// Stepping stops at most epsilon behind now, so a slot that was missed by less
 				// than epsilon still counts as due.
 				nextExecution = now.AddDays(-1).Date.Add(startTime);
 				//set it to new date till it does not ends in negative interval
-				while(nextExecution - now + executionPeriod < -epsilon) nextExecution += executionPeriod;
+				while(nextExecution - now < -epsilon) nextExecution += executionPeriod;
 			}
 			//if the execution is due now, execute it
 			if((nextExecution - now)?.Duration() < epsilon) {
