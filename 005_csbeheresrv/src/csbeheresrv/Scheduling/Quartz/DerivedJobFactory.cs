@@ -57,13 +57,18 @@ namespace csbeheresrv.Scheduling.Quartz
 
 		private ConstructorInfo ResolveContructor(Type jobType)
 		{
-			// Built once, on the first resolve; every DLL in the base directory is loaded.
+			// Built once, on the first resolve; every managed DLL in the base directory is loaded.
 			if (AssembliesToSearch == null) {
-				AssembliesToSearch = new HashSet<Assembly>();
-				AssembliesToSearch.Add(Assembly.GetExecutingAssembly());
+				var assemblies = new HashSet<Assembly>();
+				assemblies.Add(Assembly.GetExecutingAssembly());
 				foreach(var file in Directory.EnumerateFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll")) {
-					AssembliesToSearch.Add(Assembly.LoadFrom(file));
+					try {
+						assemblies.Add(Assembly.LoadFrom(file));
+					} catch (BadImageFormatException) {
+						// Native or non-.NET DLLs hold no job types.
+					}
 				}
+				AssembliesToSearch = assemblies;
 			}
 			// The job type itself is a candidate, so a concrete type with no subclasses is used
 			// directly.
