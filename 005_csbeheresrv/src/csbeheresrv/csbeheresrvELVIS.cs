@@ -213,7 +213,7 @@ namespace csbeheresrv
     {
       // dekódování daných dat
       cardnumber = data.SubArray(7, 5);
-      passcode = (PassCode)data[11];
+      passcode = (PassCode)data[12];
       // čtení hodnot v BCD s konverzí
       // rok/měsíc/den/hodina/minuta/sekunda
       timestamp = new DateTime(
