@@ -360,7 +360,15 @@ namespace Dravira
                 cl.ClientCredentials.UserName.UserName = username;
                 cl.ClientCredentials.UserName.Password = password;
 
-                await cl.OpenSessionAsync(Environment.MachineName);
+                try
+                {
+                    await cl.OpenSessionAsync(Environment.MachineName);
+                }
+                catch
+                {
+                    cl.Abort();
+                    throw;
+                }
                 client = cl;
                 client.InnerDuplexChannel.Faulted += instanceContext_Faulted;
                 client.InnerDuplexChannel.Closed += instanceContext_Closed;
@@ -394,7 +402,14 @@ namespace Dravira
 
             private void instanceContext_Faulted(object sender, EventArgs e)
             {
+                DraviRaNotificationServiceClient faulted = client;
                 client = null;
+                if (faulted != null)
+                {
+                    faulted.InnerDuplexChannel.Faulted -= instanceContext_Faulted;
+                    faulted.InnerDuplexChannel.Closed -= instanceContext_Closed;
+                    faulted.Abort();
+                }
 
                 sconns.__onUpdateState?.Invoke(sconns, new EventArgs());
                 reconnectTimer.Start();
