@@ -63,7 +63,7 @@ namespace Csbehere.commoncs
                             };
             // The query has to be executed for the subscription to be created; the scalar result
             // is discarded.
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
         public static void RegisterPresenceChanged(Action<SqlNotificationEventArgs> action, int person_id)
         {
@@ -90,7 +90,7 @@ namespace Csbehere.commoncs
                                 // Change re-arms.
                                 action?.Invoke(e);
                             };
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
 
         public static bool TryStart(Action statechanged)
@@ -114,7 +114,7 @@ namespace Csbehere.commoncs
                                 }
                             };
             // True when no nonzero dbstate exists; the watch is armed either way.
-            return cmd.ExecuteScalar() == null;
+            lock (_conn) return cmd.ExecuteScalar() == null;
         }
         public static void MonitorShiftStartChanges(Action shiftschanged)
         {
@@ -134,7 +134,7 @@ namespace Csbehere.commoncs
                                     shiftschanged.Invoke();
                                 }
                             };
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
         /// <summary>
         /// Covers roles assigned directly to the person.
@@ -155,7 +155,7 @@ namespace Csbehere.commoncs
                                     _moduleaccesschanged.Invoke();
                                 }
                             };
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
         /// <summary>
         /// Covers roles inherited through the person's team.
@@ -177,7 +177,7 @@ namespace Csbehere.commoncs
                                     _moduleaccesschanged.Invoke();
                                 }
                             };
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
         /// <summary>
         /// Covers roles granted to everybody; personid is not used in the query and is only passed
@@ -198,7 +198,7 @@ namespace Csbehere.commoncs
                                     _moduleaccesschanged.Invoke();
                                 }
                             };
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
         /// <summary>
         /// The three watches share one weak callback, so a single edit that touches more than one
@@ -223,7 +223,7 @@ namespace Csbehere.commoncs
                                     autoleavechanged.Invoke();
                                 }
                             };
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
         public static void MonitorReportNotRespondingOrNotifyIfOffline(WeakAction reportNotRespondingChanged)
         {
@@ -237,7 +237,7 @@ namespace Csbehere.commoncs
                                     reportNotRespondingChanged.Invoke();
                                 }
                             };
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
         public static void MonitorAutoLeaveChanges(Action autoleavechanged)
         {
@@ -265,7 +265,7 @@ namespace Csbehere.commoncs
                                     terminalchanged.Invoke();
                                 }
                             };
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
         public static void monitorTerminalDetailChanges(int terminalid, WeakAction terminalchanged)
         {
@@ -281,7 +281,7 @@ namespace Csbehere.commoncs
                                     terminalchanged.Invoke();
                                 }
                             };
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
         public static void MonitorSomeGlobalFields(WeakAction reportGlobals)
         {
@@ -295,7 +295,7 @@ namespace Csbehere.commoncs
                                     reportGlobals.Invoke();
                                 }
                             };
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
         /// <summary>
         /// Register for notifications of Sql-statements with limits
@@ -315,7 +315,7 @@ namespace Csbehere.commoncs
                                     action?.Invoke(e);
                                 }
                             };
-            cmd.ExecuteScalar();
+            lock (_conn) cmd.ExecuteScalar();
         }
         public static void RegisterAllVacationChanged(Action<SqlNotificationEventArgs> action)
         {
