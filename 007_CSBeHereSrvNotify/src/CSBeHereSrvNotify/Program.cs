@@ -55,7 +55,12 @@ namespace CSBeHereSrvNotify
                     var message = smtpsett.GetMessage(ge.email);
                     message.Subject = "CsBeHereSrv@"+dbctx.Database.Connection.DataSource+ "/"+dbctx.Database.Connection.Database+" not running";
                     message.Body =  "CsBeHereSrv@" + dbctx.Database.Connection.DataSource + "/" + dbctx.Database.Connection.Database + " not running";
-                    yield return smtp.SendMailAsync(message);
+                    yield return smtp.SendMailAsync(message).ContinueWith(t =>
+                    {
+                        message.Dispose();
+                        smtp.Dispose();
+                        t.GetAwaiter().GetResult();
+                    });
                 }
             }
         }
