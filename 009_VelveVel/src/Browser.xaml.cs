@@ -24,7 +24,7 @@ namespace VelveVel
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message);
+                MessageBox.Show(this, ex.Message);
             }
         }
 
@@ -33,7 +33,7 @@ namespace VelveVel
             deletecookies = true;
             urltoshow = uri;
             ShowDialog();
-            browser.CoreWebView2.CookieManager.DeleteAllCookies();
+            browser.CoreWebView2?.CookieManager.DeleteAllCookies();
         }
     }
 }
