@@ -27,7 +27,7 @@ namespace VelveVel
                 },
                 (a) =>
                 {
-                    return Int64.Parse(StringValue + (string)a.Content) <= Int32.MaxValue;
+                    return !Typing || Int64.Parse(StringValue + (string)a.Content) <= Int32.MaxValue;
                 }
                 );
 
