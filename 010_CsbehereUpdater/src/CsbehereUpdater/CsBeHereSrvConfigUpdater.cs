@@ -188,11 +188,11 @@ namespace CsbehereUpdater
                 {
                     thirdpartyaccessfound = true;
                     bool endpointfound = false;
-                    foreach (XmlElement j in i)
+                    foreach (XmlNode j in i)
                     {
-                        if (j.Name == "endpoint" && j.Attributes["address"].Value == "json")
+                        if (j is XmlElement e && e.Name == "endpoint" && e.Attributes["address"].Value == "json")
                         {
-                            j.SetAttribute("behaviorConfiguration", "corsandjsonformat");
+                            e.SetAttribute("behaviorConfiguration", "corsandjsonformat");
                             endpointfound = true;
                             break;
                         }
