@@ -188,6 +188,7 @@ namespace CsbehereUpdater
                     }
                     RaisePropertyChanged("Log");
                     IsBusy = false;
+                    bool dbUpdateStarted = false;
 
 
                     try
@@ -239,6 +240,7 @@ namespace CsbehereUpdater
                         // update database
                         IsBusy = true;
                         Step = "Updating database";
+                        dbUpdateStarted = true;
                         DBUpdater.UpdateDB(service.UpdaterConnectionString);
                         IsBusy = false;
 
@@ -319,7 +321,7 @@ namespace CsbehereUpdater
                             RaisePropertyChanged("Log");
 
                             // restore DB if update was aborted after the DB change comitted
-                            if(DBUpdater.TargetDBVersion > service.DBVersion)
+                            if(dbUpdateStarted && DBUpdater.TargetDBVersion > service.DBVersion)
                             {
                                 if (backupDirectory != null)
                                 {
