@@ -24,7 +24,7 @@ namespace CsbehereUpdater
             }
             if (!hasrunning)
             {
-                if (!controllers.Contains(controller)) controllers.Add(controller);
+                if (!controllers.Any(c => string.Equals(c.ServiceName, controller.ServiceName, StringComparison.OrdinalIgnoreCase))) controllers.Add(controller);
             }
         }
 
