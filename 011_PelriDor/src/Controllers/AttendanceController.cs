@@ -98,13 +98,22 @@ namespace PelriDor.Controllers
                 StorageSingleton.Instance.AddPassword(userId, password);
 
                 var client = new CSBeHereAccessClient();
-                // The service receives the user name and password as Base64 of their UTF-16
-                // (Encoding.Unicode) bytes, not as plain text. The other side must decode with the
-                // same encoding; for example "ab" becomes the bytes 61 00 62 00.
-                client.ClientCredentials.UserName.UserName = Convert.ToBase64String(Encoding.Unicode.GetBytes(Session.UserName()));
-                var pass = Encoding.Unicode.GetBytes(password);
-                client.ClientCredentials.UserName.Password = Convert.ToBase64String(pass);
-                client.TryPassSWDevice(entryId, AuthType.WebApp);
+                try
+                {
+                    // The service receives the user name and password as Base64 of their UTF-16
+                    // (Encoding.Unicode) bytes, not as plain text. The other side must decode with the
+                    // same encoding; for example "ab" becomes the bytes 61 00 62 00.
+                    client.ClientCredentials.UserName.UserName = Convert.ToBase64String(Encoding.Unicode.GetBytes(Session.UserName()));
+                    var pass = Encoding.Unicode.GetBytes(password);
+                    client.ClientCredentials.UserName.Password = Convert.ToBase64String(pass);
+                    client.TryPassSWDevice(entryId, AuthType.WebApp);
+                    client.Close();
+                }
+                catch
+                {
+                    client.Abort();
+                    throw;
+                }
                 return Json("success");
             }
             // 202 rather than an error code lets the client script treat the response as a
