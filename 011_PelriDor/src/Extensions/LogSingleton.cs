@@ -20,13 +20,16 @@ namespace PelriDor.Extensions
         /// </summary>
         public void AddPassword(int userId, string password)
         {
-            if (passwords.ContainsKey(userId))
+            lock (passwords)
             {
-                passwords[userId] = password;
-            }
-            else
-            {
-                passwords.Add(userId, password);
+                if (passwords.ContainsKey(userId))
+                {
+                    passwords[userId] = password;
+                }
+                else
+                {
+                    passwords.Add(userId, password);
+                }
             }
         }
 
@@ -36,7 +39,10 @@ namespace PelriDor.Extensions
         public string GetPassword(int userId)
         {
             string password;
-            passwords.TryGetValue(userId, out password);
+            lock (passwords)
+            {
+                passwords.TryGetValue(userId, out password);
+            }
 
             return password;
         }
@@ -84,12 +90,15 @@ namespace PelriDor.Extensions
         /// </summary>
         public void AddLog(string log)
         {
-            loggers.Add(log);
-            if (loggers.Count > 2100)
+            lock (_lock)
             {
-                // The new collection gets its own sync root. Callers that already hold the old
-                // collection from GetLogs keep the old instance.
-                loggers = new System.Collections.Generic.SynchronizedCollection<string>(new object(), loggers.Skip(Math.Max(0, loggers.Count() - 1900)));
+                loggers.Add(log);
+                if (loggers.Count > 2100)
+                {
+                    // The new collection gets its own sync root. Callers that already hold the old
+                    // collection from GetLogs keep the old instance.
+                    loggers = new System.Collections.Generic.SynchronizedCollection<string>(new object(), loggers.Skip(Math.Max(0, loggers.Count() - 1900)));
+                }
             }
         }
 
