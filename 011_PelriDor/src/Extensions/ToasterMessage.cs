@@ -104,9 +104,10 @@ namespace PelriDor.Extensions
         }
         public void Generate(WebException e)
         {
-            // Casts the response to HttpWebResponse, so this handler relies on the WebException
-            // carrying an HTTP response.
-            this._message = "Service error - " + ((HttpWebResponse)e.Response).StatusDescription;
+            // Uses the HTTP status description when the WebException carries an HTTP response,
+            // otherwise the exception message.
+            HttpWebResponse httpResponse = e.Response as HttpWebResponse;
+            this._message = "Service error - " + (httpResponse != null ? httpResponse.StatusDescription : e.Message);
             this.StatusCode = HttpStatusCode.InternalServerError;
         }
 
