@@ -12,7 +12,7 @@ namespace PelriDor.Models.Attendance
     /// </summary>
     public class SelectDate
     {
-        [DataType(DataType.Date), DisplayFormat(DataFormatString = "{MM-yyyy}")]
+        [DataType(DataType.Date), DisplayFormat(DataFormatString = "{0:MM-yyyy}")]
         public System.DateTime month { get; set; }
     }
 }
