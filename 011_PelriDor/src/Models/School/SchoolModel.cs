@@ -50,12 +50,13 @@ namespace PelriDor.Models.School
         {
             var presentChildren = dbctx.GetVisiblePeople(userID).Where(p => p.activityid == selectedActivity)
                 .Include(ps => ps.person.persongroup)
+                .Include(ps => ps.person.signals)
                 .OrderBy(x => x.lastname).ToList();
 
             // Drops a person whose most recent signal is newer than the start of the current
             // state, so only people who have not signalled since entering the activity remain. A
-            // person with no signals stays, because the null-conditional comparison is false.
-            presentChildren.RemoveAll(p => p.person.signals.LastOrDefault()?.signaltime > p.fromtime);
+            // person with no signals stays, because no signal is newer than the start.
+            presentChildren.RemoveAll(p => p.person.signals.Any(s => s.signaltime > p.fromtime));
 
             return presentChildren;
         }
