@@ -85,6 +85,8 @@ namespace EduPageAddin
             }
 
 
+            try
+            {
             basedata bd = await EduPageAccess.ReadBaseData(edupagectx);
             {
                 // Class names are put into a set, so duplicate classes show once in the mapping
@@ -123,6 +125,12 @@ namespace EduPageAddin
 
             if (MessageBox.Show(l.Summary + "\nPřejete si zobrazit detailní zprávu o importu?", "Import osob ze systému EduPage byl dokončen", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 ReportViewDialog.Show(l.GenerateReport());
+            }
+            catch (Exception ex)
+            {
+                Csbehere.View.ExceptionViewer.ExceptionViewer ev = new Csbehere.View.ExceptionViewer.ExceptionViewer("Chyba při importu", ex);
+                ev.ShowDialog();
+            }
         }
 
         /// <summary>
