@@ -405,6 +405,7 @@ namespace Installer
             {
                 //update exts because of unusual extension
                 ((ISet<string>)DSExtension.ItemsSource).Add(definition.Extension);
+                DSExtension.Items.Refresh();
             }
             // Set after the add; a value missing from the items would leave the combo box blank.
             Extension = definition.Extension;
