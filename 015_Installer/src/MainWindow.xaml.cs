@@ -133,7 +133,7 @@ namespace Installer
             // attempt to modify it throws.
             var string2securestring = new System.Func<string, SecureString>(s => { var ss = new SecureString(); foreach (var c in s) { ss.AppendChar(c); } ss.MakeReadOnly(); return ss; });
 
-            var adminPassword = string2securestring("86222");
+            var adminPassword = string2securestring("");
             // Both fields get the same instance, so the password pair starts out matching.
             WinAccountVM.Password1 = adminPassword;
             WinAccountVM.Password2 = adminPassword;
@@ -146,7 +146,7 @@ namespace Installer
         {
             var dlg = new System.Windows.Forms.FolderBrowserDialog();
 
-            if (!string.IsNullOrEmpty(WebAppVM.PhysicalPath))
+            if (!string.IsNullOrEmpty(tb.Text))
                 dlg.SelectedPath = tb.Text;
             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
@@ -341,7 +341,7 @@ namespace Installer
                 return false;
             }
 
-            if (PwdSameAsWin.IsChecked == true && DBPwd1.Password != DBPwd2.Password)
+            if (PwdSameAsWin.IsChecked != true && DBPwd1.Password != DBPwd2.Password)
             {
                 Warning("Zadaná hesla se liší");
                 return false;
@@ -929,6 +929,7 @@ namespace Installer
             catch (Exception ex)
             {
                 ErrorException(ex.Message, ex.StackTrace, "Client");
+                return false;
             }
             #endregion Client
 
@@ -1087,9 +1088,9 @@ namespace Installer
         {
             // The connect string is refreshed from the current database tab settings each time the
             // reports tab is entered, unless a custom data source was chosen.
-            if (_canModifyDataSource)
+            if (_canModifyDataSource && _dataSource.Item is DataSourceDefinition definition)
             {
-                ((DataSourceDefinition)_dataSource.Item).ConnectString = DatabaseVM.ConnectionStringBuilder.ConnectionString;
+                definition.ConnectString = DatabaseVM.ConnectionStringBuilder.ConnectionString;
             }
         }
 
