@@ -32,8 +32,13 @@ namespace Installer.ViewModel {
 			// Instance discovery runs off the UI thread. The result is marshalled back so the
 			// bound collection changes on the dispatcher, and a single discovered instance is
 			// auto-selected only when the user has not picked one.
+			var dispatcher = Dispatcher.CurrentDispatcher;
 			Task.Factory.StartNew(FindInstances)
-				.ContinueWith(task => Dispatcher.CurrentDispatcher.Invoke(() => {
+				.ContinueWith(task => dispatcher.Invoke(() => {
+					if (task.IsFaulted) {
+						DicoveredInstances = new ObservableCollection<string>(new[] { $"search failed: {task.Exception.GetBaseException().Message}" });
+						return;
+					}
 					DicoveredInstances = new ObservableCollection<string>(task.Result);
 					if (string.IsNullOrEmpty(SelectedIntance) && DicoveredInstances.Count == 1)
 						SelectedIntance = DicoveredInstances.First();
@@ -144,11 +149,10 @@ namespace Installer.ViewModel {
 			_dicoveredBackups = new ObservableCollection<BackupInfo>();
 
 			var backupsDir = Properties.Resources.DBBackupsFolder;
-			if (!Directory.Exists(backupsDir))
-				return;
 			var backupset = new HashSet<string>();
-			foreach (var file in Directory.GetFiles(backupsDir, "*.bak"))
-				backupset.Add(file);
+			if (Directory.Exists(backupsDir))
+				foreach (var file in Directory.GetFiles(backupsDir, "*.bak"))
+					backupset.Add(file);
 			// Newest backups come first by last write time, so FirstOrDefault below picks the
 			// latest one.
 			foreach (var backup in backupset.OrderByDescending(b => File.GetLastWriteTime(b)))
