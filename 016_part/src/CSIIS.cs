@@ -234,9 +234,11 @@ using Microsoft.Web.Administration;
             if (string.IsNullOrEmpty(name))
                 throw new ArgumentNullException("App pool name cannot be null");
 
-            var serverManager = new ServerManager();
-            var appPool = serverManager.ApplicationPools[name];
-            return appPool != null;
+            using (var serverManager = new ServerManager())
+            {
+                var appPool = serverManager.ApplicationPools[name];
+                return appPool != null;
+            }
         }
 
         /// <summary>
