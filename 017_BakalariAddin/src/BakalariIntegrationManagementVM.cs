@@ -61,7 +61,7 @@ namespace BakalariAddin
 		  (_syncCommand = new RelayCommand(() => { _importRunning = true; 
 				try { ImportPeople(); }
 				finally { _importRunning = false; }
-			}, () => bakalarictx.TeachersTeam != null && bakalarictx.TeachersTeam != null && bakalarictx.AmbiguousTeam != null && !_importRunning));
+			}, () => bakalarictx.PupilsTeam != null && bakalarictx.TeachersTeam != null && bakalarictx.AmbiguousTeam != null && !_importRunning));
 
 		bool _exportRunning;
 		RelayCommand _exportPresenceCommand;
