@@ -146,6 +146,7 @@ namespace ImportExportLib.Sol
                 // Any failure replaces the flags with Error alone, dropping the Added or Changed
                 // bits that were set before it.
                 result.Result = ImportResult.ResultType.Error;
+                throw;
             }
         }
 
@@ -202,16 +203,17 @@ namespace ImportExportLib.Sol
                     continue;
                 }
                 person person = null;
+                person newPerson = null;
                 try
                 {
                     euiddictionary.TryGetValue(importedPerson.OSOBA_ID, out person); //если не нашли, возвращается null
                     var oldTeam = person?.team;
-                    var newPerson = person ?? ctx.persons.Add(new person() { nick = "", passwordsalt = "", passwordhash = new byte[0], mainexternalnr = importedPerson.OSOBA_ID });
+                    newPerson = person ?? ctx.persons.Add(new person() { nick = "", passwordsalt = "", passwordhash = new byte[0], mainexternalnr = importedPerson.OSOBA_ID });
                     // Duplicates are only tolerated when name, surname, class and attendance
                     // category all match. Such a person keeps any team it already has, and only a
                     // person without one is put in the ambiguous team. If they differ, the whole
-                    // group is skipped, and a new person already added to the context is still
-                    // saved.
+                    // group is skipped, and a new person already added to the context is taken
+                    // out of it again.
                     if (personsWithSameID.Count() > 1)
                     {
                         if (personsWithSameID.All(p => ImportedPeopleEquals(p, importedPerson)))
@@ -225,6 +227,7 @@ namespace ImportExportLib.Sol
                         {
                             log.AddMessage($"Přeskočeno ({personsWithSameID.Count()}) chybných záznamů s ID {importedPerson.OSOBA_ID} (různé záznamy se stejným ID)");
                             skipped += personsWithSameID.Count();
+                            if (person == null) ctx.Entry(newPerson).State = EntityState.Detached;
                             continue;
                         }
                     }
@@ -282,10 +285,11 @@ namespace ImportExportLib.Sol
                                 {
                                     // A skipped record gets its previous team back, because the
                                     // team was already overwritten above. A new person keeps null
-                                    // here, but it has already been added to the context.
+                                    // here and is taken out of the context again.
                                     newPerson.team = oldTeam;
                                     log.AddMessage("Přeskočen záznam " + newPerson.firstnamelastname + " (" + newPerson.mainexternalnr + ") - chybí pole třída");
                                     skipped++;
+                                    if (person == null) ctx.Entry(newPerson).State = EntityState.Detached;
                                     continue;
                                 }
                             }
@@ -348,6 +352,10 @@ namespace ImportExportLib.Sol
                     if (person != null)
                     {
                         ctx.Entry(person).State = EntityState.Unchanged;
+                    }
+                    else if (newPerson != null)
+                    {
+                        ctx.Entry(newPerson).State = EntityState.Detached;
                     }
                     errors++;
                     log.AddMessage("Chybný záznam " + importedPerson.JMENO + " " + importedPerson.PRIJMENI + " (" + importedPerson.OSOBA_ID + ") - neočekávaná výjimka: " + ex.Message);
