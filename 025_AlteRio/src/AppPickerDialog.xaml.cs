@@ -49,8 +49,8 @@ namespace AlteRio
                         foreach (var aa in s.Applications)
                             this.Applications.Add(new AppInfo { VirtualPath = aa.Path, PhysicalPath = aa.VirtualDirectories["/"].PhysicalPath, Pool = aa.ApplicationPoolName, Site = s.Name });
                 }
-            } catch
-            { }
+            } catch (System.Exception ex)
+            { MessageBox.Show(ex.Message, this.Title, MessageBoxButton.OK, MessageBoxImage.Warning); }
         }
         private void Button_Click(object sender, RoutedEventArgs e)
         {
