@@ -27,9 +27,10 @@ namespace AlteRio
 
         public void FindServices()
         {
-            var scope = new ManagementClass("Win32_Service");
+            using var scope = new ManagementClass("Win32_Service");
+            using var instances = scope.GetInstances();
             Services = new List<T>();
-            foreach (ManagementObject o in scope.GetInstances())
+            foreach (ManagementObject o in instances)
             {
                 var execPath = o.GetPropertyValue("PathName")?.ToString()?.Trim('"');
                 if (execPath != null && execPath.EndsWith(SRV_EXECUTABLE_NAME))
