@@ -114,7 +114,8 @@ namespace Skola.ClassTransform
 
 		void Refresh()
 		{
-			// A new context is created on each refresh, and Dispose releases only the latest one.
+			// A new context is created on each refresh, and the previous one is released first.
+			_dbctx?.Dispose();
 			_dbctx = new CsbehereDbContext();
 			AllTeams = _dbctx.teams.OrderBy(t => t.name).ToList();
 			AllClasses = _dbctx.persongroups.OrderBy(pg => pg.name).ToList();
