@@ -71,7 +71,13 @@ namespace Skola.StravneImport
                     dlg.Filter = "Soubory DBF (*.dbf)|*.dbf|Všechny soubory (*.*)|*.*";
                     // A null path is guarded because Directory.Exists(null) returns false, so no
                     // initial directory is set.
-                    var dbfdir = stravnectx.DBFFile == null ? null : Path.GetFullPath(Path.GetDirectoryName(stravnectx.DBFFile));
+                    string dbfdir = null;
+                    try
+                    {
+                        dbfdir = stravnectx.DBFFile == null ? null : Path.GetFullPath(Path.GetDirectoryName(stravnectx.DBFFile));
+                    }
+                    catch
+                    { }
                     if (Directory.Exists(dbfdir))
                     {
                         dlg.InitialDirectory = dbfdir;
