@@ -57,7 +57,7 @@ namespace Skola.StravneImport
                     { }                    
                     // Null and empty are both treated as no directory, so GetDirectoryName is
                     // never given an empty path.
-                    var dbfdir = string.IsNullOrEmpty(stravnectx.DBFFile) ? null : Path.GetFullPath(Path.GetDirectoryName(stravnectx.DBFFile));
+                    var dbfdir = string.IsNullOrEmpty(stravnectx.DBFFile) || string.IsNullOrEmpty(Path.GetDirectoryName(stravnectx.DBFFile)) ? null : Path.GetFullPath(Path.GetDirectoryName(stravnectx.DBFFile));
                     if (Directory.Exists(dbfdir))
                     {
                         // Setting the directory is wrapped so a failure leaves the dialog's
