@@ -65,10 +65,11 @@ namespace Csbehere.Modules.DeviceGroups
 
             // The activity links are rebuilt from the displayed order, so each activity's priority
             // is its position: the first gets 0, the third gets 2.
+            var devActivities = DevActivities;
             CurrentItem.devgroupactivities.Clear();
-            for (short i = 0; i < DevActivities.Count; i++)
+            for (short i = 0; i < devActivities.Count; i++)
             {
-                CurrentItem.devgroupactivities.Add(new devgroupactivity { activity = DevActivities[i], priority = i });
+                CurrentItem.devgroupactivities.Add(new devgroupactivity { activity = devActivities[i], priority = i });
             }
 
             return base.Save();
