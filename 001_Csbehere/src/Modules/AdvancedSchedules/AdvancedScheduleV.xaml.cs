@@ -265,13 +265,14 @@ namespace Csbehere.Modules.AdvancedSchedules
         /// </summary>
         protected override bool Save()
         {
+            var weeks = LocalAdvancedScheduleWeeks;
             CurrentItem.advancedscheduleweeks.Clear();
-            for (short i = 0; i < LocalAdvancedScheduleWeeks.Count; i++)
+            for (short i = 0; i < weeks.Count; i++)
             {
                 CurrentItem.advancedscheduleweeks.Add(new advancedscheduleweek
                 {
                     advancedscheduleid = this.CurrentItem.advancedscheduleid,
-                    weekscheduleid = LocalAdvancedScheduleWeeks[i].weekscheduleid,
+                    weekscheduleid = weeks[i].weekscheduleid,
                     weekorder = i
                 });
             }
