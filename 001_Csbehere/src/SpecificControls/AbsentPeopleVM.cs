@@ -115,6 +115,10 @@ namespace Csbehere.SpecificControls
         {
             authentication authinfo;
 
+            // Without a viewer no list was loaded.
+            if (_person is null)
+                return;
+
             try
             {
                 // A new context reads the authentication from the database instead of from
