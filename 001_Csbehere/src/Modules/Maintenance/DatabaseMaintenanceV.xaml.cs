@@ -108,7 +108,14 @@ namespace Csbehere.Modules.Maintenance
                         return;
                     }
 
-                    await LoadDbBackups();
+                    try
+                    {
+                        await LoadDbBackups();
+                    }
+                    catch (Exception ex)
+                    {
+                        ExceptionViewerPrompt.PromptUser(ex, ex.Message, "Načtení záloh databáze selhalo", ExceptionPropagation.Log);
+                    }
                     MessageBox.Show("Záloha databáze úspěšně dokončena", "Zálohování dokončeno");
                 }
             } finally
