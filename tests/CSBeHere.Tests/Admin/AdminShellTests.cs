@@ -77,6 +77,34 @@ namespace CSBeHere.Tests.Admin
             }
         }
 
+        // The settings table read empty, without a database.
+        class NoSmtpRows : DbSet<smtpsetting>, IQueryable<smtpsetting>
+        {
+            readonly IQueryable<smtpsetting> q = new smtpsetting[0].AsQueryable();
+            System.Linq.Expressions.Expression IQueryable.Expression => q.Expression;
+            Type IQueryable.ElementType => q.ElementType;
+            IQueryProvider IQueryable.Provider => q.Provider;
+            IEnumerator<smtpsetting> IEnumerable<smtpsetting>.GetEnumerator() => q.GetEnumerator();
+        }
+
+        [Fact]
+        public void SmtpSettingsWithoutAStoredRowAreAddedOnceFilledIn()
+        {
+            using (var ctx = new CsbehereDbContext())
+            {
+                var table = ctx.smtpsettings;
+                ctx.smtpsettings = new NoSmtpRows();
+                var vm = new Csbehere.Modules.GlobalSettings.SMTPSettingsVM(ctx);
+                ctx.smtpsettings = table;
+
+                Assert.True(vm.Validate());
+                Assert.Equal(EntityState.Detached, ctx.Entry(vm.smtpsetting).State);
+                vm.smtpsetting.host = "smtp.example.org";
+                Assert.True(vm.Validate());
+                Assert.Equal(EntityState.Added, ctx.Entry(vm.smtpsetting).State);
+            }
+        }
+
         [Fact]
         public void RegistryKeysModulesByIdWithTheLevelsARoleCanGrant()
         {
