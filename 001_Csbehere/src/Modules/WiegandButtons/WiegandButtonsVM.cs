@@ -134,14 +134,14 @@ namespace Csbehere.Modules.WiegandButtons
                 {
                     // Choosing the null entry on a button that has no row only updates the
                     // displayed choice.
-                    if (value.item != null)
+                    if (value?.item != null)
                     {
                         ValidateButton();
                         button.activity = value.item;
                     }
                     else if (button != null)
                     {
-                        button.activity = value.item;
+                        button.activity = value?.item;
                     }
                     _activity = value;
                 }
