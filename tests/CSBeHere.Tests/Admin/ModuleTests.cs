@@ -78,6 +78,24 @@ namespace CSBeHere.Tests.Admin
         }
 
         [Fact]
+        public void WeekScheduleRefusesAStandardStartOffAStartWindowOfOneInstant()
+        {
+            using (var vm = new ScheduleEditor())
+            {
+                vm.InitInsert();
+                vm.CurrentItem.name = "Pevný začátek";
+                // Floating only by its end window; the start may only be 07:00.
+                var shift = new shift { weekday = EnumDay.Monday, minfromtime = H(7), maxfromtime = H(7), standardfromtime = H(8), mintotime = H(15), maxtotime = H(17), hours = 8 };
+                vm.CurrentItem.shifts.Add(shift);
+
+                Assert.False(vm.DoSave());
+                Assert.Empty(vm.Stored);
+                shift.standardfromtime = H(7);
+                Assert.True(vm.DoSave());
+            }
+        }
+
+        [Fact]
         public void RoundingPauseTakesItsDefaultsOrNothingAndARemovedTransformationIsNotSaved()
         {
             using (var vm = new RoundingEditor())
