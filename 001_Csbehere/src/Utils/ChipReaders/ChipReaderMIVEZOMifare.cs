@@ -84,11 +84,11 @@ namespace Csbehere.Utils.ChipReaders
                 {
                     await sp.BaseStream.ReadAsync(buffer, 0, 1);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // A read failure is swallowed only during disposal.
-                    if (disposing) break;
-                    else throw;
+                    // A read failure ends reading; it is reported unless it comes from disposal.
+                    if (!disposing) CallError(ex.Message);
+                    break;
                 }
                 total.Add(buffer[0]);
 
@@ -114,7 +114,15 @@ namespace Csbehere.Utils.ChipReaders
                         // before the next message.
                         if (!sp.IsOpen)
                         {
-                            await OpenPortIfNotDisposing(sp, 30);
+                            try
+                            {
+                                await OpenPortIfNotDisposing(sp, 30);
+                            }
+                            catch (Exception ex)
+                            {
+                                CallError(ex.Message);
+                                break;
+                            }
                         }
                     }
                 }
