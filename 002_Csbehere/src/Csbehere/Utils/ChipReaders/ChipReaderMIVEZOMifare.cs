@@ -72,11 +72,11 @@ namespace Csbehere.Utils.ChipReaders
         {
           await sp.BaseStream.ReadAsync(buffer, 0, 1);
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-          if (disposing)
-            break;
-          throw;
+          if (!disposing)
+            CallError(ex.Message);
+          break;
         }
         total.Add(buffer[0]);
         using (System.Threading.CancellationTokenSource cts = new System.Threading.CancellationTokenSource())
@@ -99,7 +99,17 @@ namespace Csbehere.Utils.ChipReaders
             if (ProcessBuffer(total))
               break;
             if (!sp.IsOpen)
-              await OpenPortIfNotDisposing(sp);
+            {
+              try
+              {
+                await OpenPortIfNotDisposing(sp);
+              }
+              catch (Exception ex)
+              {
+                CallError(ex.Message);
+                break;
+              }
+            }
           }
         }
       }
