@@ -96,7 +96,7 @@ namespace Csbehere.Modules.Teams
                 // Lists at most two members by name and counts the rest, e.g. five members without
                 // a group give "A, B a 3 další".
                 var plus_another = CurrentItem.persons.Where(p => p.persongroupid == null).Skip(2).Count();
-                if (plus_another>0) descr += string.Format(" a {0} další",plus_another);
+                if (plus_another>0) descr += string.Format(plus_another > 4 ? " a {0} dalších" : " a {0} další",plus_another);
                 // Empty when every member has a group, so the label shows nothing rather than
                 // empty parentheses.
                 return descr=="" ? "" : "(" + descr + ")";
