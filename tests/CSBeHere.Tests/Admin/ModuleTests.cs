@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Data;
 using System.Windows.Input;
 using Csbehere.Data.Other;
@@ -145,5 +146,26 @@ namespace CSBeHere.Tests.Admin
             Assert.Same(leave, Assert.Single(month.PersonDays[9].Holidays).PersonPresence);
             Assert.True(month.ContainsNonAuthorized());
         }
+
+        // The DBF person import maps a VYRAZEN column to "skip the row"; an empty cell (read as null)
+        // does not skip it.
+        [Fact]
+        public void DbfImportTakesARowWhoseSkipCellIsEmpty()
+        {
+            var app = System.Windows.Application.Current ?? new System.Windows.Application();
+            app.Resources["Label_persongroup"] = "Skupina osob";
+            app.Resources["Label_team"] = "Tým";
+            var skip = DbfSkipFilter();
+
+            Assert.True(skip.ImportIt(null));
+            Assert.True(skip.ImportIt(false));
+            Assert.False(skip.ImportIt(true));
+        }
+
+        // Kept apart so that the import's columns, which read the labels above, are made only once
+        // the labels are there.
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static Skola.DBFImportPersons.TargetColumn_Filter DbfSkipFilter() =>
+            (Skola.DBFImportPersons.TargetColumn_Filter)Assert.Single(Skola.DBFImportPersons.TargetColumns_Bool);
     }
 }
