@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
+using System.Reflection;
 using Csbehere.SpecificControls;
 using JalnoTro;
 using MilaLio.Utils;
@@ -40,6 +42,21 @@ namespace CSBeHere.Tests.Admin
             Assert.Equal(new[] { before, endsOnFrom, inside, startsOnTo, across }, all.Where(v => vm.FilterDate(v)));
             vm.IntervalTo = null;
             Assert.Equal(all, all.Where(v => vm.FilterDate(v)));
+        }
+
+        // When the database reports a change of the person's absences, the list is built anew and
+        // an absence added to it still marks the editor as changed.
+        [Fact]
+        public void AbsenceAddedAfterTheListWasReloadedMarksTheEditorChanged()
+        {
+            var vm = new VacationEditVM(null, null, false);
+            typeof(VacationEditVM).GetMethod("vacationChanged", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(vm, new object[] { new SqlNotificationEventArgs(SqlNotificationType.Change, SqlNotificationInfo.Update, SqlNotificationSource.Data) });
+
+            Assert.False(vm.HasCheckedItems);
+            vm.AllVacations.Add(V(1, 4));
+            Assert.True(vm.ItemChangedFlag);
+            Assert.True(vm.HasCheckedItems);
         }
     }
 }
