@@ -61,6 +61,7 @@ namespace csbehereupd
                 // the broker is re-enabled and multi-user access restored afterwards.
                 var comm = new SqlCommand($"ALTER DATABASE [{dbname}] SET SINGLE_USER WITH ROLLBACK IMMEDIATE;RESTORE DATABASE [{dbname}] FROM disk=@backupname WITH replace, file = @position;ALTER DATABASE [{dbname}] SET ENABLE_BROKER;ALTER DATABASE [{dbname}] SET MULTI_USER", con)
                 {
+                    CommandTimeout = 0,
                     Parameters = {
                         { "@backupname", SqlDbType.NVarChar }
                     }
