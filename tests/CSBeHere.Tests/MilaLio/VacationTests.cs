@@ -26,6 +26,7 @@ namespace CSBeHere.Tests.MilaLio
         class Vacation : VacationBase
         {
             public Vacation(vacation v, CsbehereDbContext ctx) : base(v, ctx) { }
+            public Vacation(CsbehereDbContext ctx, person p, DateTime day) : base(ctx, p, day) { }
             protected override bool EnsureRightsOK() => true;
             protected override bool ShowDialog() => true;
         }
@@ -52,6 +53,23 @@ namespace CSBeHere.Tests.MilaLio
             Assert.True(v.IsHalfDay);
             Assert.Equal(DayPart.FirstHalf, v.Fraction);
             Assert.Equal(overlaps, v.IsOverlapping);
+        }
+
+        // A new absence on a day that already has an absence added but not yet saved (both id 0)
+        // clashes with it.
+        [Fact]
+        public void NewVacationOverlapsUnsavedVacation()
+        {
+            var person = new person { personid = 1 };
+            var duty = new personduty { persondutyid = 1, personid = 1, person = person, fromdate = Day.AddYears(-1) };
+            person.personduties.Add(duty);
+            duty.vacations.Add(new vacation { datefrom = Day, dateto = Day, timefrom = 0m, timeto = 1m, personduty = duty });
+            var ctx = new CsbehereDbContext { activities = new ListSet<activity>(), personduties = new ListSet<personduty>(duty) };
+
+            var v = new Vacation(ctx, person, Day);
+
+            Assert.Same(duty, v.PersonDuty);
+            Assert.True(v.IsOverlapping);
         }
     }
 }
