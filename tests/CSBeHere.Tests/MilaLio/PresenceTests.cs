@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Threading.Tasks;
 using Csbehere.Utils;
 using JalnoTro;
 using MilaLio;
@@ -36,6 +37,18 @@ namespace CSBeHere.Tests.MilaLio
             Assert.Equal(Day.AddHours(8), rounded[1].roundedfrom);
             Assert.Equal(Day.AddHours(roundedToHour), rounded[1].roundedto);
             Assert.Equal(Day.AddHours(7 + 52 / 60.0), rounded[1].from);
+        }
+
+        // A duty with a meal-ticket threshold of 0 h gives no tickets for a day out, and the
+        // computation ends.
+        [Fact]
+        public void ZeroMealTicketThresholdGivesNoTickets()
+        {
+            var trip = new activity { activityid = 5, presencemode = PresenceMode.Outside };
+            var presence = new[] { new onepresence { from = Day.AddHours(8), to = Day.AddHours(15), activity = trip } };
+
+            Assert.True(Task.Run(() => presence.fillmealtickes(0m)).Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(0, presence[0].mealtickets);
         }
 
         [Fact]
