@@ -87,8 +87,9 @@ namespace Csbehere.Utils {
                 }
             };
             // The command has to run for the subscription to be registered; its result is
-            // discarded.
-            cmd.ExecuteScalar();
+            // discarded. The connection is shared with DBStateMonitor, which locks it too.
+            lock (DBStateMonitor.DependencyConnection)
+                cmd.ExecuteScalar();
         }
     }
 
