@@ -62,6 +62,21 @@ namespace CSBeHere.Tests.Service
         }
 
         [Fact]
+        public void CommunicationStartsWithoutTheDatabaseAndStopsCleanly()
+        {
+            // Loading the controllers fails here (no database); that is logged and the listener stays.
+            LantavexCommunication.Start(new IPEndPoint(IPAddress.Loopback, 0));
+            try
+            {
+                Assert.Empty(LantavexCommunication.GetAllControllersInfos());
+            }
+            finally
+            {
+                LantavexCommunication.Stop();
+            }
+        }
+
+        [Fact]
         public void DoorOpenIntervalsTakeTheFirstSevenWindowsOfTheWeek()
         {
             var shifts = Enumerable.Range(0, 8).Reverse().Select(i => new shift
