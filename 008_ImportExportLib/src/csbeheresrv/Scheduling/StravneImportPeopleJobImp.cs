@@ -15,7 +15,8 @@ namespace csbeheresrv.Scheduling
 		{
 			// The false flag is passed straight to ImportPeople; each run builds its own database
 			// context.
-			ImportLog il = StravneImport.ImportPeople (new StravneCtx (new CsbehereDbContext ()), false);
+			using var db = new CsbehereDbContext ();
+			ImportLog il = StravneImport.ImportPeople (new StravneCtx (db), false);
 			return (true, il.Summary);
 		}
 	}
