@@ -11,7 +11,8 @@ namespace ImportExportLib.Edookit
     {
         public override (bool success, string message) DoJob()
         {
-            var ctx = new EdookitCtx(new CsbehereDbContext());
+            using var db = new CsbehereDbContext();
+            var ctx = new EdookitCtx(db);
             if (!ctx.ConnectionFilled()) return (false, "Chybí přihlašovací údaje k systému Edookit");
             if (ctx.StudentsTeam == null || ctx.TeachersTeam == null) return (false, "Chybí kategorie žáků nebo pracovníků");
             var trida_map = EdookitImport.ImportTrid(ctx).Result.ToDictionary(t => t.PkTrida, t => t.Zkratka);
@@ -28,7 +29,8 @@ namespace ImportExportLib.Edookit
     {
         public override (bool success, string message) DoJob()
         {
-            var ctx = new EdookitCtx(new CsbehereDbContext());
+            using var db = new CsbehereDbContext();
+            var ctx = new EdookitCtx(db);
             if (!ctx.ConnectionFilled()) return (false, "Chybí přihlašovací údaje k systému Edookit");
             var export = EdookitExport.ExportPruchodu(ctx, null).Result;
             return (true, $"Exportováno {export?.authentications.Count ?? 0} průchodů");
