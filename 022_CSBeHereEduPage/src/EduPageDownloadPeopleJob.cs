@@ -14,7 +14,8 @@ namespace CSBeHereEduPage
         /// </summary>
         public override (bool success, string message) DoJob()
         {
-            EduPageCtx epctx = new EduPageCtx(new CsbehereDbContext());
+            using var db = new CsbehereDbContext();
+            EduPageCtx epctx = new EduPageCtx(db);
             if (epctx.apikey == null) return (false, $"EduPage - chybí API KEY");
             if (epctx.edupage_name == null) return (false, $"EduPage - chybí edupage_name");
             if (epctx.StudentsTeam == null) return (false, $"Chybí kategorie studenti");
