@@ -7,7 +7,8 @@ namespace CSBeHereEduPage
     {
         public override (bool success, string message) DoJob()
         {
-            EduPageCtx epctx = new EduPageCtx(new CsbehereDbContext());
+            using var db = new CsbehereDbContext();
+            EduPageCtx epctx = new EduPageCtx(db);
             if (epctx.apikey == null) return (false, $"EduPage - chybí API KEY");
             if (epctx.edupage_name == null) return (false, $"EduPage - chybí edupage_name");
             // ExportPruchodu is given no initiating person, since the job runs unattended.
