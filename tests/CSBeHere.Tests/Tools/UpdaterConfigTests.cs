@@ -71,6 +71,28 @@ namespace CSBeHere.Tests.Tools
         }
 
         [Fact]
+        public void ServiceConfig_CommentInTheThirdPartyServiceIsSkipped()
+        {
+            var path = WriteTemp(ServiceConfig.Replace("</services>",
+                @"<service name=""csbeheresrv.ThirdPartyAccess""><!-- REST --><endpoint address=""json"" binding=""webHttpBinding"" contract=""csbeheresrv.IThirdPartyJSONAccess""/></service></services>"));
+            try
+            {
+                CsBeHereSrvConfigUpdater.Update(path, out var added);
+                Assert.False(added);
+
+                var doc = new XmlDocument();
+                doc.Load(path);
+                var json = doc.SelectNodes("/configuration/system.serviceModel/services/service[@name='csbeheresrv.ThirdPartyAccess']/endpoint[@address='json']");
+                Assert.Equal(1, json.Count);
+                Assert.Equal("corsandjsonformat", ((XmlElement)json[0]).GetAttribute("behaviorConfiguration"));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void WebApp_BuiltPelriDorIsKnownAtTheClientsVersion()
         {
             // As the updater's window takes the version from the package's client.
