@@ -255,7 +255,7 @@ using Microsoft.Web.Administration;
         /// </summary>
         public static bool HasApplication(string webSiteName, string applicationName)
         {
-            var serverManager = new ServerManager();
+            using var serverManager = new ServerManager();
 
             var site = serverManager.Sites[webSiteName];
             if (site != null)
