@@ -167,7 +167,7 @@ namespace ImportExportLib.Sol
             }
             LogReport log = new LogReport();
             log.Title = "Import osob ze systému Škola Online";
-            CsbehereDbContext ctx = new CsbehereDbContext();
+            using CsbehereDbContext ctx = new CsbehereDbContext();
             // Groups are looked up again in this context, so the view model's entities are not
             // attached to it. An entry with no group maps to null.
             Dictionary<string, persongroup> coursepersongroupmap = map.Mapping.ToDictionary(m => m.CourseName, m => m.Persongroup.Persongroup != null ? ctx.persongroups.Find(m.Persongroup.Persongroup.persongroupid) : null);
@@ -380,7 +380,7 @@ namespace ImportExportLib.Sol
             {
                 return (false, message);
             }
-            CsbehereDbContext ctx = new CsbehereDbContext();
+            using CsbehereDbContext ctx = new CsbehereDbContext();
             // Only records tied to a person and not exported yet are taken. Both date bounds are
             // exclusive.
             var effAuthQuery = ctx.effauthentications.Where(a => a.personid != null && a.authenticationexportid == null);
