@@ -87,6 +87,17 @@ namespace CSBeHere.Tests.Tools
             Assert.Contains($"Initial Db backup {vm.InitBackup.BackupFile} not found", messages);
         }
 
+        [Fact]
+        public void DatabaseStep_OffersManualDatabaseWithoutBackupsFolder()
+        {
+            var vm = new DatabaseVM();
+
+            var manual = vm.DicoveredBackups.Last();
+
+            Assert.Null(manual.BackupFile);
+            Assert.Same(vm.DicoveredBackups.First(), vm.InitBackup);
+        }
+
         class NoDb : IDbInfo
         {
             public SqlConnectionStringBuilder ConnectionStringBuilder { get; } = new SqlConnectionStringBuilder { DataSource = "127.0.0.1,1", ConnectTimeout = 1 };
