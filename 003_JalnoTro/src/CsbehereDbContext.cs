@@ -1201,9 +1201,13 @@ namespace JalnoTro
             // one quoted identifier in the built SQL. For example, the name a]b becomes [a]]b].
             var databaseName = "[" + Database.Connection.Database.Replace("]", "]]") + "]";
             // SQL Server rejects BACKUP DATABASE inside a user transaction, so EF is told not to
-            // open one. "with init" overwrites the backup sets already in the target file.
+            // open one. "with init" overwrites the backup sets already in the target file. A backup
+            // can run longer than the default command timeout, so it runs without one.
+            var timeout = Database.CommandTimeout;
+            Database.CommandTimeout = 0;
             Database.ExecuteSqlCommand(TransactionalBehavior.DoNotEnsureTransaction,
                 "backup database " + databaseName + " to disk = @p0 with init", backupFile);
+            Database.CommandTimeout = timeout;
         }
     
         public IQueryable<computepersonshifts_Result> computepersonshiftsreal(DateTime datefrom, DateTime datatoplus1)
