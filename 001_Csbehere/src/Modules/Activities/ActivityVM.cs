@@ -345,8 +345,8 @@ namespace Csbehere.Modules.Activities
             {
                 // Categories sorted by name, followed by a null entry for activities with no
                 // category.
-                return dbctx.activitycategories.OrderBy(ac => ac.name).AsEnumerable().Select(ac => ar<activitycategory, string>.create(ac, ac.name))
-                    .Concat(new[] { ar<activitycategory, string>.create(null, Labels.BezKategorie) }).ToList();
+                return dbctx.activitycategories.OrderBy(ac => ac.name).AsEnumerable().Select(ac => ItemAndText<activitycategory, string>.create(ac, ac.name))
+                    .Concat(new[] { ItemAndText<activitycategory, string>.create(null, Labels.BezKategorie) }).ToList();
             }
         }
     }
