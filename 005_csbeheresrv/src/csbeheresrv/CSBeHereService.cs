@@ -108,9 +108,9 @@ namespace csbeheresrv {
                 using (var c = new CsbehereDbContext())
                     {
                     var g = c.csbehereglobals.Single();
-                    // The service runs only against database schema version 122; any other version
-                    // aborts startup.
-                    if (g.dbversion != 122)
+                    // The service runs only against the database schema version it requires; any other
+                    // version aborts startup.
+                    if (g.dbversion != VersionConstants.REQUIRED_VERSION)
                         {
                         Console.WriteLine("DB version does not correspond to service version!");
                         throw new ApplicationException("DB version does not correspond to service version!");
