@@ -34,7 +34,7 @@ namespace PelriDor.Controllers
                 // get saldo  of  month
                 var rc = PresenceUtils.computepersonbalance(context, DateTimeExtensions.StartOfMonth(DateTime.Today), DateTime.Today.AddDays(-1), currentUserId, null);
                 // show presences of today
-                var today = PresenceUtils.computecombinedpresence(new PresenceComputer(context, DateTime.Today, DateTime.Today.AddDays((double)1),
+                var today = PresenceUtils.computecombinedpresence(new PresenceComputer(context, DateTime.Today, DateTime.Today.AddDays(1),
                     new int[] { currentUserId })).ToList();
                 // Lengths are summed in ticks and measured against today, so each presence is
                 // counted only within today.
