@@ -168,8 +168,7 @@ namespace Installer.ViewModel {
 			var localInstances = CSSqlServer.LocalNamedInstances();
 			var serversSmo = CSSqlServer.ServersSmo();
 			// The HashSet drops instances reported by both discovery methods.
-			var set = new HashSet<string>(localInstances.Concat(serversSmo));
-			return set;
+			return new HashSet<string>(localInstances.Concat(serversSmo));
 		}
 
 		public string GetInstanceName() {

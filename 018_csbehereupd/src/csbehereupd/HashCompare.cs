@@ -22,8 +22,7 @@ namespace csbehereupd
             using (var sha = SHA1.Create())
             {
                 var hash = sha.ComputeHash(contents);
-                var hexhash = BitConverter.ToString(hash).Replace("-", string.Empty);
-                return hexhash;
+                return BitConverter.ToString(hash).Replace("-", string.Empty);
             }
         }
 
@@ -35,8 +34,7 @@ namespace csbehereupd
             using (var sha = SHA1.Create())
             {
                 var hash = sha.ComputeHash(Encoding.Default.GetBytes(text));
-                var hexhash = BitConverter.ToString(hash).Replace("-", string.Empty);
-                return hexhash;
+                return BitConverter.ToString(hash).Replace("-", string.Empty);
             }
         }
 
