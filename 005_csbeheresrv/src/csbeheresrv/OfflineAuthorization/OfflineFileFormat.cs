@@ -291,8 +291,8 @@ namespace csbeheresrv.OfflineAuthorization
                     .GroupBy(ke => ke.Key).Select(g => new
                     {
                         Key = g.Key,
-                        Door0Offset = checked((ushort)IntervalGroupOffsets[g.SingleOrDefault(ic => ic.Door == 2)?.IntervalCollection ?? nointervals]),
-                        Door1Offset = checked((ushort)IntervalGroupOffsets[g.SingleOrDefault(ic => ic.Door == 3)?.IntervalCollection ?? nointervals])
+                        Door0Offset = checked((ushort)IntervalGroupOffsets[g.SingleOrDefault(ic => ic.Door == OfflineConstants.Door0Pin)?.IntervalCollection ?? nointervals]),
+                        Door1Offset = checked((ushort)IntervalGroupOffsets[g.SingleOrDefault(ic => ic.Door == OfflineConstants.Door1Pin)?.IntervalCollection ?? nointervals])
                     }).ToList();
 
                 var shrunk = false;
