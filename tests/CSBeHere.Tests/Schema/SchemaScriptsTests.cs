@@ -18,9 +18,9 @@ namespace CSBeHere.Tests.Schema
         static string ScriptsDir()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "018_csbehereupd")))
+            while (!Directory.Exists(Path.Combine(dir.FullName, "csbehereupd")))
                 dir = dir.Parent;
-            return Path.Combine(dir.FullName, "018_csbehereupd", "src", "csbehereupd", "Scripts");
+            return Path.Combine(dir.FullName, "csbehereupd", "src", "csbehereupd", "Scripts");
         }
 
         // The bootstrap file and every embedded update script, as the updater reads them.

@@ -16,9 +16,9 @@ namespace CSBeHere.Tests.Web
         internal static string AppDir()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "011_PelriDor", "Web.config")))
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "PelriDor", "Web.config")))
                 dir = dir.Parent;
-            return Path.Combine(dir.FullName, "011_PelriDor");
+            return Path.Combine(dir.FullName, "PelriDor");
         }
 
         static int FreePort()
