@@ -77,23 +77,13 @@ namespace CSBeHere.Tests.Admin
             }
         }
 
-        // The settings table read empty, without a database.
-        class NoSmtpRows : DbSet<smtpsetting>, IQueryable<smtpsetting>
-        {
-            readonly IQueryable<smtpsetting> q = new smtpsetting[0].AsQueryable();
-            System.Linq.Expressions.Expression IQueryable.Expression => q.Expression;
-            Type IQueryable.ElementType => q.ElementType;
-            IQueryProvider IQueryable.Provider => q.Provider;
-            IEnumerator<smtpsetting> IEnumerable<smtpsetting>.GetEnumerator() => q.GetEnumerator();
-        }
-
         [Fact]
         public void SmtpSettingsWithoutAStoredRowAreAddedOnceFilledIn()
         {
             using (var ctx = new CsbehereDbContext())
             {
                 var table = ctx.smtpsettings;
-                ctx.smtpsettings = new NoSmtpRows();
+                ctx.smtpsettings = new MilaLio.VacationTests.ListSet<smtpsetting>(); // the settings table read empty
                 var vm = new Csbehere.Modules.GlobalSettings.SMTPSettingsVM(ctx);
                 ctx.smtpsettings = table;
 

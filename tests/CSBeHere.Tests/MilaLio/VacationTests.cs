@@ -12,8 +12,8 @@ namespace CSBeHere.Tests.MilaLio
 {
     public class VacationTests
     {
-        // An in-memory set for the two sets VacationBase reads.
-        class ListSet<T> : DbSet<T>, IQueryable<T> where T : class
+        // An in-memory set for the sets a test reads without a database.
+        internal class ListSet<T> : DbSet<T>, IQueryable<T> where T : class
         {
             readonly IQueryable<T> q;
             public ListSet(params T[] items) { q = items.AsQueryable(); }
