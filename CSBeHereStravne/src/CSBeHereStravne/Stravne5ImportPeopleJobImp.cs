@@ -9,11 +9,9 @@ namespace CSBeHereStravne
 		public override (bool success, string message) DoJob ()
 		{
 			// Same pattern as the older import, using the Stravne5 settings context.
-			using (CsbehereDbContext db = new CsbehereDbContext ())
-			{
-				ImportExportLib.Import.ImportLog il = Stravne5Import.ImportPeople (new Stravne5Ctx (db), false);
-				return (true, il.Summary);
-			}
+			using CsbehereDbContext db = new CsbehereDbContext ();
+			ImportExportLib.Import.ImportLog il = Stravne5Import.ImportPeople (new Stravne5Ctx (db), false);
+			return (true, il.Summary);
 		}
 	}
 }

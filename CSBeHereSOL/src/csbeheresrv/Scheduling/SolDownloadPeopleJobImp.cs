@@ -15,28 +15,26 @@ namespace csbeheresrv.Scheduling
     {
         public override (bool success, string message) DoJob()
         {
-            using (var dbctx = new JalnoTro.CsbehereDbContext())
-            {
-                var solctx = new SolDBCtx(dbctx);
+            using var dbctx = new JalnoTro.CsbehereDbContext();
+            var solctx = new SolDBCtx(dbctx);
 
-                // Nastav servis ve SOL
-                (bool ok, string details) = SolFunctions.EnsureConnectionInformation(solctx);
-                if (!ok)
-                    return (false, details);
+            // Nastav servis ve SOL
+            (bool ok, string details) = SolFunctions.EnsureConnectionInformation(solctx);
+            if (!ok)
+                return (false, details);
 
-                // Nahraj informace z SOL
-                var persons = SolFunctions.ReadPersons(solctx);
-                // An empty result is reported as success, because no matching records and a failed
-                // service call look the same here.
-                if (persons.Count() == 0)
-                    return (true, "Nebyly importovány žádné záznamy. To může být způsobeno, že filtru neodpovídají žádné záznamy a nebo chybou volání služby SOL.");
+            // Nahraj informace z SOL
+            var persons = SolFunctions.ReadPersons(solctx);
+            // An empty result is reported as success, because no matching records and a failed
+            // service call look the same here.
+            if (persons.Count() == 0)
+                return (true, "Nebyly importovány žádné záznamy. To může být způsobeno, že filtru neodpovídají žádné záznamy a nebo chybou volání služby SOL.");
 
-                var mapper = SolFunctions.CreatePersongroupMap(persons);
+            var mapper = SolFunctions.CreatePersongroupMap(persons);
 
-                var (ok2, results) = SolFunctions.ImportPeople(solctx, persons, mapper, false);
+            var (ok2, results) = SolFunctions.ImportPeople(solctx, persons, mapper, false);
 
-                return (ok2, results.Summary);
-            }
+            return (ok2, results.Summary);
         }
     }
 }

@@ -13,13 +13,11 @@ namespace csbeheresrv.Scheduling
         /// </summary>
         public override (bool success, string message) DoJob()
         {
-            using (var db = new JalnoTro.CsbehereDbContext())
-            {
-                var solctx = new SolDBCtx(db);
+            using var db = new JalnoTro.CsbehereDbContext();
+            var solctx = new SolDBCtx(db);
 
-                // Export docházky
-                return SolFunctions.ExportAuthentications(solctx, DateTime.Today.AddDays(-solctx.DaysToExport), null, null);
-            }
+            // Export docházky
+            return SolFunctions.ExportAuthentications(solctx, DateTime.Today.AddDays(-solctx.DaysToExport), null, null);
         }
     }
 }
