@@ -10,10 +10,10 @@ namespace JalnoTro
 		{
 			switch (at)
 			{
-				case AuthType.SW_a:
-				case AuthType.SW_b:
-				case AuthType.SW_c:
-				case AuthType.SW_d:
+				case AuthType.SW_Unknown:
+				case AuthType.SW_Desktop:
+				case AuthType.SW_Mobile:
+				case AuthType.SW_WWW:
 					return true;
 				default:
 					return false;
