@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Data;
 using System.Windows.Input;
@@ -145,6 +146,12 @@ namespace CSBeHere.Tests.Admin
             // The unconfirmed leave of the 10th still waits for authorization.
             Assert.Same(leave, Assert.Single(month.PersonDays[9].Holidays).PersonPresence);
             Assert.True(month.ContainsNonAuthorized());
+
+            // A public holiday has no Vacation; adding an absence or a presence over it is for the row's person.
+            var holiday = new PersonPresence((vacation)null) { Interval = new Interval(D(20), D(21)), RoundedInterval = new Interval(D(20), D(21)) };
+            var entry = Assert.Single(new PersonMonth(new person { personid = 3 }, new Interval(D(1), new DateTime(2026, 4, 1)), new PersonPresence[0], new[] { holiday },
+                null, null, null, null, new List<computepersonshifts_Result>()).PersonDays[19].Holidays);
+            Assert.Equal(3, typeof(PersonDayPresence).GetProperty("_personID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(entry));
         }
 
         // The DBF person import maps a VYRAZEN column to "skip the row"; an empty cell (read as null)

@@ -16,7 +16,9 @@ namespace Csbehere.Data.Other
 	/// </summary>
 	public class PersonDayBlockPresence : PersonDayPresence
 	{
-		protected override int _personID => PersonPresence.Vacation.personduty.personid.NotNullFK();
+		protected override int _personID => PersonPresence.Vacation?.personduty.personid.NotNullFK() ?? PersonId;
+		/// <summary>The person of the row, for a holiday, which has no Vacation.</summary>
+		public int PersonId { get; set; }
 		private RelayCommand<object> _endPresence;
 		public override RelayCommand<object> EndPresence
 		{

@@ -40,7 +40,7 @@ namespace Csbehere.Data.Other
                     new ObservableCollection<PersonDayPassPresence>(PersonPresences.Where(p => p.Interval.IsIntersecting(day))
                         .Select(p => new PersonDayPassPresence(day) { PersonPresence = p, PassPresenceAddedOrChanged = passPresenceChanged })),
                     new ObservableCollection<PersonDayBlockPresence>(PersonHolidays.Where(p => p.Interval.IsIntersecting(day))
-                        .Select(p => new PersonDayBlockPresence(day) { PersonPresence = p, VacationAddedOrChanged = vacationChanged })),
+                        .Select(p => new PersonDayBlockPresence(day) { PersonPresence = p, PersonId = person.personid, VacationAddedOrChanged = vacationChanged })),
                     person, day)
                 {
                     PresenceAddedCallback = presenceAdded,

@@ -94,7 +94,7 @@ namespace Csbehere.Modules.Dashboard
         var todaypresence = todaypresyAndPause?.Presence.Select(pres => new PersonDayPassPresence(new Interval(dayfrom, dayto)) { PersonPresence = pres }) ?? Enumerable.Empty<PersonDayPassPresence>();
 
         var todayholy = PresenceGridUtils.FindHolidayPresence(presenceComputer).SingleOrDefault();
-        var todayholypresence = todayholy?.Presence.Select(pres => new PersonDayBlockPresence(new Interval(dayfrom, dayto)) { PersonPresence = pres }) ?? Enumerable.Empty<PersonDayBlockPresence>();
+        var todayholypresence = todayholy?.Presence.Select(pres => new PersonDayBlockPresence(new Interval(dayfrom, dayto)) { PersonPresence = pres, PersonId = App.LoggedPersonId.Value }) ?? Enumerable.Empty<PersonDayBlockPresence>();
 
         CurrentItem = person.Value;
 

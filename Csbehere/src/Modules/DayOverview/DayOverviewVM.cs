@@ -140,6 +140,7 @@ namespace Csbehere.Modules.DayOverview
                                                                new ObservableCollection<PersonDayBlockPresence>(h?.Presence.Select(h2 => new PersonDayBlockPresence(new Interval(displayfrom, displayto))
                                                                {
                                                                    PersonPresence = h2,
+                                                                   PersonId = p.personid,
                                                                    VacationAddedOrChanged = new WeakAction(Refresh)
                                                                }) ?? Enumerable.Empty<PersonDayBlockPresence>()), p, day)
                                                                {
