@@ -154,6 +154,17 @@ namespace CSBeHere.Tests.Admin
             Assert.Equal(3, typeof(PersonDayPresence).GetProperty("_personID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(entry));
         }
 
+        // The door-opening dialog offers presets in seconds and hands the controller milliseconds.
+        [Fact]
+        public void OpenDoorPresetOfFiveMinutesGivesTheLongestOpeningInsteadOfWrappingRound()
+        {
+            var dialog = (Csbehere.Modules.Controllers.OpenDoorDialog)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Csbehere.Modules.Controllers.OpenDoorDialog));
+            dialog.OpenFor = 60;
+            Assert.Equal(60000, dialog.OpenFor);
+            dialog.OpenFor = dialog.Options.Max();
+            Assert.Equal(ushort.MaxValue, dialog.OpenFor);
+        }
+
         // The DBF person import maps a VYRAZEN column to "skip the row"; an empty cell (read as null)
         // does not skip it.
         [Fact]

@@ -21,8 +21,9 @@ namespace Csbehere.Modules.Controllers
             set
             {
                 // The setter takes seconds but the getter returns milliseconds, so setting 5 makes
-                // OpenFor read back 5000.
-                _openFor = (ushort)(value * 1000);
+                // OpenFor read back 5000. The open command carries at most 65535 ms, so the
+                // five-minute preset opens for that long instead of wrapping round to 37 s.
+                _openFor = (ushort)System.Math.Min(value * 1000, ushort.MaxValue);
             }
         }
 
