@@ -50,10 +50,11 @@ namespace Csbehere.Utils.ChipReaders
         {
             if (!disposing)
             {
+                // Set before closing, so a read loop that fails on the closed port sees it and
+                // stops; it also stops any OpenPortIfNotDisposing loop still running.
+                disposing = true;
                 if (sp.IsOpen)
                     sp.Close();
-                // Setting disposing also stops any OpenPortIfNotDisposing loop still running.
-                disposing = true;
             }
         }
     }

@@ -351,13 +351,13 @@ namespace Csbehere.Utils.ChipReaders
 
     public void Dispose()
     {
-      // Runs once; disposing is set after closing, so a loop blocked on the stream sees the close
-      // exception before the flag in some orders.
+      // Runs once; disposing is set before closing, so a loop blocked on the stream sees the flag
+      // when the close makes its read fail.
       if (!disposing)
       {
+        disposing = true;
         if (sp.IsOpen)
           sp.Close();
-        disposing = true;
       }
     }
 
