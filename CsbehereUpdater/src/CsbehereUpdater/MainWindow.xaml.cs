@@ -189,6 +189,7 @@ namespace CsbehereUpdater
                     RaisePropertyChanged("Log");
                     IsBusy = false;
                     bool dbUpdateStarted = false;
+                    bool linksSwitched = false;
 
 
                     try
@@ -246,6 +247,7 @@ namespace CsbehereUpdater
 
                         // make junctions
                         Step = "Creating links";
+                        linksSwitched = true;
                         if (service.ToBeUpdated)
                         {
                             Lantavex.Base.FileSystemUtils.MakeHardLink(
@@ -320,8 +322,9 @@ namespace CsbehereUpdater
                             }
                             RaisePropertyChanged("Log");
 
-                            // restore DB if update was aborted after the DB change comitted
-                            if(dbUpdateStarted && DBUpdater.TargetDBVersion > service.DBVersion)
+                            // restore DB if update was aborted after the DB change comitted and before the
+                            // links were switched to the new binaries, which run only on the new database
+                            if(dbUpdateStarted && !linksSwitched && DBUpdater.TargetDBVersion > service.DBVersion)
                             {
                                 if (backupDirectory != null)
                                 {
@@ -343,6 +346,8 @@ namespace CsbehereUpdater
                             IsBusy = false;
                             throw new RestoreFailedException("Critical error: restoring failed, appliaction may be in inconsistent state.", restoreExp);
                         }
+                        if (linksSwitched)
+                            throw new RestoreFailedException("Critical error: update failed after the links were switched to the new version, application was not restored.", e);
                         throw;
                     }
                     finally
